@@ -1,0 +1,11 @@
+using UnityEngine;
+namespace Acts
+{
+    /// <summary>
+    /// Only ties the act to its mediator; it holds no data of its own.
+    /// </summary>
+    [RequireComponent(typeof(BurntSoulMediator))]
+    public class BurntSoul : IAct
+    {
+    }
+}

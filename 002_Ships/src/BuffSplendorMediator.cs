@@ -1,0 +1,29 @@
+using Mgl;
+using strange.extensions.mediation.impl;
+using TMPro;
+using UnityEngine;
+using RoleSystem;
+
+/// <summary>
+/// Applies a flat +1 to Splendor on activation. Repeated activations stack.
+/// </summary>
+public class BuffSplendorMediator : Mediator
+{
+    private BuffSplendor view;
+
+    private void Start()
+    {
+        SetComponent<BuffSplendor>(ref view);
+
+        view.ActivateSignal.AddListener(OnActivate);
+        view.isSetUp = true;
+    }
+
+    private void OnActivate()
+    {
+        Debug.Log(GetType() + ": Activate");
+
+        var instance = GetComponent<RoleSystemInstance>();
+        instance.ShipStats[RoleSystemInstance.PrimaryStats.Splendor.ToString()].AddChangerOnTop(new StatChanger(1, false, 1));
+    }
+}

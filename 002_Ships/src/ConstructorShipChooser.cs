@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ConstructorShipChooser : MonoBehaviour
+{ 
+    
+        public UIShipConstructor ship;
+        public string sprite;   
+}

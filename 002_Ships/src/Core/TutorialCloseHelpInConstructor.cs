@@ -1,0 +1,31 @@
+namespace Core
+{
+    using UnityEngine;
+    using strange.extensions.command.impl;
+    using License = Core.Constructor.License;
+    using Constructor;
+    using System.Collections;
+
+    /// <summary>
+    /// Clears and hides the help text.
+    /// </summary>
+    public class TutorialCloseHelpInConstructor : TutorialCommand
+    {
+        public override void Execute()
+        {
+            base.Execute();
+
+            StartCoroutine(CloseText());
+        }
+
+        private IEnumerator CloseText()
+        {
+            yield return new WaitForEndOfFrame();
+            // Text is cleared so the next opening does not show stale text.
+            Manager.constructorTutorialController.helpText.text = "";
+            Manager.constructorTutorialController.helpText.gameObject.SetActive(false);
+            EndUseCommandSignal.Dispatch(this);
+            Destroy(this);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Ships;
+using RoleSystem;
+using Ships.EnemyMovement;
+using Settings;
+
+/// <summary>
+/// Marker type the Devil mediators look up.
+/// </summary>
+public class DevilView : BossView
+{
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Ships;
+using RoleSystem;
+using Ships.EnemyMovement;
+using Settings;
+
+/// <summary>
+/// Marker type the Emperor mediators look up.
+/// </summary>
+public class EmperorView : BossView
+{
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// This is the only member, so it is also the default value zero.
+/// </summary>
+public enum EnemyBuffEffect
+{
+    HangedMan
+}

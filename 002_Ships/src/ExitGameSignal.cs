@@ -1,0 +1,6 @@
+/// <summary>
+/// Signal type used for exiting the game.
+/// </summary>
+public class ExitGameSignal : Signal
+{
+}

@@ -1,0 +1,11 @@
+using System;
+using DefaultNamespace;
+using UnityEngine;
+
+public class GlobalSaveAction
+{
+    /// <summary>
+    /// Static delegate slot. It stays null until assigned, and invoking it then throws.
+    /// </summary>
+    public static Action<Screens> save;
+}

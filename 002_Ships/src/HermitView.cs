@@ -1,0 +1,13 @@
+using UnityEngine;
+using Ships;
+using RoleSystem;
+using Ships.EnemyMovement;
+using Settings;
+
+/// <summary>
+/// Enemy view with no members of its own.
+/// </summary>
+public class HermitView : Enemy
+{
+
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Uses the same parameter type as ISecondActsConstructor.
+/// </summary>
+public interface IActsConstructor
+{
+    List<ActsConstructorParameters> AllActs { get; set; }
+}

@@ -1,0 +1,17 @@
+using Settings;
+using Signals;
+
+using UnityEngine;
+using Weapons;
+
+/// <summary>
+/// Judgment boss weapon data holder.
+/// </summary>
+public class JudgmentWeaponView : Weapon
+{
+    public Settings.DroneSettings.JudgmentSettings _settings;
+    public override bool isAdditionalAction { get { return false; } }
+    public float currentPosShot;
+    public float percentDamageForDistancePlayer;
+    public Ship playerShip;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Ships;
+
+/// <summary>
+/// Enemy view with no members of its own.
+/// </summary>
+public class JusticeView : Enemy
+{
+    
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Signal type used for resuming a save.
+/// </summary>
+public class LoadSaveGameSignal : Signal
+{
+}

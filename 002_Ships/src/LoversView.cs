@@ -1,0 +1,7 @@
+using UnityEngine;
+using Ships;
+
+public class LoversView : Enemy
+{
+    
+}

@@ -1,0 +1,10 @@
+public class RemorseMediator : BaseRemorseMediator
+{
+    public override void OnRegister()
+    {
+        // The component is fetched before base registration, which may use it.
+        remorse = GetComponent<Acts.Remorse>();
+        base.OnRegister();
+        RegisterShield(remorse);
+    }
+}

@@ -1,0 +1,17 @@
+using Acts;
+using Combat;
+using DefaultNamespace;
+using UnityEngine;
+
+/// <summary>
+/// Sets the act field before base registration so the base mediator sees it.
+/// </summary>
+public class RightHandOfHeavenMediator : BaseRightHandOfHeavenMediator
+{
+	public override void OnRegister()
+	{
+		rightHandOfHeaven = GetComponent<RightHandOfHeaven>();
+		base.OnRegister();
+		RegisterAct(rightHandOfHeaven);
+	}
+}

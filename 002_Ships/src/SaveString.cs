@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serialized save payload with an id string kept alongside it.
+/// </summary>
+[Serializable]
+public class SaveString
+{
+    public string data;
+    public string sid;
+}

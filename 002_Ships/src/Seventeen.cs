@@ -1,0 +1,10 @@
+using Ships;
+using UnityEngine;
+
+/// <summary>
+/// Equipment marker whose required mediator holds the behaviour.
+/// </summary>
+[RequireComponent(typeof(Roguelite17EquipmentMediator))]
+public class Seventeen : RogueliteEquipmentView
+{
+}

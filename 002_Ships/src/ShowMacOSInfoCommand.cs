@@ -1,0 +1,4 @@
+public class ShowMacOSInfoCommand {
+    public void Execute() {
+    }
+}

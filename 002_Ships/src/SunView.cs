@@ -1,0 +1,13 @@
+using UnityEngine;
+using Ships;
+using RoleSystem;
+using Ships.EnemyMovement;
+using Settings;
+
+/// <summary>
+/// Marker type the Sun mediators look up.
+/// </summary>
+public class SunView : BossView
+{
+
+}

@@ -1,0 +1,12 @@
+using Gameplay;
+using Settings.DroneSettings;
+using UnityEngine;
+using UnityEngine.UI;
+using Weapons;
+
+[RequireComponent(typeof(TemperanceWeaponMediator))]
+public class TemperanceWeaponView : MagicianWeaponView
+{
+    public TemperanceSettings settings;
+    public Ship ship;
+}

@@ -1,0 +1,12 @@
+using Mgl;
+using UnityEngine;
+
+/// <summary>
+/// Marker view holding a ship reference; its mediator is added automatically.
+/// </summary>
+[RequireComponent(typeof(Roguelite33EquipmentMediator))]
+public class ThirtyThree : RogueliteEquipmentView
+{
+    public Ship ship;
+
+}

@@ -1,0 +1,59 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using strange.extensions.command.impl;
+using DarkTonic.MasterAudio;
+using GameMasterScripts;
+using GameMasterScripts.RPGMap;
+
+/// <summary>
+/// Tutorial step that backlights the Eternal tactic cell and waits until its button is clicked.
+/// </summary>
+public class Tutorial11ShowEternalButtonCommand: TutorialCommand
+{
+    private bool isMouseClick;
+    private List<GameObject> ramLights = new List<GameObject>();
+    
+    public override void Execute()
+    {        
+        base.Execute();
+        StartCoroutine(IExecute());
+    }
+    
+    private IEnumerator IExecute()
+    {
+        isMouseClick = false;
+    
+        yield return new WaitForEndOfFrame();
+
+        var particles = new List<GameObject>();
+        // The created backlight objects are kept so they can be destroyed once the click arrives.
+        particles.AddRange(TutorialFeatures.AddBacklight(new List<TacticNames>{TacticNames.Eternal}, Constructor.Manager.constructorTutorialController.backlightTacticCellPrefab));
+
+        foreach (var tactic in Constructor.Manager.tactics.AllActs)
+        {
+            if (tactic.act == TacticNames.Eternal)
+            {
+                // The handler is never unsubscribed, so it stays on mainClick after this command
+                // is destroyed.
+                tactic.button.mainClick += OnClick;
+            }            
+        }
+        
+        // The step only ends on a click of an Eternal button.
+        yield return new WaitWhile(() => isMouseClick == false);
+        
+        foreach (var particle in particles)
+        {
+            Destroy(particle);
+        }
+    
+        EndUseCommandSignal.Dispatch(this);
+        Destroy(this);
+    }
+    
+    private void OnClick()
+    {
+        isMouseClick = true;
+    }
+}

@@ -1,0 +1,11 @@
+using Mgl;
+using UnityEngine;
+using Ships;
+
+/// <summary>
+/// Marker view; the required mediator is added automatically with it.
+/// </summary>
+[RequireComponent(typeof(Roguelite24EquipmentMediator))]
+public class TwentyFour : RogueliteEquipmentView
+{
+}

@@ -1,0 +1,100 @@
+using UnityEngine;
+using System.Collections;
+using TMPro;
+
+namespace VisualNovelXZenvazo
+{
+    /// <summary>
+    /// One dialogue line: sets speaker name, portrait and the sprite at slot posNum, types the text
+    /// out, then waits for a click before signalling the end.
+    /// </summary>
+    public class TextCommand : VisualNovelCommand
+    {
+        public string name;
+        public string text;
+
+        public Sprite portraitSprite;
+        public Sprite characterSprite;
+
+        public override void Execute()
+        {
+            StartCoroutine(SetText());
+        }
+
+        bool needEnd = false;
+        public int posNum = 0;
+
+        /// <summary>
+        /// Runs as a coroutine so the typing can yield between characters; EndUseCommandSignal
+        /// fires only after the final click.
+        /// </summary>
+        IEnumerator SetText()
+        {
+            VisualNovel.Manager.nameCharacter.text = name;
+            VisualNovel.Manager.portraitCharacter.sprite = portraitSprite;
+
+            NewLocaledText dialogVisualNovel = VisualNovel.Manager.dialogCharacter;
+            dialogVisualNovel.text = text;
+
+            var written = dialogVisualNovel.text;
+            var visualTemp = dialogVisualNovel.text;
+
+            // posNum indexes the manager's characters list, so it must be below its count or this
+            // throws.
+            VisualNovel.Manager.characters[posNum].sprite = characterSprite;
+
+
+            // The mesh must be rebuilt after changing the text, or characterCount still reflects
+            // the previous line.
+            dialogVisualNovel.textMesh.ForceMeshUpdate();
+            var totalVisibleCharacters = dialogVisualNovel.textMesh.textInfo.characterCount;
+            int counter = 0;
+            int visibleCount = 0;
+
+            needEnd = false;
+
+            while (true)
+            {
+                // Reveals one more character every 0.03 seconds; with 40 characters the loop ends
+                // on the 41st step, when visibleCount reaches 40.
+                visibleCount = counter % (totalVisibleCharacters + 1);
+                dialogVisualNovel.textMesh.maxVisibleCharacters = visibleCount;
+
+                // A click during typing sets needEnd, which jumps straight to the full text.
+                if (visibleCount >= totalVisibleCharacters || needEnd)
+                {
+                    //Вставить полный текст
+                    dialogVisualNovel.text = written;
+                    dialogVisualNovel.textMesh.maxVisibleCharacters = totalVisibleCharacters;
+
+                    // The short pause keeps the click that skipped the typing from also counting
+                    // as the click that ends the line.
+                    yield return new WaitForSeconds(0.3f);
+                    dialogVisualNovel.text = visualTemp;
+
+                    break;
+                }
+
+                counter++;
+
+                yield return new WaitForSeconds(0.03f);
+            }
+
+            // Waits for a fresh mouse press; only then does the queue move on.
+            yield return new WaitWhile(()=> !Input.GetKeyDown(KeyCode.Mouse0));
+
+            EndUseCommandSignal.Dispatch(this);
+        }
+
+        /// <summary>
+        /// Click polling lives here so it can interrupt the typing coroutine between its waits.
+        /// </summary>
+        private void FixedUpdate()
+        {
+            if (Input.GetKeyDown(KeyCode.Mouse0))
+            {
+                needEnd = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Ships;
+using UnityEngine;
+
+namespace Weapons
+{
+    /// <summary>
+    /// An empty type with no members.
+    /// </summary>
+    public class Genesis
+    {
+    }
+}
