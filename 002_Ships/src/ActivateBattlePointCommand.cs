@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Ships.WaveSettings;
+using static Ships.WaveSettings;
 using strange.extensions.command.impl;
 using UnityEngine;
 

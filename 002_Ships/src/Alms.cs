@@ -1,6 +1,5 @@
 using UnityEngine;
 using Ships;
-using Strategy.strategyManager;
 
 /// <summary>
 /// 	Ограниченно делает уязвимыми и неуязвимыми корабли противника(Время действия способности - Бесконечно) 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Ships;
-using Strategy;
-using Strategy.strategyManager;
 
 	/// <summary>
 	/// 	Ограниченно делает уязвимыми и неуязвимыми корабли противника(Время действия способности - Бесконечно) 

@@ -1,6 +1,6 @@
 using Ships;
 using Acts;
-using Acts.ActsSettings;
+using static Acts.ActsSettings;
 using UnityEngine;
 using Settings;
 

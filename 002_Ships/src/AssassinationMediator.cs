@@ -1,7 +1,6 @@
 using Ships;
 using Acts;
 using UnityEngine;
-using Combat.Enums;
 using RoleSystem;
 
 public class AssassinationMediator : BaseAssassinationMediator

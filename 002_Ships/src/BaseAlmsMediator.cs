@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Ships;
-using Strategy;
-using Strategy.strategyManager;
 using SFX;
 using Weapons;
-using Video;
 
 /// <summary>
 /// 	Ограниченно делает уязвимыми и неуязвимыми корабли противника(Время действия способности - Бесконечно) 

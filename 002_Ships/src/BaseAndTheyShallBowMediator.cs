@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Acts;
-using Acts.ActsSettings;
+using static Acts.ActsSettings;
 using UnityEngine;
 using Settings;
 

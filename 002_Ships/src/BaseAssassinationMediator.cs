@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Ships.EffectManager;
+using static Ships.EffectManager;
 using System;
 using RoleSystem;
 

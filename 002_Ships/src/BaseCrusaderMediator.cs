@@ -1,7 +1,6 @@
 using Achievements;
 using Settings;
 using RoleSystem;
-using Ships.Signals;
 using Thrones;
 using UnityEngine;
 using UnityEngine.UI;

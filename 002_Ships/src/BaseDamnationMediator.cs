@@ -6,7 +6,6 @@ using DG.Tweening;
 using Souls;
 using Ships;
 using Weapons;
-using Strategy.strategyManager;
 using SFX;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using RoleSystem;
 using Ships;
-using Ships.EffectManager;
+using static Ships.EffectManager;
 using UnityEngine;
 using Weapons;
 

@@ -1,5 +1,3 @@
-using Constellations.Markers;
-using Maps;
 using Ships;
 using SFX;
 using Souls;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Souls;
 using Ships;
-using Utils;
-using Strategy.strategyManager;
 
 /// <summary>
 /// 	Устанавливает/возвразает точку местоположения корабля(Время действия способности - 0)

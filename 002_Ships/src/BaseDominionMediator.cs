@@ -1,6 +1,5 @@
 using RoleSystem;
 using Ships;
-using Ships.Component;
 using System.Numerics;
 using UnityEngine;
 using ModestTree;

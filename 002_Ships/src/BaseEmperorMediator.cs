@@ -1,5 +1,4 @@
 using DamageNumbersPro;
-using Effects;
 using UnityEngine;
 
 public class BaseEmperorMediator : BaseBossMediator

@@ -1,6 +1,6 @@
 using System;
 using Ships;
-using Ships.EffectManager;
+using static Ships.EffectManager;
 using UnityEngine;
 
 /// <summary>

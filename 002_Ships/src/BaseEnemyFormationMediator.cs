@@ -1,6 +1,6 @@
 using Achievements;
 using RoleSystem;
-using Settings.DroneSettings;
+using static Settings.DroneSettings;
 using Ships;
 using System;
 using System.Collections;

@@ -1,7 +1,7 @@
 using System.Collections;
 using RoleSystem;
 using Ships;
-using Ships.EffectManager;
+using static Ships.EffectManager;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -2,10 +2,7 @@ using UnityEngine;
 using Souls;
 using Ships;
 using Weapons;
-using Strategy.strategyManager;
 using SFX;
-using Utils;
-using Video;
 
 	/// <summary>
 	/// 	Уничтожает вражеский корабль совпадающий по цвету с действующим цветом местоположения корабля(Время действия способности - 0)

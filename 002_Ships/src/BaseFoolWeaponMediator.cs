@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Ships.HUDManager;
-using Common;
+using static Ships.HUDManager;
+using static Common;
 
 /// <summary>
 /// Weapon whose hit pushes the player's ship sideways for as long as the fool counter on that ship

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
-using Combat;
-using Ships.EffectManager;
+using static Combat;
+using static Ships.EffectManager;
 using UnityEngine;
 using Weapons;
 

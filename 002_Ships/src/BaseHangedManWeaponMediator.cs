@@ -2,7 +2,7 @@ using RoleSystem;
 using System.Collections;
 using System.Collections.Generic;
 using Ships;
-using Ships.Enemy;
+using static Ships.Enemy;
 using UnityEngine;
 using Weapons;
 

@@ -1,15 +1,15 @@
 using System.Collections;
-using Ships.HUDManager;
+using static Ships.HUDManager;
 using System.Collections.Generic;
 using UnityEngine;
 using Weapons;
-using Ships.EffectManager;
+using static Ships.EffectManager;
 using Thrones;
 using Ships;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using RoleSystem;
-using Common;
+using static Common;
 
 /// <summary>
 /// Weapon that stacks speed slowdowns on the player and drains energy on hit. Its projectiles weave

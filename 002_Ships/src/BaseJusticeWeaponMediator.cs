@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using Common;
+using static Common;
 
 /// <summary>
 /// Weapon that fires only in response to taking damage, never on its own timer.

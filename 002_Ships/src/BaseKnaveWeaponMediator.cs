@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Weapons;
-using Common;
+using static Common;
 
 /// <summary>
 /// Simple weapon that fires one projectile straight down.

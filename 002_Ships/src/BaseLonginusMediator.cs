@@ -1,8 +1,8 @@
 using System.Collections;
-using Combat;
+using static Combat;
 using Ships;
 using UnityEngine;
-using Ships.EffectManager;
+using static Ships.EffectManager;
 using Weapons;
 
 /// <summary>

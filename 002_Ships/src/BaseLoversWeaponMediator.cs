@@ -1,6 +1,6 @@
 using System.Collections;
-using Combat;
-using Common;
+using static Combat;
+using static Common;
 
 using UnityEngine;
 

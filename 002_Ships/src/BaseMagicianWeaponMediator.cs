@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Weapons;
-using Common;
+using static Common;
 
 /// <summary>
 /// Weapon that fires an even fan of projectiles. Each particle's rotation matches its flight angle.

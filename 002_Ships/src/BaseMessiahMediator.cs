@@ -1,4 +1,3 @@
-using Combat.Signal;
 using Settings;
 using RoleSystem;
 using System;

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Weapons;
-using Common;
+using static Common;
 
 /// <summary>
 /// Weapon that drops timed bombs at a fixed low height. Damage depends on where the weapon sits

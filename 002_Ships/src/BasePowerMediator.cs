@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common;
+using static Common;
 using Ships;
 using UnityEngine;
 using Weapons;

@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Ships;
-using Ships.EffectManager;
+using static Ships.EffectManager;
 using UnityEngine;
 
 /// <summary>

@@ -1,10 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using Common;
+using static Common;
 using Ships;
 using UnityEngine;
 using Weapons;
-using Weapons.Power;
+using static Weapons.Power;
 
 /// <summary>
 /// Mediator for the Purgatory power. Main fire drops colored shots from the top of the screen.

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using RoleSystem;
 using Ships;
-using Ships.EffectManager;
+using static Ships.EffectManager;
 using UnityEngine;
 using Weapons;
 using Random = UnityEngine.Random;

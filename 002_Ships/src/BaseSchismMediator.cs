@@ -1,13 +1,13 @@
 using System.Collections;
 using System.Collections.Generic;
 using Achievements;
-using Common;
+using static Common;
 using RoleSystem;
 using Settings;
 using Ships;
 using UnityEngine;
 using Weapons;
-using Weapons.Power;
+using static Weapons.Power;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 

@@ -1,4 +1,4 @@
-using Settings.DroneSettings;
+using static Settings.DroneSettings;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,7 +7,7 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using RoleSystem;
 using Ships;
-using Ships.HUDManager;
+using static Ships.HUDManager;
 using Weapons;
 
 /// <summary>

@@ -2,10 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Settings;
-using Settings.DroneSettings;
-using Combat;
+using static Settings.DroneSettings;
+using static Combat;
 using Weapons;
-using Weapons.Power;
+using static Weapons.Power;
 
 /// <summary>
 /// Strength drones destroy player bullets that touch their projectiles.

@@ -2,8 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Settings;
-using Settings.DroneSettings;
-using Combat;
+using static Settings.DroneSettings;
+using static Combat;
 using Weapons;
 
 public class BaseTemperanceWeaponMediator : BaseMagicianWeaponMediator

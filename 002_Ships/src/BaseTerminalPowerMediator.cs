@@ -1,6 +1,6 @@
 using UnityEngine;
 using Acts;
-using Combat;
+using static Combat;
 using Ships;
 
 public class BaseTerminalPowerMediator : BaseActMediator

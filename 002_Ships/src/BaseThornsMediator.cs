@@ -1,10 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using Common;
-using Combat;
+using static Common;
+using static Combat;
 using UnityEngine;
 using Ships;
-using Ships.Constructors;
 using RoleSystem;
 using Achievements;
 using Weapons;

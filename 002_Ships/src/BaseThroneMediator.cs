@@ -1,6 +1,5 @@
 using RoleSystem;
 using Settings;
-using Signals;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -106,7 +105,7 @@ public abstract class BaseThroneMediator : MonoBehaviour
     private void SetMovement()
     {
         // Each hotkey signal is mapped by key name; unknown keys get only the flag reset below.
-        foreach (KeyValuePair<string, Signals.Signal> item in CombatPlayerHotKeyView.Signals)
+        foreach (KeyValuePair<string, Signal> item in CombatPlayerHotKeyView.Signals)
         {
             switch (item.Key)
             {

@@ -1,12 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
-using Common;
-using Combat;
+using static Common;
+using static Combat;
 using UnityEngine;
 using Ships;
 using InControl;
 using RoleSystem;
-using Ships.Constructors;
 using Weapons;
 
 /// <summary>

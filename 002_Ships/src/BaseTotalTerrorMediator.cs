@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Acts;
-using Combat;
+using static Combat;
 using RoleSystem;
 using Ships;
 using UnityEngine;

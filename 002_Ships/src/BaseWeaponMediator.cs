@@ -2,7 +2,7 @@ using System.Collections;
 using RoleSystem;
 using UnityEngine;
 using Settings;
-using Settings.DroneSettings;
+using static Settings.DroneSettings;
 using Ships;
 using Weapons;
 

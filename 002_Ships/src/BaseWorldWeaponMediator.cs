@@ -1,6 +1,6 @@
 using System.Collections;
 using Settings;
-using Ships.HUDManager;
+using static Ships.HUDManager;
 using UnityEngine;
 using Weapons;
 

@@ -5,7 +5,7 @@ using InControl;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using static Settings;
+using Settings;
 
 public class ChangeControlKey : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Medals;
 using Mgl;
 using Ships;
 using UnityEngine;

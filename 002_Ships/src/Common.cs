@@ -1,5 +1,4 @@
 using Achievements;
-using Enemies;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Scene = UnityEngine.SceneManagement.Scene;

@@ -5,13 +5,10 @@ using Zenject;
 using ModestTree.Util;
 using Mgl;
 using strange.extensions.context.api;
-using Assets.evvitia.Scripts.Internal.Utils.BaseObject;
 using System;
 using UnityEngine.EventSystems;
 using System.Linq;
-using Systems;
 using Souls;
-using Item;
 
 public class ConstructorManagerMediator : BasePopupMediator
 {

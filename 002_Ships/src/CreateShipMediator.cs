@@ -1,6 +1,6 @@
 using UnityEngine;
 using Ships;
-using Combat;
+using static Combat;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Environment;
 using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

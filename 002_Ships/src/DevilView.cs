@@ -1,7 +1,7 @@
 using UnityEngine;
 using Ships;
 using RoleSystem;
-using Ships.EnemyMovement;
+using static Ships.EnemyMovement;
 using Settings;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Ships;
 using Settings;
-using Signals;
 using UnityEngine;
 using UnityEngine.UI;
 using Weapons;

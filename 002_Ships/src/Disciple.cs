@@ -1,12 +1,8 @@
 using Souls;
-using Levels;
-using Items;
 using UnityEngine;
 using VinomaEngine;
-using Souls.SoulsSettings;
-using CustomizationTools;
+using static Souls.SoulsSettings;
 using Ships;
-using Observers;
 
 [RequireComponent(typeof(DiscipleMediator))]
 public class Disciple : Soul {

@@ -1,6 +1,5 @@
 using Settings;
 
-using Signals;
 using UnityEngine;
 using Weapons;
 

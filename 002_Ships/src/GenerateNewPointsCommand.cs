@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using evvoRia;
 
 /// <summary>
 /// Builds a fresh star map: one start node, seven columns of two to four nodes, and one boss node,

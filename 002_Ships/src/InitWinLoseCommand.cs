@@ -1,4 +1,3 @@
-using Signals;
 
 /// <summary>
 /// Queued command that links the win/lose manager to the combat win and lose signals, then reports

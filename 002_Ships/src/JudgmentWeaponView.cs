@@ -1,5 +1,4 @@
 using Settings;
-using Signals;
 
 using UnityEngine;
 using Weapons;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using evvoRia;
 
 /// <summary>
 /// Rebuilds the map from saved node and line settings. Nodes must exist before lines, because lines

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using evvoRia;
 
 /// <summary>
 /// Starts a new map. If needCreateNewGrid is set, progress is carried over from the finished map;

@@ -1,4 +1,3 @@
-using Sound;
 using strange.extensions.command.impl;
 
 public class NovelSceneStartCommand

@@ -4,10 +4,10 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 using Weapons;
 using InControl;
-using Combat;
+using static Combat;
 using Ships;
 using RoleSystem;
-using Common;
+using static Common;
 
 [RequireComponent(typeof(PurgatoryMediator))]
 public class Purgatory : Power

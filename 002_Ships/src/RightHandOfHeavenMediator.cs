@@ -1,6 +1,5 @@
 using Acts;
-using Combat;
-using DefaultNamespace;
+using static Combat;
 using UnityEngine;
 
 /// <summary>

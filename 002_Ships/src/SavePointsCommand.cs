@@ -1,4 +1,3 @@
-using evvoRia;
 using UnityEngine;
 
 public class SavePointsCommand

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using static Combat;
 using Ships;
-using Signals;
 using UnityEngine;
 
 public class SpawnEnemyCommand : ICommand

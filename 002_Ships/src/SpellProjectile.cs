@@ -1,4 +1,3 @@
-using Signals;
 using System.Collections;
 using UnityEngine;
 

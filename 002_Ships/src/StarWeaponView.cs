@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Settings.DroneSettings;
+using static Settings.DroneSettings;
 using Ships;
 using UnityEngine;
 using Weapons;

@@ -1,5 +1,4 @@
-using Gameplay;
-using Settings.DroneSettings;
+using static Settings.DroneSettings;
 using UnityEngine;
 using UnityEngine.UI;
 using Weapons;

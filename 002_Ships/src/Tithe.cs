@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using Weapons;
 using InControl;
 using UnityEngine;
-using Common;
-using Combat;
+using static Common;
+using static Combat;
 using Ships;
 using RoleSystem;
 

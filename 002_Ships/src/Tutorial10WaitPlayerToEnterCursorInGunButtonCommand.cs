@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using strange.extensions.command.impl;
 using DarkTonic.MasterAudio;
-using GameMasterScripts;
-using GameMasterScripts.RPGMap;
 using UnityEngine.EventSystems;
 
 /// <summary>

@@ -4,8 +4,6 @@ using strange.extensions.command.impl;
 using System.Collections;
 using MPUIKIT;
 using UnityEngine.EventSystems;
-using GameMasterScripts;
-using GameMasterScripts.Combat;
 using UnityEngine.Events;
 
 /// <summary>

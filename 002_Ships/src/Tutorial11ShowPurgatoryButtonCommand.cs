@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using strange.extensions.command.impl;
 using DarkTonic.MasterAudio;
-using GameMasterScripts;
-using GameMasterScripts.RPGMap;
 
 /// <summary>
 /// Tutorial step that backlights the Purgatory gun cell and waits until its button is clicked.

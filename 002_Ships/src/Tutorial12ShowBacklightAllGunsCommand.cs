@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using strange.extensions.command.impl;
-using GameMasterScripts;
 
 /// <summary>
 /// Backlights the four guns of the tutorial loadout for four seconds, then removes the highlight

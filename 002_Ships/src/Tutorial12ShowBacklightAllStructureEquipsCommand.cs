@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using strange.extensions.command.impl;
-using GameMasterScripts;
 
 /// <summary>
 /// Backlights two fighters, one shield and one spell together for four seconds, each with the

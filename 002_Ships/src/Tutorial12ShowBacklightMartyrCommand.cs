@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using strange.extensions.command.impl;
-using GameMasterScripts;
 
 /// <summary>
 /// Backlights the Martyr spell for four seconds, then destroys the highlight and ends the step.

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using strange.extensions.command.impl;
-using GameMasterScripts;
 
 /// <summary>
 /// Shows the structure-name highlight, taken from the object pool, for four seconds.

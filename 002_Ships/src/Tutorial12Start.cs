@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using strange.extensions.command.impl;
-using GameMasterScripts;
 
 /// <summary>
 /// Fills the builder with the loadout for this part of the tutorial and hides the fighter aura.

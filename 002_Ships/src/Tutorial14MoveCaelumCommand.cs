@@ -1,4 +1,4 @@
-using Common;
+using static Common;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using Constructor;
+using static Constructor;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

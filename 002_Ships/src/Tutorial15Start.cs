@@ -1,4 +1,4 @@
-using Constructor;
+using static Constructor;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,8 +1,7 @@
 using System.Collections;
-using Common;
+using static Common;
 using Ships;
 using UnityEngine;
-using ICommand = Combat.ICommand;
 
 public class Tutorial1EnemyAttackCommand : TutorialCommand
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Combat;
+using static Combat;
 using strange.extensions.pool.api;
 
 // энергия

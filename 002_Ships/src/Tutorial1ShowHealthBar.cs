@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Combat;
+using static Combat;
 using strange.extensions.pool.api;
 
 // здоровье

@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using Combat;
+using static Combat;
 using strange.extensions.pool.api;
 
 //Скрыть колесо

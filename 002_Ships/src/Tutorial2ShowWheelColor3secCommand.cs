@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using Combat;
+using static Combat;
 using strange.extensions.pool.api;
 
 public class Tutorial2ShowWheelColor3secCommand : TutorialCommand

@@ -1,5 +1,5 @@
 using System.Collections;
-using Combat;
+using static Combat;
 using Ships;
 using strange.extensions.pool.api;
 using UnityEngine;

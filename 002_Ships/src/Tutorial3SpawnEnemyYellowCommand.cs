@@ -1,4 +1,4 @@
-using Combat;
+using static Combat;
 using Ships;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using Ships;
-using Ships.EnemyMovement;
+using static Ships.EnemyMovement;
 using UnityEngine;
 
 /// <summary>

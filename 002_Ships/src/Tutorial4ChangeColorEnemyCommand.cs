@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Ships;
-using Ships.EnemyMovement;
+using static Ships.EnemyMovement;
 using UnityEngine;
 
 /// <summary>

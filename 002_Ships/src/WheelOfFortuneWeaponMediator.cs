@@ -1,6 +1,6 @@
 using RoleSystem;
 using Ships;
-using Ships.Enemy;
+using static Ships.Enemy;
 using UnityEngine;
 using Weapons;
 

@@ -1,4 +1,4 @@
-using Acts.ActsSettings;
+using static Acts.ActsSettings;
 using UnityEngine;
 
 namespace Acts

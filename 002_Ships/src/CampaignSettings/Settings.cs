@@ -1,4 +1,3 @@
-using Inventory.InventoryEnums;
 using Settings;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ namespace Core
     using UnityEngine;
     using UnityEngine.UI;
     using strange.extensions.command.impl;
-    using License = Core.Constructor.License;
     using Constructor;
     using System.Collections;
 

@@ -3,7 +3,6 @@ namespace Core
     using System.Collections;
     using UnityEngine;
     using strange.extensions.command.impl;
-    using License = Core.Constructor.License;
     using Constructor;
 
     /// <summary>

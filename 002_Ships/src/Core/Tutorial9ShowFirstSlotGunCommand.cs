@@ -4,7 +4,6 @@ namespace Core
     using UnityEngine;
     using UnityEngine.EventSystems;
     using strange.extensions.command.impl;
-    using License = Core.Constructor.License;
     using Constructor;
 
     /// <summary>

@@ -4,7 +4,6 @@ namespace Core
     using System.Collections.Generic;
     using UnityEngine;
     using strange.extensions.command.impl;
-    using License = Core.Constructor.License;
     using Constructor;
 
     /// <summary>

@@ -5,7 +5,6 @@ namespace Core
     using UnityEngine;
     using UnityEngine.EventSystems;
     using strange.extensions.command.impl;
-    using License = Core.Constructor.License;
     using Constructor;
 
     /// <summary>

@@ -2,7 +2,6 @@ namespace Core
 {
     using UnityEngine;
     using strange.extensions.command.impl;
-    using License = Core.Constructor.License;
     using Constructor;
     using System.Collections;
 

@@ -1,4 +1,4 @@
-using Combat;
+using static Combat;
 using Ships;
 using Weapons;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Thrones;
 using Weapons;
 using UnityEngine;
-using Combat;
+using static Combat;
 using Ships;
 
 namespace Dominions

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Ships;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Combat;
+using static Combat;
 using RoleSystem;
 
 namespace Dominions

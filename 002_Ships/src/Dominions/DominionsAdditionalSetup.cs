@@ -1,5 +1,5 @@
 using System;
-using Combat;
+using static Combat;
 using Ships;
 using UnityEngine;
 using Weapons;

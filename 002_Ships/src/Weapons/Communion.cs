@@ -1,7 +1,5 @@
-using Combat;
-using Formation;
+using static Combat;
 using Ships;
-using Combat.Component.Ship;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Ships;
-using Combat.Component.Ship;
 using System;
 using static WeaponSetup;
 

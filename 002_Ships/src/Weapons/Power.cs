@@ -1,11 +1,8 @@
-using Combat;
-using Combat.Component.Ship;
+using static Combat;
 using UnityEngine;
 using Ships;
 using RoleSystem;
-using Tools;
 using System;
-using Combat.Container;
 
 namespace Weapons
 {

@@ -1,4 +1,3 @@
-using Tools;
 using System;
 using UnityEngine;
 

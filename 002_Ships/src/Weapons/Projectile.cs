@@ -1,5 +1,5 @@
 using UnityEngine;
-using Combat;
+using static Combat;
 
 namespace Weapons
 {

@@ -1,9 +1,7 @@
-using Combat;
+using static Combat;
 using Ships;
-using Combat.Component.Ship;
 using System;
 using UnityEngine;
-using Tools;
 using static WeaponSetup;
 
 namespace Weapons

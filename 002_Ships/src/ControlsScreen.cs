@@ -1,0 +1,6 @@
+/// <summary>
+/// Menu singleton for the key bindings screen (ChangeControlKey rows, ControKeySetterController).
+/// </summary>
+public class ControlsScreen : Menu<ControlsScreen>
+{
+}

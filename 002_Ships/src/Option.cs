@@ -1,0 +1,8 @@
+/// <summary>
+/// On/off switch stored as a short; ON is 0.
+/// </summary>
+public enum Option : short
+{
+    ON,
+    OFF
+}

@@ -1,0 +1,53 @@
+/// <summary>
+/// The roguelite equipment items. A name equal to a RogueliteEquipmentView subclass's class name is
+/// what RogueliteEquipmentFactory adds to the ship; the numbers follow the item files (Roguelite2
+/// ... Roguelite36), the Buff* items raise stats and Reset rerolls.
+/// </summary>
+public enum RogueliteEquipmentName
+{
+    One,
+    Two,
+    Three,
+    Four,
+    Five,
+    Six,
+    Seven,
+    Eight,
+    Nine,
+    Ten,
+    Eleven,
+    Twelve,
+    Thirteen,
+    Fourteen,
+    Fifteen,
+    Sixteen,
+    Seventeen,
+    Eighteen,
+    Nineteen,
+    Twenty,
+    TwentyOne,
+    TwentyTwo,
+    TwentyThree,
+    TwentyFour,
+    TwentyFive,
+    TwentySix,
+    TwentySeven,
+    TwentyEight,
+    TwentyNine,
+    Thirty,
+    ThirtyOne,
+    ThirtyTwo,
+    ThirtyThree,
+    ThirtyFour,
+    ThirtyFive,
+    ThirtySix,
+    Reset,
+    BuffAllStats,
+    BuffPride,
+    BuffArdor,
+    BuffPoise,
+    BuffAcumen,
+    BuffSplendor,
+    BuffTranscendence,
+    BuffArmor
+}
