@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Acts;
 using UnityEngine;
+using Ships;
 
 public abstract class BaseActMediator : MonoBehaviour
 {

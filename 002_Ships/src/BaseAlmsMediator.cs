@@ -4,6 +4,7 @@ using UnityEngine;
 using Ships;
 using SFX;
 using Weapons;
+using Souls;
 
 /// <summary>
 /// 	Ограниченно делает уязвимыми и неуязвимыми корабли противника(Время действия способности - Бесконечно) 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using RoleSystem;
 using Souls;
+using Ships;
 
 /// <summary>
 /// Shortens the soul countdown and switches both spells to the values from the burnt-soul settings.

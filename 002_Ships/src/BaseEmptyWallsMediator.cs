@@ -40,7 +40,7 @@ public class BaseEmptyWallsMediator: BaseActMediator
 		Common.ReuseObjectInPoolSignal.Dispatch(poolVo);
 		wall = poolVo.newGameObject;
 		wall.transform.SetParent(parent);
-		wall.GetComponent<Acts.EmptyWall>().SetUp(hitCount, sfxManager);
+		wall.GetComponent<EmptyWall>().SetUp(hitCount, sfxManager);
 		// The scale is set after SetUp, so pooled walls take the current size even when reused.
 		wall.transform.localScale = size;
 	}

@@ -1,6 +1,7 @@
 using System.Collections;
 using RoleSystem;
 using Ships;
+using Acts;
 using static Ships.EffectManager;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using RoleSystem;
+using Ships;
 
 /// <summary>
 /// Grants one revive through RecoverShipCommand and adds two Acumen changers, the second scaled by

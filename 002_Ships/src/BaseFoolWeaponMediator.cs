@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using static Ships.HUDManager;
 using static Common;
+using Ships;
 
 /// <summary>
 /// Weapon whose hit pushes the player's ship sideways for as long as the fool counter on that ship

@@ -1,5 +1,6 @@
 using System.Collections;
 using Weapons;
+using Ships;
 
 /// <summary>
 /// Weapon whose projectiles home in on the player's ship.

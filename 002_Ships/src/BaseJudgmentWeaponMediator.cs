@@ -1,6 +1,7 @@
 using Settings;
 using UnityEngine;
 using Weapons;
+using Ships;
 
 /// <summary>
 /// Spread weapon whose damage grows with how far the player has moved horizontally.

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using Ships;
 
 public class BaseMagicianMediator : BaseEnemyMediator
 {

@@ -113,7 +113,7 @@ public class BasePurgatoryMediator : BasePowerMediator
 	{
 		proj.GetComponent<Collider2D>().enabled = false;
 		view.alterShoot -= view.AlternativeShoot;
-		var actions = Settings.Controls.Instance.controlActions;
+		var actions = Controls.Instance.controlActions;
 		var tryKey = CombatPlayerHotKeyView.IsSwitchPower 
 			? view.IsRight ? actions.rightAlterPower : actions.leftAlterPower 
 			: view.IsRight ? actions.leftAlterPower : actions.rightAlterPower;

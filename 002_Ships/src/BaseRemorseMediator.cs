@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class BaseRemorseMediator : BaseDominionMediator
 {
-    protected Acts.Remorse remorse;
+    protected Dominions.Remorse remorse;
     protected override void StartRegister()
     {
         base.StartRegister();

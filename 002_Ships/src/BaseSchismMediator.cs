@@ -222,7 +222,7 @@ public class BaseSchismMediator : BasePowerMediator
 	
 	private IEnumerator<WaitWhile> CheckForButton()
 	{
-		var actions = Settings.Controls.Instance.controlActions;
+		var actions = Controls.Instance.controlActions;
 		var tryKey = CombatPlayerHotKeyView.IsSwitchPower 
 			? (view.IsRight ? actions.rightMainPower : actions.leftMainPower) 
 			: (view.IsRight ? actions.leftMainPower : actions.rightMainPower);

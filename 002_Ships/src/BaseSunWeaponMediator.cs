@@ -1,6 +1,7 @@
 using Settings;
 using UnityEngine;
 using Weapons;
+using Ships;
 
 /// <summary>
 /// Beam drone: while it stays enabled, it deals damage at the player's position once a second.

@@ -5,6 +5,7 @@ using Settings;
 using static Settings.DroneSettings;
 using static Combat;
 using Weapons;
+using Ships;
 
 public class BaseTemperanceWeaponMediator : BaseMagicianWeaponMediator
 {

@@ -3,6 +3,7 @@ using Settings;
 using static Ships.HUDManager;
 using UnityEngine;
 using Weapons;
+using Ships;
 
 /// <summary>
 /// Drone that may freeze the player's ship and the starfield on each shot.

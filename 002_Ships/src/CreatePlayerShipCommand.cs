@@ -1,4 +1,5 @@
 using UnityEngine;
+using Ships;
 /// <summary>
 /// Queued command that makes the player ship at the origin and signals when it is done.
 /// </summary>

@@ -2,6 +2,7 @@
 using UnityEngine;
 
 using Weapons;
+using Ships;
 
 /// <summary>
 /// Emperor boss weapon data: beam on the player and crystal buffs for other enemies.

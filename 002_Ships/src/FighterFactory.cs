@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using Thrones;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Creates or removes ship-class components by enum name through reflection.

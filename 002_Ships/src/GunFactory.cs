@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Weapons;
+using Ships;
 
 public static class GunFactory
 {

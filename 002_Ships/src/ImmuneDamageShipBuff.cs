@@ -140,7 +140,7 @@ public class ImmuneDamageShipBuff
     /// Listeners are added at the top, so damage is zeroed before the other listeners read it; a
     /// "0" label is shown instead.
     /// </summary>
-    private void OnAttack(Ships.TakeDamageVO obj)
+    private void OnAttack(TakeDamageVO obj)
     {
         obj.damage = 0;
         Combat.Manager._settings.hudManager.AddDamageLabel(ship.transform.position, 0, 1f, Color.white);
@@ -149,7 +149,7 @@ public class ImmuneDamageShipBuff
     /// <summary>
     /// Every hit from a power taken under the shield adds one stack to this achievement.
     /// </summary>
-    private void PlayerTakeDamageByPowerShowNum(Ships.TakeDamageVO takeDamageVO)
+    private void PlayerTakeDamageByPowerShowNum(TakeDamageVO takeDamageVO)
     {
         Achievements.AchievementManager.Instance.AddStacksToAchievement("CHEATER_ACH", 1, false);
     }

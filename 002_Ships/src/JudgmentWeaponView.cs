@@ -2,6 +2,7 @@ using Settings;
 
 using UnityEngine;
 using Weapons;
+using Ships;
 
 /// <summary>
 /// Judgment boss weapon data holder.

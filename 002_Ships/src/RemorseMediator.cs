@@ -3,7 +3,7 @@ public class RemorseMediator : BaseRemorseMediator
     public override void OnRegister()
     {
         // The component is fetched before base registration, which may use it.
-        remorse = GetComponent<Acts.Remorse>();
+        remorse = GetComponent<Dominions.Remorse>();
         base.OnRegister();
         RegisterShield(remorse);
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Ships;
 
 public class Roguelite23EquipmentMediator : Mediator
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Grants Pride only if the ship has a second gun mounted when the item activates.

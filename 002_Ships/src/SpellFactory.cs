@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Souls;
 using UnityEngine;
+using Ships;
 
 public static class SpellFactory
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Weapons;
+using Ships;
 
 public class StarProjectileView : EnemyProjectile
 {

@@ -2,6 +2,7 @@ using System;
 using Settings;
 using UnityEngine;
 using Weapons;
+using Ships;
 
 public class SunWeaponView: Weapon
 {

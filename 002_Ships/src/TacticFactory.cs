@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Acts;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Maps concrete IAct subclasses by class name, so a TacticNames value must match a class name

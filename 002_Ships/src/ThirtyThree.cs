@@ -1,5 +1,6 @@
 using Mgl;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Marker view holding a ship reference; its mediator is added automatically.

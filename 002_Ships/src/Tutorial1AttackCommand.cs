@@ -2,6 +2,7 @@ using System.Collections;
 using static Common;
 using InControl;
 using UnityEngine;
+using Ships;
 
 public class Tutorial1AttackCommand : TutorialCommand
 {

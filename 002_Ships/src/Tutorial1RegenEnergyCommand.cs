@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using strange.extensions.pool.api;
+using Ships;
 
 // Восстановить энергию
 public class Tutorial1RegenEnergyCommand : TutorialCommand

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using InControl;
+using Ships;
 
 // Показать как стрелять
 public class Tutorial1ShootAlterWeaponCommand : TutorialCommand

@@ -1,6 +1,7 @@
 using System.Collections;
 using InControl;
 using UnityEngine;
+using Ships;
 
 //Основной огонь из первого орудия
 public class Tutorial2MainShootFirstWeaponCommand : TutorialCommand

@@ -1,6 +1,7 @@
 using System.Collections;
 using InControl;
 using UnityEngine;
+using Ships;
 
 //Ждем пока выстрелим из основных орудий с любого оружия
 public class Tutorial2WaitFireAllMainWeaponCommand : TutorialCommand

@@ -1,6 +1,7 @@
 using System.Collections;
 using InControl;
 using UnityEngine;
+using Ships;
 
 //Основной огонь из второго орудия
 public class Tutorial2WaitFireMainSecondWeaponCommand : TutorialCommand

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Refills energy and unlocks every gun and movement until the formation list is empty, then locks

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Player may only move and must destroy an enemy by ramming it; incoming damage is capped so the

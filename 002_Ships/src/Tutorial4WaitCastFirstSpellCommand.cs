@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Unlocks attack only until the soul fire action is held, then locks it again.

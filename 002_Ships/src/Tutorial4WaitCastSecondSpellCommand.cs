@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Same as the first-spell step but waits for the second spell and pauses five seconds before

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Allows movement and all guns except the first alternate gun until the formation is empty.

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Waits for the first alternate attack key, which depends on whether power switching is on.

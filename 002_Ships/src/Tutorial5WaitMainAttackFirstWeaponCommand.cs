@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Finishes once the first main attack has been held for needTime seconds in total; pauses between

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Only the second main gun is unlocked; finishes when enemies[0] and enemies[1] share a colour.

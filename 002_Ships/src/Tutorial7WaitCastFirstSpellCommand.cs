@@ -2,6 +2,7 @@ using strange.extensions.command.impl;
 using System.Collections;
 using UnityEngine;
 using InControl;
+using Ships;
 
 /// <summary>
 /// Fills spirit, unlocks movement and attack with all four gun slots blocked, and waits for the

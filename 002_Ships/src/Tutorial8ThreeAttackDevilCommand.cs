@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Ships;
 
 /// <summary>
 /// Waits until the first enemy in the formation has taken three hits, with only the ship and main

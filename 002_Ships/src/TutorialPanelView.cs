@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Ships;
+using Core;
 
 /// <summary>
 /// Builds the tutorial's command queue from the current tutorial data and holds the gun-block flags

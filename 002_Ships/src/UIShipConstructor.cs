@@ -5,6 +5,7 @@ using UnityEngine;
 using RoleSystem;
 using UnityEngine.UI;
 using System.Reflection;
+using Ships;
 
 /// <summary>
 /// Builds the ship's stat screen: base stats from the role system, plus the player's allocated

@@ -1,5 +1,6 @@
 using Settings;
 using Weapons;
+using Ships;
 
 public class WorldWeaponView : Weapon
 {

@@ -1,5 +1,6 @@
 using RoleSystem;
 using UnityEngine;
+using Ships;
 
 namespace Acts
 {

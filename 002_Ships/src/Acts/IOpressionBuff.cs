@@ -1,3 +1,4 @@
+using Ships;
 namespace Acts
 {
 	/// <summary>

@@ -11,12 +11,12 @@ namespace Core
         public override void OnPointerEnter(PointerEventData eventData)
         {
             SetTextInPopup();
-            Constructor.Manager.descriptionView.Show();
+            global::Constructor.Manager.descriptionView.Show();
         }
 
         public override void OnPointerExit(PointerEventData eventData)
         {
-            Constructor.Manager.descriptionView.Hide();
+            global::Constructor.Manager.descriptionView.Hide();
         }
 
         /// <summary>
@@ -25,12 +25,12 @@ namespace Core
         protected override void OnMouseEnter()
         {
             SetTextInPopup();
-            Constructor.Manager.descriptionView.Show();
+            global::Constructor.Manager.descriptionView.Show();
         }
 
         protected override void OnMouseExit()
         {
-            Constructor.Manager.descriptionView.Hide();
+            global::Constructor.Manager.descriptionView.Hide();
         }
 
         protected override void SetTextInPopup()
@@ -39,7 +39,7 @@ namespace Core
             // "text_alter_Laser".
             description = "text_" + name;
             alterDescription = Mgl.I18n.Instance.__Null("text_alter_" + name, new object[0]);
-            Constructor.Manager.descriptionView.SetText(name, description, "", alterDescription);
+            global::Constructor.Manager.descriptionView.SetText(name, description, "", alterDescription);
         }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using RoleSystem;
+using Ships;
 
 namespace Thrones
 {
