@@ -16,8 +16,8 @@ namespace Mgl
 		// 0 "not set" (Common: not, StartMainMenuCommand: None, CombatStartCommand: Null), then the
 		// languages in the settings dropdown's order, since SettingsMediator stores (Locales)(index + 1):
 		// index 0 Russian (CommonSettings: RU, LoadManualCommand: ru, RogueliteEventPanelMediator: ru_ru),
-		// index 1 English (VisualNovelControllerMediator: EN). Russian comes first wherever the code lists
-		// both languages, and it is the settings default.
+		// index 1 English (VisualNovelControllerMediator: EN; TutorialPanelView spells them Ru and En).
+		// Russian comes first wherever the code lists both languages, and it is the settings default.
 		public enum Locales
 		{
 			not = 0,
@@ -26,7 +26,9 @@ namespace Mgl
 			RU = 1,
 			ru = RU,
 			ru_ru = RU,
+			Ru = RU,
 			EN = 2,
+			En = EN,
 		}
 
 		static readonly I18n s_Instance = new I18n();
