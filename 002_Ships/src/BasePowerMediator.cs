@@ -61,7 +61,7 @@ public abstract class BasePowerMediator : MonoBehaviour
     {
         // The first power is the Left slot and the second is the Right slot. The same choice
         // drives IsRight and the collision routing.
-        Power.PowerLocation powerEnum = isFirst ? Power.PowerLocation.Left : Power.PowerLocation.Right;
+        Power.PowerLocation powerEnum = isFirst ? Power.PowerLocation.LeftPower : Power.PowerLocation.RightPower;
         WeaponSetup weaponSetup = manager.constantSetupScriptable.weaponSettings;
        
 

@@ -23,7 +23,7 @@ public class BasePurgatoryMediator : BasePowerMediator
 	protected override void GetAdditionalSettings(WeaponSetup settings)
 	{
 		Combat.Manager.collisionManager.AddListener("EnemyBonus", CloudActionWhenCollideWithEnemyShip,
-			view.IsRight ? PowerLocation.Right : PowerLocation.Left, pr => {});
+			view.IsRight ? PowerLocation.RightPower : PowerLocation.LeftPower, pr => {});
 		view.settings = settings.additionalWeaponSetup.purgatory;
 		
 		// Each mediator adds its own color HUD component. Creating two Purgatory mediators adds

@@ -27,8 +27,8 @@ public class BaseTitheMediator : BasePowerMediator
         // Cloud hits arrive through the "EnemyBonus" channel for this side's location.
         Combat.Manager.collisionManager.AddListener("EnemyBonus", CloudActionWhenCollideWithEnemyShip,
             view.IsRight
-                ? Weapons.Power.PowerLocation.Right
-                : Weapons.Power.PowerLocation.Left, pr => { }
+                ? Weapons.Power.PowerLocation.RightPower
+                : Weapons.Power.PowerLocation.LeftPower, pr => { }
         );
 
         // Empty handlers keep the later alterEX() calls from being invoked on null.

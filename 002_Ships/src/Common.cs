@@ -69,6 +69,10 @@ public class Common : MonoBehaviour
 	public static LoadRogueliteSceneSignal LoadRogueliteSceneSignal { get { return instance.loadRougeliteSceneSignal; } }
 
     public static Signal<int, int> UpdateExpSignal { get { return instance.updateExpSignal; } }
+    /// <summary>
+    /// Set when a battle is won.
+    /// </summary>
+    public static bool HitAim { get; set; }
 
     // сигналы
     private Signal<AchievementsDoneVO> doneAchievementSignal = new Signal<AchievementsDoneVO>();

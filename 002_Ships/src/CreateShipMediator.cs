@@ -267,17 +267,17 @@ public class CreateShipMediator : MonoBehaviour
 
 
     /// <summary>
-    /// FighterNames.All and ShieldNames.All mean no sprite is loaded for that slot.
+    /// FighterNames.Null and ShieldNames.Null mean no sprite is loaded for that slot.
     /// </summary>
     private void AddSprites(Ship reference, ShipData data)
     {
         GameObject shipSprite = null;
-        if (data.fighter != FighterNames.All)
+        if (data.fighter != FighterNames.Null)
         {
             shipSprite = Instantiate(Resources.Load<GameObject>("Ships/Ships/" + data.fighter), reference.transform);
             reference.animFighter = shipSprite.GetComponent<Animator>();
         }
-        if (data.shield != ShieldNames.All)
+        if (data.shield != ShieldNames.Null)
         {
             var shield = Instantiate(Resources.Load("Ships/Dominions/" + data.shield), reference.transform) as GameObject;
             // A Sermon shield snaps to the fighter sprite's ShieldPosition child when that child
@@ -291,7 +291,7 @@ public class CreateShipMediator : MonoBehaviour
                 }
             }
         }
-        if (data.secondShield != ShieldNames.All)
+        if (data.secondShield != ShieldNames.Null)
         {
             var shield = Instantiate(Resources.Load("Ships/Dominions/" + data.secondShield), reference.transform) as GameObject;
             if (data.secondShield == ShieldNames.Sermon && shipSprite != null && shield != null)

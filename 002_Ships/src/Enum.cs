@@ -100,7 +100,8 @@ public enum Screens
     Constructor,
     Controls,
     Novel,
-    Gallery
+    Gallery,
+    FastTactic
 }
 /// <summary>
 /// Названия сигналов от хронометражного файла
@@ -115,5 +116,15 @@ public enum SignalNames
     LeftMovingSignal,
     SpecialMovingSignalOne,
     SpecialMovingSignalTwo,
-    MouseMovement
+    MouseMovement,
+    MainFireLeftPower,
+    MainFireRightPower,
+    AlterFireLeftPower,
+    AlterFireRightPower,
+    Space,
+    Escape,
+    F,
+    TripleSpeedSignal,
+    SoulFire,
+    SecondSoulFire
 }

@@ -15,7 +15,7 @@ public class Roguelite10EquipmentMediator : Mediator
     private void OnActivate()
     {
         // Adds 4 Acumen (5 - 1), and only when the current combat has weather.
-        if (Common.manager.SaveManager.LoadCurrentCombatData().weatherConditions != WeatherConditions.None)
+        if (Common.manager.SaveManager.LoadCurrentCombatData().weatherConditions != WeatherConditions.Null)
         {
             GetComponent<RoleSystemInstance>().ShipStats[RoleSystemInstance.PrimaryStats.Acumen.ToString()].AddChangerOnTop(new StatChanger(5 - 1, false));
         }

@@ -29,7 +29,7 @@ public class RogueliteWaveInfoPanelView : View<RogueliteWaveInfoPanelMediator>
 	{
 		this.waveName.text = waveName;
 		this.expCount.text = expCount.ToString ();
-		if (weatherConditions == WeatherConditions.None)
+		if (weatherConditions == WeatherConditions.Null)
 		{
 			weatherConditionsPanel.SetActive (false);
 		}	

@@ -12,5 +12,6 @@ public enum SceneGroups
     Splash,
     Roguelite,
     Constructor,
-    Tutorial
+    Tutorial,
+    Toolkit
 }

@@ -265,31 +265,31 @@ public class UIShipConstructor : MonoBehaviour, IUIShipConstructor
     /// </summary>
     KeyValuePair<string, object> GetChangedStat(ShipData data)
     {
-        if (data.shield != ShieldNames.Empty)
+        if (data.shield != ShieldNames.Null)
             return new KeyValuePair<string, object>("shield", data.shield);
 
-        if (data.fighter != FighterNames.Empty)
+        if (data.fighter != FighterNames.Null)
             return new KeyValuePair<string, object>("fighter", data.fighter);
 
-        if (data.firstGun != GunNames.Empty)
+        if (data.firstGun != GunNames.Null)
             return new KeyValuePair<string, object>("firstGun", data.firstGun);
 
-        if (data.secondGun != GunNames.Empty)
+        if (data.secondGun != GunNames.Null)
             return new KeyValuePair<string, object>("secondGun", data.secondGun);
 
-        if (data.tactic != TacticNames.Empty)
+        if (data.tactic != TacticNames.Null)
             return new KeyValuePair<string, object>("tactic", data.tactic);
 
-        if (data.spell != SpellNames.Empty)
+        if (data.spell != SpellNames.Null)
             return new KeyValuePair<string, object>("spell", data.spell);
 
-        if (data.secondSpell != SpellNames.Empty)
+        if (data.secondSpell != SpellNames.Null)
             return new KeyValuePair<string, object>("secondSpell", data.secondSpell);
 
-        if (data.secondTactic != TacticNames.Empty)
+        if (data.secondTactic != TacticNames.Null)
             return new KeyValuePair<string, object>("secondTactic", data.secondTactic);
 
-        if (data.secondShield != ShieldNames.Empty)
+        if (data.secondShield != ShieldNames.Null)
             return new KeyValuePair<string, object>("secondShield", data.secondShield);
 
         return new KeyValuePair<string, object>("", null);
@@ -623,7 +623,7 @@ public class UIShipConstructor : MonoBehaviour, IUIShipConstructor
                     case RogueliteEquipmentName.TwentySeven:
                         // Reads the saved ship data rather than the current data, so an unsaved
                         // second gun does not count.
-                        if (Common.manager.SaveManager.LoadCurrentShipsData().secondGun != GunNames.Empty)
+                        if (Common.manager.SaveManager.LoadCurrentShipsData().secondGun != GunNames.Null)
                         {
                             AddStat(fighterName, RoleSystemInstance.PrimaryStats.Pride.ToString(), 2);
                         }

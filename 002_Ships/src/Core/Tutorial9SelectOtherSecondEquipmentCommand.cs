@@ -27,7 +27,7 @@ namespace Core
             string secondButton = "";
             // Only the first non-None slot in the order gun, spell, tactic, shield is read,
             // matching SecondEquipment so the two strings compare like with like.
-            if (nowShip.secondGun != GunNames.None)
+            if (nowShip.secondGun != GunNames.Null)
             {
                 foreach (var item in Manager.firstGun.AllPowers)
                 {
@@ -35,7 +35,7 @@ namespace Core
                         secondButton = item.power.ToString();
                 }
             }
-            else if (nowShip.secondSpell != SpellNames.None)
+            else if (nowShip.secondSpell != SpellNames.Null)
             {
                 foreach (var item in Manager.spells.AllSouls)
                 {
@@ -43,7 +43,7 @@ namespace Core
                         secondButton = item.soul.ToString();
                 }
             }
-            else if (nowShip.secondTactic != TacticNames.None)
+            else if (nowShip.secondTactic != TacticNames.Null)
             {
                 foreach (var item in Manager.tactics.AllActs)
                 {
@@ -51,7 +51,7 @@ namespace Core
                         secondButton = item.act.ToString();
                 }
             }
-            else if (nowShip.secondShield != ShieldNames.None)
+            else if (nowShip.secondShield != ShieldNames.Null)
             {
                 foreach (var item in Manager.shields.AllDominions)
                 {
@@ -72,7 +72,7 @@ namespace Core
         {
             string secondEquipment = "";
             var nowShip = Common.manager.SaveManager.LoadCurrentShipsData();
-            if (nowShip.secondGun != GunNames.None)
+            if (nowShip.secondGun != GunNames.Null)
             {
                 foreach (var item in Manager.firstGun.AllPowers)
                 {
@@ -83,7 +83,7 @@ namespace Core
                     }
                 }
             }
-            else if (nowShip.secondSpell != SpellNames.None)
+            else if (nowShip.secondSpell != SpellNames.Null)
             {
                 foreach (var item in Manager.spells.AllSouls)
                 {
@@ -94,7 +94,7 @@ namespace Core
                     }
                 }
             }
-            else if (nowShip.secondTactic != TacticNames.None)
+            else if (nowShip.secondTactic != TacticNames.Null)
             {
                 foreach (var item in Manager.tactics.AllActs)
                 {
@@ -105,7 +105,7 @@ namespace Core
                     }
                 }
             }
-            else if (nowShip.secondShield != ShieldNames.None)
+            else if (nowShip.secondShield != ShieldNames.Null)
             {
                 foreach (var item in Manager.shields.AllDominions)
                 {

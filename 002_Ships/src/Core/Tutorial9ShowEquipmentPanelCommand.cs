@@ -24,7 +24,7 @@ namespace Core
             var nowShip = Common.manager.SaveManager.LoadCurrentShipsData();
             // Stays null when no fighter is fitted; then only the panel backlight is shown.
             Transform secondButton = null;
-            if (nowShip.fighter != FighterNames.None)
+            if (nowShip.fighter != FighterNames.Null)
             {
                 foreach (var item in Manager.fighters.AllThrones)
                 {

@@ -70,7 +70,7 @@ namespace Weapons
             // "MainLeft".
             var location = bullet.name.Contains("Main") ? "Main" : 
                 (bullet.name.Contains("Alter") ? "Alter" : "Bonus");
-            var powerLocation = bullet.isRight ? Power.PowerLocation.Right : Power.PowerLocation.Left;
+            var powerLocation = bullet.isRight ? Power.PowerLocation.RightPower : Power.PowerLocation.LeftPower;
 
             location += powerLocation;
 
