@@ -1,20 +1,7 @@
-// Stand-in for the UI text element (UnityEngine.UI.Text and its bases Graphic and
-// EventSystems.UIBehaviour): it keeps the text and colour that the code sets; nothing is drawn.
-namespace UnityEngine.EventSystems
-{
-	public abstract class UIBehaviour : MonoBehaviour
-	{
-	}
-}
-
+// Stand-in for UnityEngine.UI.Text: it keeps the text that the code sets; nothing is drawn.
 namespace UnityEngine.UI
 {
-	public abstract class Graphic : EventSystems.UIBehaviour
-	{
-		public virtual Color color { get; set; } = Color.white;
-	}
-
-	public class Text : Graphic
+	public class Text : MaskableGraphic
 	{
 		[SerializeField]
 		protected string m_Text = "";
