@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: components reach their
-// GameObject and its other components; a Behaviour's enabled flag sends OnEnable/OnDisable.
+// GameObject and its other components; a Behaviour's enabled flag sends OnEnable/OnDisable; a
+// MonoBehaviour starts and stops coroutines (run by Engine, see Coroutines.cs).
 using System;
+using System.Collections;
 
 namespace UnityEngine
 {
@@ -37,8 +39,9 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool m_Enabled = true;
+		internal bool m_Enabled = true;
 		internal bool m_Awoken;
+		internal bool m_AwakePending;
 
 		public bool enabled
 		{
@@ -59,12 +62,18 @@ namespace UnityEngine
 
 		public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
 
-		/// <summary>Awake the first time the object is active, then OnEnable while enabled.</summary>
+		/// <summary>Awake the first time the object is active, then OnEnable while enabled; nothing while its
+		/// scene, prefab or copy is still being made (Engine's deferred awakening).</summary>
 		internal void Activate()
 		{
+			if (m_AwakePending)
+				return;
 			if (!m_Awoken)
 			{
 				m_Awoken = true;
+				MonoBehaviour script = this as MonoBehaviour;
+				if (script != null)
+					Engine.Awoken(script);
 				Engine.SendMessage(this, "Awake");
 			}
 			if (m_Enabled && !m_Destroyed && gameObject.activeInHierarchy)
@@ -74,6 +83,32 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		internal bool m_Started;
+
 		public static void print(object message) { Debug.Log(message); }
+
+		/// <summary>Runs the routine at once to its first yield; the frame loop resumes it. Null on an inactive object, as in Unity.</summary>
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			if (routine == null)
+				throw new ArgumentNullException("routine");
+			if (m_Destroyed || !gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			return Engine.StartCoroutine(this, routine);
+		}
+
+		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(this, routine); }
+
+		/// <summary>Stops the coroutine started with that very enumerator; a new one from the same method matches nothing.</summary>
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
+
+		/// <summary>In Unity this stops only coroutines started by method name, which the code never does (there is
+		/// no StartCoroutine(string) here), so it stops nothing.</summary>
+		public void StopCoroutine(string methodName) { }
+
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 }

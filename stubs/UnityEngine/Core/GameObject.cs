@@ -1,16 +1,17 @@
 // Stand-in for UnityEngine.GameObject: a named object holding components, with Unity's activation
-// rules (Awake once the object is first active, OnEnable/OnDisable as it turns on and off) and
-// [RequireComponent] honoured by AddComponent.
+// rules (Awake once the object is first active, OnEnable/OnDisable as it turns on and off, coroutines
+// stopped when it turns off), [RequireComponent] honoured by AddComponent, and the scene it is in.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool m_DontDestroyOnLoad;
+		internal int m_Scene;
 		bool m_ActiveSelf = true;
 		bool m_WasActive;
 		Transform m_Transform;
@@ -22,6 +23,7 @@ namespace UnityEngine
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
+			m_Scene = Engine.CreationScene;
 			Engine.gameObjects.Add(this);
 			m_WasActive = true;
 			m_Transform = (Transform)AddComponent(typeof(Transform));
@@ -37,7 +39,19 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
+		/// <summary>The scene of its root object (invalid for a prefab template).</summary>
+		public Scene scene { get { return new Scene(m_Transform.root.gameObject.m_Scene); } }
+
+		internal bool IsTemplate { get { return m_Transform.root.gameObject.m_Scene == SceneManager.TemplateHandle; } }
+
 		public bool activeSelf { get { return m_ActiveSelf; } }
+
+		[Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
+		public bool active
+		{
+			get { return activeInHierarchy; }
+			set { SetActive(value); }
+		}
 
 		public bool activeInHierarchy
 		{
@@ -72,8 +86,13 @@ namespace UnityEngine
 						continue;
 					if (now)
 						b.Activate();
-					else if (b.m_Awoken && b.enabled)
-						Engine.SendMessage(b, "OnDisable");
+					else
+					{
+						if (b.m_Awoken && b.enabled)
+							Engine.SendMessage(b, "OnDisable");
+						if (b is MonoBehaviour)
+							Engine.StopCoroutines((MonoBehaviour)b);
+					}
 				}
 			}
 			foreach (Transform child in m_Transform.children.ToArray())
@@ -96,6 +115,7 @@ namespace UnityEngine
 			Component component = (Component)Activator.CreateInstance(componentType, true);
 			component.m_GameObject = this;
 			components.Add(component);
+			Engine.ComponentCreated(component);
 			Behaviour behaviour = component as Behaviour;
 			if (behaviour != null && activeInHierarchy)
 				behaviour.Activate();
@@ -125,6 +145,8 @@ namespace UnityEngine
 					Engine.SendMessage(b, "OnDisable");
 				Engine.SendMessage(b, "OnDestroy");
 			}
+			if (component is MonoBehaviour)
+				Engine.StopCoroutines((MonoBehaviour)component);
 			components.Remove(component);
 			component.m_Destroyed = true;
 		}
@@ -143,6 +165,8 @@ namespace UnityEngine
 						Engine.SendMessage(b, "OnDisable");
 					Engine.SendMessage(b, "OnDestroy");
 				}
+				if (c is MonoBehaviour)
+					Engine.StopCoroutines((MonoBehaviour)c);
 				c.m_Destroyed = true;
 			}
 			m_Transform.SetParent(null, false);
@@ -209,13 +233,13 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		/// <summary>An active object by name, or by a path from a root such as "Canvas/Panel".</summary>
+		/// <summary>An active object in a loaded scene by name, or by a path from a root such as "Canvas/Panel".</summary>
 		public static GameObject Find(string name)
 		{
 			string path = name.TrimStart('/');
 			foreach (GameObject go in Engine.gameObjects.ToArray())
 			{
-				if (!go.activeInHierarchy)
+				if (!go.activeInHierarchy || go.IsTemplate)
 					continue;
 				if (path.Contains("/"))
 				{

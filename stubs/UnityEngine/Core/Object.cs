@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Object: Unity's null semantics (a destroyed object compares equal to null
-// and converts to false), instance ids, Destroy at the end of the frame, and object lookup.
+// and converts to false), instance ids, Destroy at the end of the frame, and object lookup in the loaded
+// scenes (Instantiate is in Instantiate.cs).
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +19,7 @@ namespace UnityEngine
 		HideAndDontSave = 61
 	}
 
-	public class Object
+	public partial class Object
 	{
 		static int s_NextInstanceID;
 
@@ -82,14 +83,21 @@ namespace UnityEngine
 			Engine.DestroyNow(obj);
 		}
 
+		/// <summary>Moves a root object (or a component's root object) to the scene "DontDestroyOnLoad", which scene loads leave alone.</summary>
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
 			Component c = target as Component;
 			if (c != null)
 				go = c.gameObject;
-			if (go != null)
-				go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+			if (go == null || go.IsTemplate)
+				return;
+			if (go.transform.parent != null)
+			{
+				Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+				return;
+			}
+			go.m_Scene = SceneManagement.SceneManager.DontDestroyOnLoadHandle;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object

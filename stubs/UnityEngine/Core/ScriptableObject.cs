@@ -12,11 +12,22 @@ namespace UnityEngine
 
 		public static ScriptableObject CreateInstance(Type type)
 		{
-			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-			Engine.scriptableObjects.Add(so);
-			Engine.SendMessage(so, "Awake");
-			Engine.SendMessage(so, "OnEnable");
+			ScriptableObject so = CreateBare(type);
+			so.Enable();
 			return so;
+		}
+
+		/// <summary>An instance that has had no message yet (a loaded asset or a copy gets its data first).</summary>
+		internal static ScriptableObject CreateBare(Type type)
+		{
+			return (ScriptableObject)Activator.CreateInstance(type, true);
+		}
+
+		internal void Enable()
+		{
+			Engine.scriptableObjects.Add(this);
+			Engine.SendMessage(this, "Awake");
+			Engine.SendMessage(this, "OnEnable");
 		}
 	}
 }

@@ -56,6 +56,9 @@ namespace UnityEngine
 			Vector3 worldPosition = position;
 			Quaternion worldRotation = rotation;
 			Vector3 worldScale = lossyScale;
+			// A child taken out to the top stays in its old root's scene.
+			if (newParent == null && m_Parent != null)
+				gameObject.m_Scene = root.gameObject.m_Scene;
 			if (m_Parent != null)
 				m_Parent.children.Remove(this);
 			m_Parent = newParent;
@@ -173,6 +176,44 @@ namespace UnityEngine
 			Vector3 p = m_Parent == null ? worldPoint : m_Parent.InverseTransformPoint(worldPoint);
 			p = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
 			return new Vector3(Divide(p.x, m_LocalScale.x), Divide(p.y, m_LocalScale.y), Divide(p.z, m_LocalScale.z));
+		}
+
+		/// <summary>Turns forward toward the point, keeping up as close to the world's up as it can.</summary>
+		public void LookAt(Vector3 worldPosition)
+		{
+			Vector3 f = worldPosition - position;
+			if (f.sqrMagnitude < 1e-12f)
+				return;
+			f = f.normalized;
+			Vector3 r = Vector3.Cross(Vector3.up, f);
+			if (r.sqrMagnitude < 1e-12f)
+				r = Vector3.Cross(Vector3.forward, f);
+			r = r.normalized;
+			Vector3 u = Vector3.Cross(f, r);
+			// The rotation whose columns are right, up and forward, as a quaternion.
+			float trace = r.x + u.y + f.z;
+			Quaternion q;
+			if (trace > 0f)
+			{
+				float s = (float)System.Math.Sqrt(trace + 1f) * 2f;
+				q = new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
+			}
+			else if (r.x > u.y && r.x > f.z)
+			{
+				float s = (float)System.Math.Sqrt(1f + r.x - u.y - f.z) * 2f;
+				q = new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
+			}
+			else if (u.y > f.z)
+			{
+				float s = (float)System.Math.Sqrt(1f + u.y - r.x - f.z) * 2f;
+				q = new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
+			}
+			else
+			{
+				float s = (float)System.Math.Sqrt(1f + f.z - r.x - u.y) * 2f;
+				q = new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, 0.25f * s, (r.y - u.x) / s);
+			}
+			rotation = q;
 		}
 
 		public void Translate(Vector3 translation) { position = position + rotation * translation; }

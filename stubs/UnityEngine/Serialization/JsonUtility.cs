@@ -2,7 +2,8 @@
 // instance fields (not [NonSerialized], static or readonly), base class fields first; primitives,
 // strings, enums as numbers, arrays and List<T>, [Serializable] classes and structs. Dictionaries
 // and properties are skipped. A UnityEngine.Object field is written as {"instanceID":n}; when read,
-// a string names the asset to take from Resources (how the shipped data refers to other assets).
+// a string names the asset to take from Resources (how the shipped data refers to other assets), or,
+// in an object tree that Engine.LoadTree reads, "#path" names an object of that tree (see TreeLoader.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,17 +57,18 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(ValueType); t = t.BaseType)
 				chain.Insert(0, t);
 			foreach (Type t in chain)
-			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
-						continue;
-					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
-						continue;
-					if (IsSerializable(f.FieldType))
+					if (IsSerialized(f))
 						yield return f;
-				}
-			}
+		}
+
+		internal static bool IsSerialized(FieldInfo f)
+		{
+			if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
+				return false;
+			if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
+				return false;
+			return IsSerializable(f.FieldType);
 		}
 
 		static bool IsSerializable(Type t)
@@ -200,6 +202,49 @@ namespace UnityEngine
 
 		// ---- reading ----
 
+		[ThreadStatic]
+		static GameObject s_TreeRoot;
+
+		/// <summary>Fills a component of an object tree: its serialized fields, and for keys naming no field, a public
+		/// settable property (engine components keep their state in properties); "#path" strings name objects of the tree.</summary>
+		internal static void FillTreeComponent(Component target, Dictionary<string, object> data, GameObject treeRoot)
+		{
+			GameObject previous = s_TreeRoot;
+			s_TreeRoot = treeRoot;
+			try
+			{
+				Fill(target, data);
+				HashSet<string> fields = new HashSet<string>();
+				foreach (FieldInfo f in SerializedFields(target.GetType()))
+					fields.Add(f.Name);
+				foreach (KeyValuePair<string, object> entry in data)
+				{
+					if (fields.Contains(entry.Key))
+						continue;
+					PropertyInfo p = SettableProperty(target.GetType(), entry.Key);
+					if (p == null)
+						Debug.LogWarning(target.GetType().Name + " has no serialized field or settable property '" + entry.Key + "'.");
+					else
+						p.SetValue(target, Convert(entry.Value, p.PropertyType, p.CanRead ? p.GetValue(target, null) : null), null);
+				}
+			}
+			finally
+			{
+				s_TreeRoot = previous;
+			}
+		}
+
+		static PropertyInfo SettableProperty(Type type, string name)
+		{
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0)
+					return p;
+			}
+			return null;
+		}
+
 		static void Fill(object target, Dictionary<string, object> data)
 		{
 			foreach (FieldInfo f in SerializedFields(target.GetType()))
@@ -215,7 +260,16 @@ namespace UnityEngine
 			if (type == typeof(string))
 				return raw as string ?? (raw == null ? null : raw.ToString());
 			if (typeof(Object).IsAssignableFrom(type))
-				return raw is string ? Resources.Load((string)raw, type) : existing;
+			{
+				string path = raw as string;
+				if (path == null)
+					return existing;
+				if (path.Length == 0)
+					return null;
+				if (path[0] == '#' && s_TreeRoot != null)
+					return Engine.FindInTree(s_TreeRoot, path.Substring(1), type);
+				return Resources.Load(path, type);
+			}
 			if (type.IsEnum)
 				return Enum.ToObject(type, long.Parse(NumberText(raw), CultureInfo.InvariantCulture));
 			if (type == typeof(bool))
