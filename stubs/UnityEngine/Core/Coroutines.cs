@@ -1,6 +1,5 @@
 // Stand-in for Unity's coroutines: Coroutine, the yield instructions (WaitForSeconds on game time,
-// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile and their base
-// CustomYieldInstruction) and the scheduler the frame loop runs. A coroutine runs at once to its first
+// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile) and the scheduler the frame loop runs. A coroutine runs at once to its first
 // yield; null, WaitForSeconds and a pending AsyncOperation resume it in a later frame after Update; a
 // Coroutine or IEnumerator yielded makes it wait for that one, and it resumes as soon as that ends.
 using System;
@@ -50,14 +49,6 @@ namespace UnityEngine
 	}
 
 	/// <summary>A yield that keeps the coroutine waiting while keepWaiting is true, checked once a frame.</summary>
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-
 	/// <summary>Waits on unscaled time (the frames' real time), which timeScale does not slow.</summary>
 	public class WaitForSecondsRealtime : CustomYieldInstruction
 	{

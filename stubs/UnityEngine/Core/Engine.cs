@@ -35,15 +35,16 @@ namespace UnityEngine
 		public static void RunFrame()
 		{
 			Time.BeginFrame(frameTime);
-			// INPUT HOOK: the Input stand-in's per-frame update (key down/up edges, mouse, axes) is called here, once per frame.
+			Input.NextFrame();
 			SceneManager.ProcessOperations();
 			RunStarts();
 			while (Time.NextFixedStep())
 			{
 				SendToStarted("FixedUpdate");
-				// PHYSICS HOOK: the physics step is called here, once per fixed step (moves bodies, sends OnTrigger*/OnCollision* messages).
+				Physics2D.Simulate(Time.fixedDeltaTime);
 				ResumeCoroutines(Wait.FixedUpdate);
 			}
+			Physics2D.UpdateMouseMessages(Input.mousePosition, Input.GetMouseButtonDown(0), Input.GetMouseButtonUp(0));
 			SendToStarted("Update");
 			ResumeCoroutines(Wait.Frame);
 			ResumeCoroutines(Wait.EndOfFrame);
