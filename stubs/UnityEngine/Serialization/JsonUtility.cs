@@ -268,6 +268,8 @@ namespace UnityEngine
 					return null;
 				if (path[0] == '#' && s_TreeRoot != null)
 					return Engine.FindInTree(s_TreeRoot, path.Substring(1), type);
+				if (path[0] == '@')
+					return Engine.FindFromRoot(path.Substring(1), type);
 				return Resources.Load(path, type);
 			}
 			if (type.IsEnum)

@@ -17,7 +17,8 @@
 // A Transform (or RectTransform) entry sets the object's own transform; an entry of a type that
 // [RequireComponent] already added fills that component. In field data, a string for a
 // UnityEngine.Object field is "#path/in/tree" (the object at that path from the tree's root, "#"
-// alone being the root; for a component field, its component of the field's type) or any other
+// alone being the root; for a component field, its component of the field's type), "@Root/path"
+// (the same from a root object built before, e.g. by an earlier file of a scene) or any other
 // string, an asset path for Resources.Load. Objects are all made first, then data is filled, so
 // references may point forward.
 using System;
@@ -129,6 +130,19 @@ namespace UnityEngine
 			if (type.IsAssignableFrom(typeof(GameObject)))
 				return found.gameObject;
 			return typeof(Component).IsAssignableFrom(type) ? found.GetComponent(type) : null;
+		}
+
+		/// <summary>"@Root/path": from the last live root object of that name.</summary>
+		internal static Object FindFromRoot(string path, Type type)
+		{
+			string rootName = path.Split('/')[0];
+			GameObject root = gameObjects.FindLast(go => go && go.transform.parent == null && go.name == rootName);
+			if (root == null)
+			{
+				Debug.LogWarning("No root object '" + rootName + "' for '@" + path + "'.");
+				return null;
+			}
+			return FindInTree(root, path.Substring(rootName.Length), type);
 		}
 
 		/// <summary>A type by full name over the loaded assemblies, else by short name.</summary>
