@@ -46,8 +46,8 @@ public class BaseAnathemaMediator : BaseDominionMediator
 
 
         // Both changers go on top of the existing stat changers, with calculation type 1.
-        anathema.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(anathema.settings.anathema.resistanceToDamage, calculationType: 1));
-        anathema.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Structure.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(anathema.settings.anathema.additionalStructure, calculationType: 1));
+        anathema.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(anathema.settings.anathema.resistanceToDamage, count: 1));
+        anathema.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Structure.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(anathema.settings.anathema.additionalStructure, count: 1));
     }
 
     protected override void OnReuse()

@@ -30,7 +30,7 @@ public class BaseAndTheyShallBowMediator : BaseActMediator, IFIreModifier
 		Common.manager.SFXManager.PlaySound(actSFX.GetEffect());
 
         andTheyShallBow.ActTime = Common.manager.constantSetupScriptable.actsSettings.andTheyShallBow;
-        new Effect(Combat.Manager._settings.effectManager.manager.GetEffectByName("AndTheyShallBow_Splash", EffectManager.EffectHolder.Enemy)).StartEffect();
+        new Effect(Combat.Manager._settings.effectManager.manager.GetEffectByName("AndTheyShallBow_Splash", EffectManager.EffectHolder.Enemy)).StartEffect(Vector3.zero);
         andTheyShallBow.effectPrefab = Combat.Manager._settings.effectManager.manager.GetEffectByName("AndTheyShallBow_Debuff", EffectManager.EffectHolder.Enemy);
         Combat.WinSignal.AddListener(Achievement);
         // Multiplying speed by 0 halts enemy movement; the same changer instance must be passed

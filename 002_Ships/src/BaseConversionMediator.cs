@@ -35,7 +35,7 @@ public class BaseConversionMediator : BaseDominionMediator
         // event.
         conversion.shieldColor = conversion.colorHUD.GetCurrentColor();
 
-        conversion.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(conversion.settings.conversion.resistanceToDamage, calculationType: 1));
+        conversion.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(conversion.settings.conversion.resistanceToDamage, count: 1));
 
         // Unsubscribed in OnRemove, so the HUD does not keep calling into a removed mediator.
         conversion.colorHUD.changeColorAction += ChangeColor;

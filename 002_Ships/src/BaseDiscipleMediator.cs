@@ -89,7 +89,7 @@ public class BaseDiscipleMediator : BaseSoulMediator
     {
         var effectInstance = new PermanentEffect(view.effect);
 
-        var effect = effectInstance.StartEffect(transform.position);
+        var effect = effectInstance.StartEffect(transform.position, null);
 
         var effectTransform = effect.transform;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using static Combat;
-using static Ships.EffectManager;
+using EffectHolder = Ships.EffectManager.EffectHolder;
 using UnityEngine;
 using Weapons;
 

@@ -29,7 +29,7 @@ public class BaseGraceMediator : BaseDominionMediator
         // signals read it.
         Combat.Manager.damageManager.playerTakenDamageSignal.AddListenerTop(ResetDamage);
         Combat.Manager.damageManager.playerTakenSpecialDamageSignal.AddListenerTop(ResetDamage);
-        grace.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(grace.settings.grace.resistanceToDamage, calculationType: 1));
+        grace.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(grace.settings.grace.resistanceToDamage, count: 1));
     }
 
     private void ResetDamage(TakeDamageVO takeDamageVO)

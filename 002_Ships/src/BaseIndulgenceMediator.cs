@@ -45,7 +45,7 @@ public class BaseIndulgenceMediator : BaseDominionMediator
                 indulgence.ImmuneEffect = indulgence.transform.Find("ImmuneEffect").gameObject;
             }
         }
-        indulgence.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(indulgence.settings.indulgence.resistanceToDamage, calculationType: 1));
+        indulgence.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(indulgence.settings.indulgence.resistanceToDamage, count: 1));
 
         StartCoroutine(Immune());
     }

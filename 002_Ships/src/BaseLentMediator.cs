@@ -29,12 +29,12 @@ public class BaseLentMediator : BaseDominionMediator
             }
         }
 
-        lent.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(lent.settings.lent.resistanceToDamage, calculationType: 1));
-        lent.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Energy.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(lent.settings.lent.additionalEnergy, calculationType: 1));
+        lent.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(lent.settings.lent.resistanceToDamage, count: 1));
+        lent.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Energy.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(lent.settings.lent.additionalEnergy, count: 1));
         // Two structure changers: the first passes -1 with the flag set, the second passes 1, both
         // with calculation type 1.
         lent.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Structure.ToString()].AddChanger(new RoleSystem.StatChanger(-1, true, 1));
-        lent.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Structure.ToString()].AddChanger(new RoleSystem.StatChanger(1, calculationType: 1));
+        lent.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Structure.ToString()].AddChanger(new RoleSystem.StatChanger(1, count: 1));
     }
     protected override void OnReuse()
     {

@@ -17,7 +17,7 @@ public class BaseLiturgyMediator : BaseDominionMediator
         // The colour and the damage hook are set after a 0.5 s real-time delay, so they are not
         // active at first.
         StartCoroutine(WaitInitLiturgyShield());
-        liturgy.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(liturgy.settings.liturgy.resistanceToDamage, calculationType: 1));
+        liturgy.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(liturgy.settings.liturgy.resistanceToDamage, count: 1));
     }
 
     private IEnumerator WaitInitLiturgyShield()

@@ -2,7 +2,7 @@ using System.Collections;
 using static Combat;
 using Ships;
 using UnityEngine;
-using static Ships.EffectManager;
+using EffectHolder = Ships.EffectManager.EffectHolder;
 using Weapons;
 
 /// <summary>

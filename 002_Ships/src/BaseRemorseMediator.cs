@@ -39,7 +39,7 @@ public class BaseRemorseMediator : BaseDominionMediator
         // This adds a parameterless handler directly to the view's signal, separate from the
         // base's object-typed listener.
         remorse.ShieldActionSignal.AddListener(OnShieldAction);
-        remorse.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(remorse.settings.remorse.resistanceToDamage, calculationType: 1));
+        remorse.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(remorse.settings.remorse.resistanceToDamage, count: 1));
     }
 
     protected override void OnReuse()

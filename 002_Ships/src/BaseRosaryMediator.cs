@@ -118,7 +118,7 @@ public class BaseRosaryMediator : BaseDominionMediator
         // are the ring colours.
         for (int i = 0; i < 4; i++)
         {
-            string key = view.settings.rosary.projectile;
+            var key = view.settings.rosary.projectile;
             var vo = new PoolProjectileVo(key, transform, 1);
             Combat.CreateProjectileSignal.Dispatch(vo);
 

@@ -48,7 +48,7 @@ public abstract class BaseSoulMediator : MonoBehaviour
 		view.ship = view.GetComponent<Ship>();
 
 		// Cooldown stat floors at 0; Countdown substitutes 0.25 s for a zero value.
-		view.countdownTime = new Stat(RoleSystemInstance.CalculatedStats.CountdownTime.ToString(), 0, float.MaxValue);
+		view.countdownTime = new Stat("CountdownTime", 0, float.MaxValue);
         FewAdditionalPointsTo fewAdditionalPointsTo = ShipUtilities.GetAdditionalPointsInfo<FewAdditionalPointsTo>(Common.manager.constantSetupScriptable.roleSystemSettings.spellsAdditionalConstants, view.GetType().Name);
        ShipUtilities.SetRoleSystemModifiers(fewAdditionalPointsTo.GetType().GetFields(),
          fewAdditionalPointsTo, view.roleSystem);
@@ -62,7 +62,7 @@ public abstract class BaseSoulMediator : MonoBehaviour
 		// Spell settings run before soulDamage is built, since baseSoulDamage may read them.
 		AdditionalSettings(settings);
 
-		view.soulDamage = new Stat(RoleSystemInstance.CalculatedStats.SoulDamage.ToString(), baseSoulDamage, float.MaxValue);
+		view.soulDamage = new Stat("SoulDamage", baseSoulDamage, float.MaxValue);
 
 		view.countdownTime.AddChangerOnTop(new StatChanger(settings.soulCountdown, false));
 

@@ -1,5 +1,6 @@
 using System;
 using Acts;
+using Ships;
 using UnityEngine;
 
 [RequireComponent(typeof(RightHandOfHeavenMediator))]

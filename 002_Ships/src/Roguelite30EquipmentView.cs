@@ -14,7 +14,7 @@ public class Roguelite30EquipmentView : MonoBehaviour
         var counter = 0;
         var prefab = Roguelite.Manager.controller.equipmentButtonPrefab;
         var content = Roguelite.Manager.controller.equipmentButtonsContent;
-        var poolEnemyVO = new PoolObjectVO(prefab, new Vector3(), Quaternion.identity, content, poolCount: 5);
+        var poolEnemyVO = new PoolObjectVO(prefab, new Vector3(), Quaternion.identity, content, count: 5);
         // Prepares a pool of 5 buttons. The same VO is reused, and each reuse fills newGameObject.
         Common.CreateObjectInPoolSignal.Dispatch(poolEnemyVO);
         foreach (var equipName in list)

@@ -68,6 +68,6 @@ public class Tutorial3SpawnEnemyBlueCommand : TutorialCommand
                 color,
                 (Enemy enemy) => { });
 
-        CreateEnemySignal.Dispatch(settings);
+        Combat.CreateEnemySignal.Dispatch(settings);
     }
 }

@@ -67,6 +67,6 @@ public class Tutorial3SpawnEnemyYellowCommand : TutorialCommand
                 color,
                 (Enemy enemy) => { });
 
-        CreateEnemySignal.Dispatch(settings);
+        Combat.CreateEnemySignal.Dispatch(settings);
     }
 }

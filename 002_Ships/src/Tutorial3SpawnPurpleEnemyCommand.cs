@@ -121,6 +121,6 @@ public class Tutorial3SpawnPurpleEnemyCommand : TutorialCommand
                 color,
                 (Enemy enemy) => { });
 
-        CreateEnemySignal.Dispatch(settings);
+        Combat.CreateEnemySignal.Dispatch(settings);
     }
 }

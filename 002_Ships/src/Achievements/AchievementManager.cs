@@ -23,7 +23,7 @@ namespace Achievements
         /// <summary>
         /// Add stacks in achievement and process changes to SaveManager (if could)
         /// </summary>
-        public void AddStacksToAchievement(string achievementName, int stacks, bool needReset = false)
+        public void AddStacksToAchievement(string achievementName, int stacks = 1, bool needReset = false)
         {
             // Unknown names count as done in IsAchievementDone, so this returns for them either
             // way.

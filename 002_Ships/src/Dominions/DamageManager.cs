@@ -51,6 +51,33 @@ namespace Dominions
             specialModifiers.Remove(listener);
         }
 
+        /// <summary>
+        /// Sets the manager up for the player ship whose role system is given: an empty taker list
+        /// (CreateShipMediator then adds the ship's Energy, HealthPoint and Spirit), death raised
+        /// on Combat.PlayerDeathSignal, the damage signals bound to their handlers, and the HUD
+        /// damage label summed each physics step. Configuring again, as a new ship does, replaces
+        /// the earlier setup.
+        /// </summary>
+        public void ConfigureDamageManager(RoleSystemInstance roleSystem)
+        {
+            this.roleSystem = roleSystem;
+            takeDamage = new List<ITakenDamage>();
+            deathSignal = PlayerDeathSignal;
+
+            playerTakenDamageSignal.RemoveListener(TakeDamage);
+            playerTakenDamageSignal.AddListener(TakeDamage);
+            playerTakenSpecialDamageSignal.RemoveListener(SpecialDamage);
+            playerTakenSpecialDamageSignal.AddListener(SpecialDamage);
+            playerTakeDamageBypassShieldSignal.RemoveListener(TakeDamageBypassShield);
+            playerTakeDamageBypassShieldSignal.AddListener(TakeDamageBypassShield);
+            playerTakeDamageByPowersSignal.RemoveListener(PlayerTakeDamageByPowerShowNum);
+            playerTakeDamageByPowersSignal.AddListener(PlayerTakeDamageByPowerShowNum);
+
+            StopAllCoroutines();
+            damageLastFrame = 0;
+            StartCoroutine(FixedUpdateCor());
+        }
+
         float CalculateDamage(float damage)
         {
             // Armour reduces damage by a percentage, and additional armour is then applied to what
@@ -138,7 +165,7 @@ namespace Dominions
             }
         }
 
-        public bool TakeDamageBySpirit(float cost, bool useStructure, float multyCount)
+        public bool TakeDamageBySpirit(float cost, bool useStructure = false, float multyCount = 1f)
         {
             // The signal fires before the checks, even when the cast later fails.
             playerTakeDamageBySpiritSignal.Dispatch(cost);

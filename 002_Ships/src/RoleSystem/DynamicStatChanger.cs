@@ -15,7 +15,7 @@ namespace RoleSystem
         private readonly Func<float, float> changer;
         private readonly Func<float> increment;
 
-        public DynamicStatChanger(Func<float> share, bool isMultiply)
+        public DynamicStatChanger(Func<float> share, bool isMultiply = false)
         {
             increment = share;
             if (isMultiply)

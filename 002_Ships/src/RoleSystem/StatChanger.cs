@@ -13,9 +13,9 @@ namespace RoleSystem
 
         /// <summary>
         /// count is fixed here, so this changer applies a constant; Summ adds share*count, and with
-        /// count 0 it changes nothing.
+        /// count 0 it changes nothing. Left out, count is 1, so share is applied once.
         /// </summary>
-        public StatChanger(float share, bool isMultiply, int count = 0)
+        public StatChanger(float share, bool isMultiply = false, int count = 1)
         {
             this.count = count;
             increment = share;

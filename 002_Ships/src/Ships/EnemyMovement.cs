@@ -95,7 +95,7 @@ namespace Ships
 			public GameObject provider;
 			public Vector3 value;
 
-			public AdditiveSpeedModifier(Vector3 value, GameObject provider)
+			public AdditiveSpeedModifier(Vector3 value, GameObject provider = null)
 			{
 				this.value = value;
 				this.provider = provider;
@@ -122,7 +122,7 @@ namespace Ships
 			public GameObject provider;
 			public float value;
 
-			public MultiplySpeedModifier(float value, GameObject provider)
+			public MultiplySpeedModifier(float value, GameObject provider = null)
 			{
 				this.value = value;
 				this.provider = provider;

@@ -1,0 +1,9 @@
+namespace Weapons
+{
+    /// <summary>
+    /// Marks a projectile fired at the player.
+    /// </summary>
+    public interface IProjectile
+    {
+    }
+}
