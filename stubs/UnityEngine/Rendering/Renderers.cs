@@ -133,6 +133,16 @@ namespace UnityEngine
 		public void SetColor(string name, Color value) { m_Colors[name] = value; }
 	}
 
+	public class MeshFilter : Component
+	{
+		public Mesh mesh { get; set; }
+		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
 	public class Mesh : Object
 	{
 		Vector3[] m_Vertices = new Vector3[0];

@@ -149,6 +149,31 @@ namespace UnityEngine
 
 		Vector2 m_Pivot;
 
+		/// <summary>The sprite's mesh, its rectangle: four corners in world units around the pivot.</summary>
+		public Vector2[] vertices
+		{
+			get
+			{
+				Bounds b = bounds;
+				Vector3 lo = b.min, hi = b.max;
+				return new[] { new Vector2(lo.x, hi.y), new Vector2(hi.x, hi.y), new Vector2(lo.x, lo.y), new Vector2(hi.x, lo.y) };
+			}
+		}
+
+		/// <summary>Each corner's place on the texture, 0..1.</summary>
+		public Vector2[] uv
+		{
+			get
+			{
+				float w = texture != null && texture.width > 0 ? texture.width : Math.Max(rect.width, 1f);
+				float h = texture != null && texture.height > 0 ? texture.height : Math.Max(rect.height, 1f);
+				float x0 = rect.xMin / w, x1 = rect.xMax / w, y0 = rect.yMin / h, y1 = rect.yMax / h;
+				return new[] { new Vector2(x0, y1), new Vector2(x1, y1), new Vector2(x0, y0), new Vector2(x1, y0) };
+			}
+		}
+
+		public ushort[] triangles { get { return new ushort[] { 0, 1, 2, 2, 1, 3 }; } }
+
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			return Create(texture, rect, pivot, 100f);
