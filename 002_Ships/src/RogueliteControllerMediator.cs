@@ -85,7 +85,7 @@ public class RogueliteControllerMediator : Mediator
         Transform point = null;
         while (point == null)
         {
-            foreach (KeyValuePair<RoguelitePointView, List<RogueliteLineView>> node in view.pointNodes)
+            foreach (KeyValuePair<RoguelitePointView, List<RoguelitePointView>> node in view.pointNodes)
             {
                 if (node.Key.id == 0)
                 {
@@ -129,7 +129,7 @@ public class RogueliteControllerMediator : Mediator
     /// </summary>
     public RoguelitePointView FindPoint(int id)
     {
-        foreach (KeyValuePair<RoguelitePointView, List<RogueliteLineView>> node in Roguelite.Manager.controller.pointNodes)
+        foreach (KeyValuePair<RoguelitePointView, List<RoguelitePointView>> node in Roguelite.Manager.controller.pointNodes)
         {
             if (node.Key.id == id)
             {

@@ -1,5 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
+internal class SelectedButton : MonoBehaviour
+{
     public enum UIGroups
     {
         Frame,
@@ -17,8 +19,6 @@ using UnityEngine.UI;
     }
 
 
-internal class SelectedButton : MonoBehaviour
-{
     /// <summary>
     /// Field name in ShipData: the enum name with a lowercase first letter, e.g. LeftEngine gives
     /// leftEngine.

@@ -97,4 +97,80 @@ namespace VisualNovelXZenvazo
             }
         }
     }
+
+    /// <summary>
+    /// Adds a character place: a copy of the character prefab under the places, showing the
+    /// character's sprite. Places are numbered in the order they are added, as TextCommand.posNum
+    /// counts them.
+    /// </summary>
+    public class AddPositionCommand : VisualNovelCommand
+    {
+        public Sprite characterSprite;
+
+        public override void Execute()
+        {
+            SpriteRenderer character = Instantiate(VisualNovel.Manager.characterPrefab, VisualNovel.Manager.characterPositionsContent).GetComponent<SpriteRenderer>();
+            character.sprite = characterSprite;
+            VisualNovel.Manager.characters.Add(character);
+            EndUseCommandSignal.Dispatch(this);
+        }
+    }
+
+    /// <summary>
+    /// Adds one choice to the choices panel and ends at once, so the choices after it are added
+    /// too. Choosing one removes all the choices and queues the branch it leads to.
+    /// </summary>
+    public class ButtonCommand : VisualNovelCommand
+    {
+        public string text;
+        public int branch;
+
+        public override void Execute()
+        {
+            VisualNovel.Manager.buttonsPanel.SetActive(true);
+            GameObject button = Instantiate(VisualNovel.Manager.buttonPrefab, VisualNovel.Manager.buttonsContent);
+            button.GetComponentInChildren<NewLocaledText>().text = text;
+            button.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(Choose);
+            EndUseCommandSignal.Dispatch(this);
+        }
+
+        void Choose()
+        {
+            foreach (Transform choice in VisualNovel.Manager.buttonsContent)
+            {
+                Destroy(choice.gameObject);
+            }
+            VisualNovel.Manager.buttonsPanel.SetActive(false);
+            VisualNovel.Manager.controller.AddBranchInQueue(branch);
+        }
+    }
+
+    /// <summary>
+    /// Shows an illustration as the background.
+    /// </summary>
+    public class BackgroundCommand : VisualNovelCommand
+    {
+        public Sprite background;
+
+        public override void Execute()
+        {
+            VisualNovel.Manager.background.sprite = background;
+            EndUseCommandSignal.Dispatch(this);
+        }
+    }
+
+    /// <summary>
+    /// Adds points to a character in the story progress; they reach the disk with the next save.
+    /// </summary>
+    public class AddPointsCommand : VisualNovelCommand
+    {
+        public CharacterName name;
+        public int points;
+
+        public override void Execute()
+        {
+            Common.manager.SaveManager.LoadNovelData().AddPoints(name, points);
+            EndUseCommandSignal.Dispatch(this);
+        }
+    }
 }

@@ -3,6 +3,7 @@ namespace Core.Constructor
     using com.ootii.Messages;
     using UnityEngine;
     using UnityEngine.EventSystems;
+    using static global::Constructor;
 
     /// <summary>
     /// Shows its description in the shared hint while hovered.
