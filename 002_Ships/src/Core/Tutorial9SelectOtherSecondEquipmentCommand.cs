@@ -3,7 +3,7 @@ namespace Core
     using UnityEngine;
     using UnityEngine.UI;
     using strange.extensions.command.impl;
-    using Constructor;
+    using static global::Constructor;
     using System.Collections;
 
     /// <summary>

@@ -4,7 +4,7 @@ namespace Core
     using System.Collections.Generic;
     using UnityEngine;
     using strange.extensions.command.impl;
-    using Constructor;
+    using static global::Constructor;
 
     /// <summary>
     /// Highlights every visible fighter button for four seconds.

@@ -3,7 +3,7 @@ namespace Core
     using System.Collections;
     using UnityEngine;
     using strange.extensions.command.impl;
-    using Constructor;
+    using static global::Constructor;
 
     /// <summary>
     /// Opens the equipment panel and points at the current fighter for four seconds.

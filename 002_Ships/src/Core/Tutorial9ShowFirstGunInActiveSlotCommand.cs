@@ -4,7 +4,7 @@ namespace Core
     using System.Collections.Generic;
     using UnityEngine;
     using strange.extensions.command.impl;
-    using Constructor;
+    using static global::Constructor;
 
     /// <summary>
     /// Highlights the gun slot for four seconds.

@@ -4,7 +4,7 @@ namespace Core
     using UnityEngine;
     using UnityEngine.EventSystems;
     using strange.extensions.command.impl;
-    using Constructor;
+    using static global::Constructor;
 
     /// <summary>
     /// Step ends after the pointer has stayed over the first gun's button for needTime seconds in

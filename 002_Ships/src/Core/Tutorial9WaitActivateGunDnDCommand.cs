@@ -2,7 +2,7 @@ namespace Core
 {
     using UnityEngine;
     using strange.extensions.command.impl;
-    using Constructor;
+    using static global::Constructor;
     using System.Collections.Generic;
     using System.Collections;
 

@@ -5,7 +5,7 @@ namespace Core
     using UnityEngine;
     using UnityEngine.EventSystems;
     using strange.extensions.command.impl;
-    using Constructor;
+    using static global::Constructor;
 
     /// <summary>
     /// Highlights the universal slot and ends as soon as the pointer enters the highlight.
