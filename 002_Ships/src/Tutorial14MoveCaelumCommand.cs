@@ -32,7 +32,7 @@ public class Tutorial14MoveCaelumCommand : TutorialCommand
         Constructor.TutorialManager.tutorialPanelView.Show();
 
         // Move runs once per tick until the panel arrives.
-        TickUpdateSignal.AddListener(Move);
+        Common.TickUpdateSignal.AddListener(Move);
 
         // Waits while the flag is false, which ends the step only after Move removes its listener.
         yield return new WaitWhile(() => !isActivate);
@@ -58,7 +58,7 @@ public class Tutorial14MoveCaelumCommand : TutorialCommand
         {
             // The listener is removed before the flag is set, so Move does not keep running after
             // the command is destroyed.
-            TickUpdateSignal.RemoveListener(Move);
+            Common.TickUpdateSignal.RemoveListener(Move);
             isActivate = true;
         }
     }
