@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -47,9 +48,12 @@ namespace ShipsPlayer
 			return 0;
 		}
 
-		/// <summary>Sets the paths, registers the scenes, loads the first one and runs the frames of its start.</summary>
+		/// <summary>Loads the game's and the plug-ins' assemblies (the scene trees name their types), sets the paths,
+		/// registers the scenes, loads the first one and runs the frames of its start.</summary>
 		public static void Start(string folder, string persistentDataPath)
 		{
+			foreach (string assembly in Directory.GetFiles(folder, "*.dll"))
+				Assembly.LoadFrom(assembly);
 			Application.persistentDataPath = persistentDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "Ships");
 			Application.dataPath = Path.Combine(folder, "Data");
 			Resources.RootFolder = Path.Combine(folder, "Resources");

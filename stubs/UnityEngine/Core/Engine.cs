@@ -303,6 +303,8 @@ namespace UnityEngine
 
 		static void GivePlaceholders(Component c)
 		{
+			if (c.GetType().Assembly != typeof(Object).Assembly)
+				JsonUtility.FillNullClasses(c, 0);
 			foreach (FieldInfo f in JsonUtility.SerializedFields(c.GetType()))
 			{
 				Type t = f.FieldType;

@@ -234,6 +234,35 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Unity's serializer never leaves a serialized field of a serializable class, array or list null in an
+		/// asset or a scene object: it holds a default one (down to a depth of 7, as serialized data would).</summary>
+		internal static void FillNullClasses(object target, int depth)
+		{
+			if (depth > 7)
+				return;
+			foreach (FieldInfo f in SerializedFields(target.GetType()))
+			{
+				Type t = f.FieldType;
+				if (t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsPrimitive || t.IsEnum || f.DeclaringType.Assembly == typeof(Object).Assembly)
+					continue;
+				object value = f.GetValue(target);
+				if (value == null)
+				{
+					try
+					{
+						value = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true);
+					}
+					catch (MissingMethodException)
+					{
+						continue;
+					}
+					f.SetValue(target, value);
+				}
+				if (!(value is IList) && !t.IsValueType)
+					FillNullClasses(value, depth + 1);
+			}
+		}
+
 		static PropertyInfo SettableProperty(Type type, string name)
 		{
 			for (Type t = type; t != null; t = t.BaseType)

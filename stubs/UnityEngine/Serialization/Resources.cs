@@ -146,6 +146,7 @@ namespace UnityEngine
 				// A loaded asset has its data before Awake and OnEnable.
 				ScriptableObject so = ScriptableObject.CreateBare(type);
 				JsonUtility.FromJsonOverwrite(File.ReadAllText(file, Encoding.UTF8), so);
+				JsonUtility.FillNullClasses(so, 0);
 				so.name = AssetName(path);
 				so.Enable();
 				return so;

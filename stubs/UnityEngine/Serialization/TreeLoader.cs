@@ -18,7 +18,8 @@
 // [RequireComponent] already added fills that component. In field data, a string for a
 // UnityEngine.Object field is "#path/in/tree" (the object at that path from the tree's root, "#"
 // alone being the root; for a component field, its component of the field's type), "@Root/path"
-// (the same from a root object built before, e.g. by an earlier file of a scene) or any other
+// (the same from the first live root object of that name, e.g. one an earlier file of the scene
+// built, or one kept by DontDestroyOnLoad from an earlier load) or any other
 // string, an asset path for Resources.Load. Objects are all made first, then data is filled, so
 // references may point forward.
 using System;
@@ -132,11 +133,12 @@ namespace UnityEngine
 			return typeof(Component).IsAssignableFrom(type) ? found.GetComponent(type) : null;
 		}
 
-		/// <summary>"@Root/path": from the last live root object of that name.</summary>
+		/// <summary>"@Root/path": from the first live root object of that name, so that a scene loaded again
+		/// reaches the objects kept from its first load (DontDestroyOnLoad), not the copies about to go.</summary>
 		internal static Object FindFromRoot(string path, Type type)
 		{
 			string rootName = path.Split('/')[0];
-			GameObject root = gameObjects.FindLast(go => go && go.transform.parent == null && go.name == rootName);
+			GameObject root = gameObjects.Find(go => go && go.transform.parent == null && go.name == rootName);
 			if (root == null)
 			{
 				Debug.LogWarning("No root object '" + rootName + "' for '@" + path + "'.");

@@ -1,0 +1,47 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Ships.Tests
+{
+	/// <summary>Runs the game's Player (Player.exe beside the tests) under Mono with commands on its input, in a
+	/// persistent data folder of its own, and keeps what it printed.</summary>
+	public sealed class PlayerRun : IDisposable
+	{
+		public readonly string DataPath = Path.Combine(Path.GetTempPath(), "Ships.Tests." + Guid.NewGuid().ToString("N"));
+
+		public string SavePath { get { return Path.Combine(DataPath, "save", "PlayerData.svf"); } }
+
+		public int ExitCode { get; private set; }
+
+		/// <summary>The output of one run of the Player, given these command lines.</summary>
+		public string Run(params string[] commands)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\" --data \"" + DataPath + "\"")
+			{
+				UseShellExecute = false,
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+			};
+			using (Process player = Process.Start(start))
+			{
+				player.StandardInput.WriteLine(string.Join("\n", commands));
+				player.StandardInput.Close();
+				string output = player.StandardOutput.ReadToEnd();
+				if (!player.WaitForExit(120000))
+				{
+					player.Kill();
+					throw new TimeoutException("The Player did not end: " + output);
+				}
+				ExitCode = player.ExitCode;
+				return output;
+			}
+		}
+
+		public void Dispose()
+		{
+			if (Directory.Exists(DataPath))
+				Directory.Delete(DataPath, true);
+		}
+	}
+}
