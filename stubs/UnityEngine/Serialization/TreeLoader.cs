@@ -12,7 +12,9 @@
 //                                      them; a key naming no field sets the public property of that name
 //                                      (engine components keep their state in properties, e.g. a
 //                                      Transform's "localPosition": {"x":0,"y":1,"z":0})
-//     "children": [ ...same... ] }     optional
+//     "children": [ ...same... ],      optional
+//     "parent": "@Root/path" }         optional, for the tree's root only: built under that object
+//                                      (see "@Root/path" below), as a scene file adds to another's tree
 //
 // A Transform (or RectTransform) entry sets the object's own transform; an entry of a type that
 // [RequireComponent] already added fills that component. In field data, a string for a
@@ -51,6 +53,13 @@ namespace UnityEngine
 			try
 			{
 				List<KeyValuePair<Component, Dictionary<string, object>>> data = new List<KeyValuePair<Component, Dictionary<string, object>>>();
+				object under;
+				if (parent == null && root.TryGetValue("parent", out under) && under is string && ((string)under).StartsWith("@"))
+				{
+					GameObject host = FindFromRoot(((string)under).Substring(1), typeof(GameObject)) as GameObject;
+					if (host != null)
+						parent = host.transform;
+				}
 				GameObject go = BuildNode(root, parent, data);
 				if (built != null)
 					built(go);
