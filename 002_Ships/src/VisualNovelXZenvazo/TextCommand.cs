@@ -173,4 +173,59 @@ namespace VisualNovelXZenvazo
             EndUseCommandSignal.Dispatch(this);
         }
     }
+    /// <summary>
+    /// Removes the character places, so the next AddPositionCommands number them from 0 again.
+    /// </summary>
+    public class ClearPositionsCommand : VisualNovelCommand
+    {
+        public override void Execute()
+        {
+            foreach (SpriteRenderer character in VisualNovel.Manager.characters)
+            {
+                Destroy(character.gameObject);
+            }
+            VisualNovel.Manager.characters.Clear();
+            EndUseCommandSignal.Dispatch(this);
+        }
+    }
+
+    /// <summary>
+    /// Ends a set of choices: removes the choices shown and hides their panel.
+    /// </summary>
+    public class EndButtonCommand : VisualNovelCommand
+    {
+        public override void Execute()
+        {
+            foreach (Transform choice in VisualNovel.Manager.buttonsContent)
+            {
+                Destroy(choice.gameObject);
+            }
+            VisualNovel.Manager.buttonsPanel.SetActive(false);
+            EndUseCommandSignal.Dispatch(this);
+        }
+    }
+
+    /// <summary>
+    /// Marks where a branch begins; the branch's commands are queued by the controller, so it ends
+    /// at once.
+    /// </summary>
+    public class BranchCommand : VisualNovelCommand
+    {
+        public override void Execute()
+        {
+            EndUseCommandSignal.Dispatch(this);
+        }
+    }
+
+    /// <summary>
+    /// Ends the novel and loads the hangar.
+    /// </summary>
+    public class LoadConstructorCommand : VisualNovelCommand
+    {
+        public override void Execute()
+        {
+            Common.LoadConstructorSceneSignal.Dispatch();
+            EndUseCommandSignal.Dispatch(this);
+        }
+    }
 }
