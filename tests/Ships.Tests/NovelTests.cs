@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,92 @@ namespace Ships.Tests
 
 				Assert.Contains("LoadConstructorSceneCommand: Execute", output);
 				Assert.StartsWith(" (Constructor)", screens[3]);
+			}
+		}
+
+		[Fact]
+		public void StoryScenesRunFromTheIntroThroughTheRoomsToTheEndOfThePart()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("load MainScene", "wait 1", "screen",
+					"press Mouse0", "wait 1", "press Mouse0", "wait 1", "press Mouse0", "wait 1", "screen",
+					"click Cantina", "wait 1", "press Mouse0", "wait 0.2", "screen",
+					"press Alpha1", "wait 1", "press Mouse0", "wait 0.5", "screen",
+					"click AliceRoom", "wait 1", "screen", "press Mouse0", "wait 1.5", "screen",
+					"load MainScene", "wait 1", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Equal(8, screens.Length);
+				Assert.Contains("image    Novel/SlideShow/Background1 Story Intro 1", screens[1]);
+				Assert.Contains("text     Novel/SlideShow/Text \"Флот покинул Землю.\"", screens[1]);
+
+				Assert.Contains("text     Novel/Rooms/RoomsController/Header \"Chapter 1\"", screens[2]);
+				Assert.Contains("text     Novel/Rooms/RoomsController/AliceRoom/NotChoosen/Text \"Alice's room\"", screens[2]);
+
+				Assert.Contains("sprite   Vinoma/Image Story Cantina", screens[3]);
+				Assert.Contains("text     Vinoma/GUI/Dialogue \"Добро пожаловать в кантину, капитан.\"", screens[3]);
+				Assert.Contains("text     Vinoma/Choice 1 \"1. Agree\"", screens[3]);
+
+				// The scene's end hands back to the rooms.
+				Assert.Contains("text     Novel/Rooms/RoomsController/Header \"Chapter 1\"", screens[4]);
+				Assert.DoesNotContain("Vinoma/GUI/Dialogue", screens[4]);
+
+				// The last room ends the part: the hangar loads, and the story is past its last chapter.
+				Assert.Contains("text     Vinoma/GUI/Dialogue \"На сегодня всё.\"", screens[5]);
+				Assert.Contains("LoadConstructorSceneCommand: Execute", screens[5]);
+				Assert.StartsWith(" (Constructor)", screens[6]);
+				Assert.Contains("button   Novel/EndCanvas/EndPart \"The end of the part\"", screens[7]);
+				Assert.DoesNotContain("Novel/Rooms/RoomsController", screens[7]);
+			}
+		}
+
+		[Fact]
+		public void StoryDialogueSkipsToTheChoicesGoesOnByItselfAndOpensItsOptions()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("load MainScene", "press F1", "wait 1", "click Cantina", "wait 0.1",
+					"press LeftControl", "wait 0.2", "screen",
+					"press Alpha2", "click Auto", "wait 1", "screen", "wait 2.5", "screen",
+					"click Options", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Equal(5, screens.Length);
+				Assert.Contains("text     Vinoma/Choice 2 \"2. Refuse\"", screens[1]);
+				Assert.Contains("text     Vinoma/GUI/Dialogue \"Увидимся в ангаре.\"", screens[2]);
+				Assert.Contains("text     Novel/Rooms/RoomsController/Header \"Chapter 1\"", screens[3]);
+				Assert.Contains("button   Common/Menus/VNovelEscMenuScreen/Resume \"Resume\"", screens[4]);
+			}
+		}
+
+		[Fact]
+		public void NovelDebugMenuListsTheChaptersRoomsAndRunsTheOneChosen()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("load MainScene", "press F1", "wait 0.5",
+					"hold LeftShift", "hold W", "hold N", "release N", "release W", "release LeftShift", "screen",
+					"click \"Chapter 1_AliceRoom\"", "wait 1", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("button   Novel/DebugMenu/List/Button(Clone) \"Chapter 1_Cantina\"", screens[1]);
+				Assert.Contains("button   Novel/DebugMenu/List/Button(Clone) \"Chapter 1_AliceRoom\"", screens[1]);
+				Assert.Contains("text     Vinoma/GUI/Dialogue \"На сегодня всё.\"", screens[2]);
+				Assert.DoesNotContain("Novel/DebugMenu", screens[2]);
+			}
+		}
+
+		[Fact]
+		public void EveryCommandKindTheSettingsNameHasACommandClass()
+		{
+			// The novel player's types, by their short names.
+			Type[] types = typeof(VNovelCommand).Assembly.GetTypes();
+			Type viewType = Array.Find(types, t => t.Name == "VisualNovelControllerView");
+			MethodInfo addCommand = Array.Find(types, t => t.Name == "VisualNovelCommandsFactory").GetMethod("AddCommand");
+			foreach (VNovelCommand kind in Enum.GetValues(typeof(VNovelCommand)))
+			{
+				if (kind == VNovelCommand.Null)
+					continue;
+				Component view = new GameObject("Controller").AddComponent(viewType);
+				Assert.NotNull(addCommand.Invoke(null, new object[] { kind, view }));
 			}
 		}
 

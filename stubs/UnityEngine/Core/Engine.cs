@@ -31,7 +31,7 @@ namespace UnityEngine
 		static readonly List<PendingDestroy> s_PendingDestroys = new List<PendingDestroy>();
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
-		/// <summary>Runs one frame (stand-in only): time, scene loads, Start, the fixed steps, Update, coroutines, end of frame, destroys.</summary>
+		/// <summary>Runs one frame (stand-in only): time, scene loads, Start, the fixed steps, Update, coroutines, LateUpdate, end of frame, destroys.</summary>
 		public static void RunFrame()
 		{
 			Time.BeginFrame(frameTime);
@@ -47,6 +47,7 @@ namespace UnityEngine
 			Physics2D.UpdateMouseMessages(Input.mousePosition, Input.GetMouseButtonDown(0), Input.GetMouseButtonUp(0));
 			SendToStarted("Update");
 			ResumeCoroutines(Wait.Frame);
+			SendToStarted("LateUpdate");
 			ResumeCoroutines(Wait.EndOfFrame);
 			ProcessDestroys();
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
