@@ -70,6 +70,20 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void IntroSlidesShowOnlyOnTheFirstVisitAsTheSaveRemembers()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string first = player.Run("load MainScene", "wait 1", "screen");
+				Assert.Contains("text     Novel/SlideShow/Text \"Флот покинул Землю.\"", first);
+
+				string second = player.Run("load MainScene", "wait 1", "screen");
+				Assert.DoesNotContain("Novel/SlideShow", second);
+				Assert.Contains("text     Novel/Rooms/RoomsController/Header \"Chapter 1\"", second);
+			}
+		}
+
+		[Fact]
 		public void StoryDialogueSkipsToTheChoicesGoesOnByItselfAndOpensItsOptions()
 		{
 			using (PlayerRun player = new PlayerRun())
