@@ -1,13 +1,15 @@
 // Stand-in for UnityEngine.UI.Dropdown: the option list, the chosen index (clamped to the options;
-// a change sends onValueChanged) and the caption text showing the chosen option. The list does not
-// open on screen: choosing an option is setting value.
+// a change sends onValueChanged) and the caption text showing the chosen option. A click opens the
+// list as the child "Dropdown List" with a toggle "Item <i>: <text>" per option; a click on an item
+// chooses it and closes the list, a click on the dropdown again closes it.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Dropdown : Selectable
+	public class Dropdown : Selectable, IPointerClickHandler
 	{
 		[Serializable]
 		public class OptionData
@@ -76,6 +78,40 @@ namespace UnityEngine.UI
 			foreach (string option in options)
 				this.options.Add(new OptionData(option));
 			RefreshShownValue();
+		}
+
+		GameObject m_List;
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
+				return;
+			if (m_List != null)
+			{
+				Hide();
+				return;
+			}
+			m_List = new GameObject("Dropdown List", typeof(RectTransform));
+			m_List.transform.SetParent(transform, false);
+			for (int i = 0; i < options.Count; i++)
+			{
+				int index = i;
+				GameObject item = new GameObject("Item " + i + ": " + options[i].text, typeof(RectTransform));
+				item.transform.SetParent(m_List.transform, false);
+				Toggle toggle = item.AddComponent<Toggle>();
+				toggle.isOn = i == m_Value;
+				GameObject label = new GameObject("Item Label", typeof(RectTransform));
+				label.transform.SetParent(item.transform, false);
+				label.AddComponent<Text>().text = options[i].text;
+				toggle.onValueChanged.AddListener(on => { Hide(); value = index; });
+			}
+		}
+
+		public void Hide()
+		{
+			if (m_List != null)
+				Destroy(m_List);
+			m_List = null;
 		}
 
 		/// <summary>The caption shows the chosen option's text.</summary>
