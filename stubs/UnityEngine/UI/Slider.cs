@@ -1,13 +1,14 @@
 // Stand-in for UnityEngine.UI.Slider, Scrollbar and ScrollRect: the values the code sets and reads
 // (a slider's clamped to its range, a scrollbar's to 0..1); a changed slider value sends
-// onValueChanged. Nothing scrolls on screen.
+// onValueChanged. A press or a drag on a slider sets the value where the pointer is along its
+// rectangle, left to right (a click on its middle gives the middle of the range). Nothing scrolls.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Slider : Selectable
+	public class Slider : Selectable, IDragHandler
 	{
 		[Serializable]
 		public class SliderEvent : UnityEvent<float> { }
@@ -51,6 +52,23 @@ namespace UnityEngine.UI
 		{
 			get { return m_OnValueChanged; }
 			set { m_OnValueChanged = value; }
+		}
+
+		public override void OnPointerDown(PointerEventData eventData)
+		{
+			base.OnPointerDown(eventData);
+			SetFromPointer(eventData);
+		}
+
+		public void OnDrag(PointerEventData eventData) { SetFromPointer(eventData); }
+
+		void SetFromPointer(PointerEventData eventData)
+		{
+			RectTransform area = transform as RectTransform;
+			if (eventData.button != PointerEventData.InputButton.Left || area == null || !IsActive() || !IsInteractable() || area.rect.width <= 0f)
+				return;
+			float local = eventData.position.x - transform.position.x;
+			Set(Mathf.Lerp(m_MinValue, m_MaxValue, Mathf.Clamp01((local - area.rect.xMin) / area.rect.width)));
 		}
 
 		void Set(float input)
