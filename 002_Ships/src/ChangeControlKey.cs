@@ -184,7 +184,7 @@ public class ChangeControlKey : MonoBehaviour
             // currentSource is removed first so act does not end with it twice after the swap.
             act.RemoveBinding(currentSource);
             action.ReplaceBinding(source, currentSource);
-            act.ReplaceBinding(currentSource.Clone(), source);
+            act.ReplaceBinding(currentSource?.Clone(), source);
             act.StopListeningForBinding();
             return false;
         }
