@@ -1,6 +1,5 @@
 using System;
-using System.IO;
-using UnityEngine;
+using System.Runtime.Serialization;
 using Xunit;
 
 namespace Ships.Tests
@@ -12,12 +11,11 @@ namespace Ships.Tests
 		const string Settings = "Common/Menus/SettingsScreen/";
 		const string Rows = "Common/Menus/ControlsScreen/Rows/";
 
-		/// <summary>The settings the Player's run wrote to its save, read by the game's SaveManager.</summary>
+		/// <summary>The settings the Player's run wrote to its save, read by the game's SaveManager.Load. Load reads only
+		/// the file it is given; a SaveManager made without its Awake leaves the process's static save paths alone.</summary>
 		static CommonSettings SavedSettings(PlayerRun player)
 		{
-			Application.persistentDataPath = player.DataPath;
-			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
-			SaveManager saveManager = new GameObject("SaveManager").AddComponent<SaveManager>();
+			SaveManager saveManager = (SaveManager)FormatterServices.GetUninitializedObject(typeof(SaveManager));
 			return saveManager.Load<CommonSettings>(player.SavePath, SaveManager.SETTINGS_TAG);
 		}
 
