@@ -47,6 +47,7 @@ public class NovelGallery : MonoBehaviour
         newTickUpdateSignal.AddListener(EscKey);
 
         oldTickUpdateSignal = Common.TickUpdateSignal;
+        isOpen = Common.manager.SaveManager.Load<GlobalNovelData>(SaveManager.CloudFileName, SaveManager.GLOBAL_TAG).openedImages;
         foreach (var c in names)
         {
             // Folders are looked up in upper case, e.g. "Novel/Illustrations/ALICE/".
@@ -59,8 +60,6 @@ public class NovelGallery : MonoBehaviour
             var newPref = Instantiate(rendererPrefab, transform);
             var newButton = newPref.GetComponent<Button>();
 
-            // isOpen is never assigned here, so this check depends on it being set before Start
-            // runs.
             if (!isOpen.Contains(sprites[i].name))
             {
                 newPref.sprite = notAvalaibleSprite;
