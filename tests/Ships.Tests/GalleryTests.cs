@@ -1,0 +1,151 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Ships.Tests
+{
+	/// <summary>The main menu's gallery, credits and characters screens.</summary>
+	public class GalleryTests
+	{
+		const string Thumbnail = "Common/Menus/GalleryScreen/Scroll/Content/Thumbnail(Clone)";
+		const string FullScreen = "image    Common/Menus/GalleryScreen/FullScreen/Image ";
+		const string MainMenu = "button   Common/Menus/MainMenuScreen/Buttons/NewGame ";
+		const string Profile = "Common/Menus/CharactersScreen/Profile/";
+
+		/// <summary>What each `screen` command printed, in order.</summary>
+		static string[] Screens(string output)
+		{
+			return Regex.Split(output, "^--- screen", RegexOptions.Multiline).Skip(1).ToArray();
+		}
+
+		static int Count(string screen, string line)
+		{
+			return screen.Split('\n').Count(l => l == line);
+		}
+
+		/// <summary>Opens images as the game keeps them: a GlobalNovelData under SaveManager.GLOBAL_TAG in the save
+		/// file. The SaveManager is left inactive (no Awake), so the paths of another test's boot stay as they are.</summary>
+		static void Open(PlayerRun player, params string[] images)
+		{
+			string folder = Path.GetDirectoryName(player.SavePath);
+			Directory.CreateDirectory(folder);
+			SaveManager.pathDirectory = folder;
+			GameObject holder = new GameObject("SaveManager");
+			holder.SetActive(false);
+			GlobalNovelData opened = new GlobalNovelData();
+			opened.openedImages.AddRange(images);
+			holder.AddComponent<SaveManager>().Save(opened, player.SavePath, SaveManager.GLOBAL_TAG);
+		}
+
+		[Fact]
+		public void GalleryShowsOpenedImagesAndOpensOneFullScreen()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Open(player, "Alice_1", "Tutorial_2");
+				string output = player.Run("click Gallery", "screen", "click " + Thumbnail, "screen", "click Return", "screen");
+				string[] screens = Screens(output);
+				Assert.Equal(3, screens.Length);
+
+				Assert.Equal(16, Count(screens[0], "image    " + Thumbnail + " NotAvailable"));
+				Assert.Equal(16, Count(screens[0], "button   " + Thumbnail + " \"\" (disabled)"));
+				Assert.Equal(2, Count(screens[0], "button   " + Thumbnail + " \"\""));
+				Assert.Contains("image    " + Thumbnail + " Alice_1\n", screens[0]);
+				Assert.Contains("image    " + Thumbnail + " Tutorial_2\n", screens[0]);
+				Assert.DoesNotContain(FullScreen, screens[0]);
+
+				Assert.Contains(FullScreen + "Tutorial_2", screens[1]);
+
+				Assert.Contains(MainMenu, screens[2]);
+				Assert.DoesNotContain("GalleryScreen", screens[2]);
+				// Opening the gallery saves the slot: its story entry is in the file beside the opened images.
+				Assert.Contains("\"sid\":\"novel\"", File.ReadAllText(player.SavePath));
+				Assert.DoesNotContain("Exception", output);
+			}
+		}
+
+		[Fact]
+		public void WithNothingOpenedEveryImageIsLockedAndCannotBeOpened()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Gallery", "click " + Thumbnail, "screen");
+				string screen = Screens(output).Single();
+				Assert.Equal(18, Count(screen, "image    " + Thumbnail + " NotAvailable"));
+				Assert.Equal(18, Count(screen, "button   " + Thumbnail + " \"\" (disabled)"));
+				Assert.DoesNotContain(FullScreen, screen);
+				Assert.DoesNotContain("Exception", output);
+			}
+		}
+
+		[Fact]
+		public void EscClosesTheFullScreenImageFirstThenTheMenuActionLeavesTheGallery()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Open(player, "Tutorial_2");
+				string[] screens = Screens(player.Run("click Gallery", "click " + Thumbnail, "press Escape", "screen", "press Escape", "screen"));
+				Assert.DoesNotContain(FullScreen, screens[0]);
+				Assert.Contains("image    " + Thumbnail + " Tutorial_2", screens[0]);
+				Assert.Contains(MainMenu, screens[1]);
+				Assert.DoesNotContain("GalleryScreen", screens[1]);
+			}
+		}
+
+		[Fact]
+		public void CreditsOpenAndReturnCloses()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = Screens(player.Run("click Credits", "screen", "click Return", "screen"));
+				Assert.Contains("text     Common/Menus/CreditsScreen/Title \"Авторы\"", screens[0]);
+				Assert.Contains("text     Common/Menus/CreditsScreen/Thanks \"Спасибо, что играете!\"", screens[0]);
+				Assert.DoesNotContain(MainMenu, screens[0]);
+				Assert.Contains(MainMenu, screens[1]);
+				Assert.DoesNotContain("CreditsScreen", screens[1]);
+			}
+		}
+
+		[Fact]
+		public void TheMenuActionClosesTheCreditsOnlyWhileTheyAreShown()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = Screens(player.Run("click Credits", "press Escape", "screen", "press Escape", "screen"));
+				Assert.Contains(MainMenu, screens[0]);
+				Assert.DoesNotContain("CreditsScreen", screens[0]);
+				Assert.Contains(MainMenu, screens[1]);
+			}
+		}
+
+		[Fact]
+		public void CharactersShowAProfileNextShowsTheFollowingOneAndReturnCloses()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = Screens(player.Run("click Characters", "screen", "click Next", "screen", "click Return", "screen"));
+				Assert.Contains("image    " + Profile + "Portrait Alice", screens[0]);
+				Assert.Contains("text     " + Profile + "Name \"Алиса\"", screens[0]);
+				Assert.Contains("text     " + Profile + "Info \"Досье Алисы.\"", screens[0]);
+				Assert.Contains("image    " + Profile + "Portrait Milly", screens[1]);
+				Assert.Contains("text     " + Profile + "Name \"Милли\"", screens[1]);
+				Assert.Contains("text     " + Profile + "Info \"Досье Милли.\"", screens[1]);
+				Assert.Contains(MainMenu, screens[2]);
+				Assert.DoesNotContain("CharactersScreen", screens[2]);
+			}
+		}
+
+		[Fact]
+		public void CharacterProfilesWrapAroundBothWays()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = Screens(player.Run("click Characters", "click Previous", "screen", "click Next", "screen"));
+				Assert.Contains("text     " + Profile + "Name \"Саша\"", screens[0]);
+				Assert.Contains("text     " + Profile + "Name \"Алиса\"", screens[1]);
+			}
+		}
+	}
+}
