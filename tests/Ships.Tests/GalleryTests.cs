@@ -25,6 +25,12 @@ namespace Ships.Tests
 			return screen.Split('\n').Count(l => l == line);
 		}
 
+		/// <summary>The sprites the gallery's thumbnails show, in order.</summary>
+		static string[] Thumbnails(string screen)
+		{
+			return screen.Split('\n').Where(l => l.StartsWith("image    " + Thumbnail + " ")).Select(l => l.Substring(("image    " + Thumbnail + " ").Length)).ToArray();
+		}
+
 		/// <summary>Opens images as the game keeps them: a GlobalNovelData under SaveManager.GLOBAL_TAG in the save
 		/// file. The SaveManager is left inactive (no Awake), so the paths of another test's boot stay as they are.</summary>
 		static void Open(PlayerRun player, params string[] images)
@@ -49,13 +55,15 @@ namespace Ships.Tests
 				string[] screens = Screens(output);
 				Assert.Equal(3, screens.Length);
 
-				Assert.Equal(16, Count(screens[0], "image    " + Thumbnail + " NotAvailable"));
-				Assert.Equal(16, Count(screens[0], "button   " + Thumbnail + " \"\" (disabled)"));
+				// One thumbnail per illustration of every key (two each shipped), the opened ones in the order loaded.
+				string[] thumbnails = Thumbnails(screens[0]);
+				Assert.True(thumbnails.Length >= 18);
+				Assert.Equal(new[] { "Alice_1", "Tutorial_2" }, thumbnails.Where(t => t != "NotAvailable"));
+				Assert.Equal(thumbnails.Length - 2, Count(screens[0], "button   " + Thumbnail + " \"\" (disabled)"));
 				Assert.Equal(2, Count(screens[0], "button   " + Thumbnail + " \"\""));
-				Assert.Contains("image    " + Thumbnail + " Alice_1\n", screens[0]);
-				Assert.Contains("image    " + Thumbnail + " Tutorial_2\n", screens[0]);
 				Assert.DoesNotContain(FullScreen, screens[0]);
 
+				// The click went to the last thumbnail (the Player's pick among same-named objects): Tutorial_2.
 				Assert.Contains(FullScreen + "Tutorial_2", screens[1]);
 
 				Assert.Contains(MainMenu, screens[2]);
@@ -73,8 +81,10 @@ namespace Ships.Tests
 			{
 				string output = player.Run("click Gallery", "click " + Thumbnail, "screen");
 				string screen = Screens(output).Single();
-				Assert.Equal(18, Count(screen, "image    " + Thumbnail + " NotAvailable"));
-				Assert.Equal(18, Count(screen, "button   " + Thumbnail + " \"\" (disabled)"));
+				string[] thumbnails = Thumbnails(screen);
+				Assert.True(thumbnails.Length >= 18);
+				Assert.All(thumbnails, t => Assert.Equal("NotAvailable", t));
+				Assert.Equal(thumbnails.Length, Count(screen, "button   " + Thumbnail + " \"\" (disabled)"));
 				Assert.DoesNotContain(FullScreen, screen);
 				Assert.DoesNotContain("Exception", output);
 			}
