@@ -6,11 +6,14 @@ namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
+		// The answer (a failure) comes in the frame after the request, never in the frame it is made.
+		readonly int m_Frame = Time.frameCount;
+
 		public WWW(string url)
 		{
 		}
 
-		public bool isDone { get { return true; } }
+		public bool isDone { get { return Time.frameCount > m_Frame; } }
 		public string error { get { return "Cannot connect to destination host"; } }
 		public string text { get { return ""; } }
 

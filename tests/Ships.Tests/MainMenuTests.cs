@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Ships.Tests
+{
+	public class MainMenuTests
+	{
+		const string VerticalModal = "MainMenu/Canvas/VerticalModal/";
+
+		/// <summary>The game's own SaveManager, to write into the run's save file (its path given: other tests
+		/// set the static one) what the next start reads.</summary>
+		static SaveManager SaveManagerOn(PlayerRun player)
+		{
+			Application.persistentDataPath = player.DataPath;
+			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+			Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
+			return new GameObject("SaveManager").AddComponent<SaveManager>();
+		}
+
+		[Fact]
+		public void NewGameChoosesModeThenDifficultyAndLoadsTheModesScene()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string skirmish = player.Run("click NewGame", "screen", "click Схватка", "screen", "click История", "screen", "wait 2", "screen");
+				Assert.Contains("text     " + VerticalModal + "Caption \"Выберите режим игры\"", skirmish);
+				Assert.Contains("button   " + VerticalModal + "Buttons/ModalButton(Clone) \"Warp Nine\"", skirmish);
+				Assert.Contains("text     " + VerticalModal + "Caption \"Выберите сложность\"", skirmish);
+				Assert.Contains("text     Common/Menus/LoadScreen/Loading \"Загрузка...\"", skirmish);
+				Assert.Contains("LoadConstructorSceneCommand: Execute", skirmish);
+				Assert.Contains("--- screen (Constructor)", skirmish);
+
+				string roguelite = player.Run("click NewGame", "click Рогалик", "click Испытание", "wait 2", "screen");
+				Assert.Contains("--- screen (Roguelite)", roguelite);
+
+				string warpNine = player.Run("click NewGame", "click \"Warp Nine\"", "click Приключение", "wait 1", "screen");
+				Assert.Contains("LoadWarpBattleCommand: Execute", warpNine);
+				Assert.Contains("LoadCombatSceneCommand: Execute", warpNine);
+				Assert.Contains("--- screen (Combat)", warpNine);
+			}
+		}
+
+		[Fact]
+		public void ContinueResumesTheSavedRogueliteWhereItWasLeft()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string fresh = player.Run("click Continue", "screen", "click Рогалик", "wait 2", "screen");
+				Assert.Contains("LoadSaveGameCommand: Execute", fresh);
+				Assert.Contains("button   " + VerticalModal + "Buttons/ModalButton(Clone) \"Схватка\"", fresh);
+				Assert.Contains("--- screen (Roguelite)", fresh);
+
+				// A roguelite saved in the hangar resumes there.
+				SaveManagerOn(player).Save(new RogueliteData { isLoadConstructor = true }, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
+				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Рогалик", "wait 2", "screen"));
+
+				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Схватка", "wait 2", "screen"));
+			}
+		}
+
+		[Fact]
+		public void CommunityButtonsOpenTheirPages()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Discord", "click Youtube");
+				Assert.Contains("OpenURL: https://discord.gg/", output);
+				Assert.Contains("OpenURL: https://www.youtube.com/", output);
+			}
+		}
+
+		[Fact]
+		public void NewerVersionIsToldAndDownloadOpensTheStore()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Directory.CreateDirectory(player.DataPath);
+				File.WriteAllText(Path.Combine(player.DataPath, "RemoteSettings.json"), "{\"VersionGame\": \"1.1\"}");
+				string output = player.Run("screen", "click Скачать");
+				Assert.Contains("ShowNewVersionGameCommand: Execute", output);
+				Assert.Contains("text     " + VerticalModal + "Caption \"Вышла новая версия игры\"", output);
+				Assert.Contains("OpenURL: https://store.", output);
+				Assert.DoesNotContain("Exception", output);
+			}
+		}
+
+		[Fact]
+		public void SameOrOlderVersionIsNotTold()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Directory.CreateDirectory(player.DataPath);
+				string remote = Path.Combine(player.DataPath, "RemoteSettings.json");
+				File.WriteAllText(remote, "{\"VersionGame\": \"0.9.9\"}");
+				Assert.DoesNotContain("ShowNewVersionGameCommand", player.Run("screen"));
+				File.WriteAllText(remote, "{\"VersionGame\": \"1.0\"}");
+				Assert.DoesNotContain("ShowNewVersionGameCommand", player.Run("screen"));
+			}
+		}
+	}
+}
