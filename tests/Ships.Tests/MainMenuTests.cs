@@ -61,6 +61,39 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void TutorialChapterLoadsItsSceneInTutorialMode()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string first = player.Run("click Tutorial", "wait 0.1", "screen", "click Chapter2", "click Chapter1", "wait 2", "screen");
+				Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter1 \"Глава 1\"\n", first);
+				Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter2 \"Глава 2\" (disabled)", first);
+				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", first);
+				Assert.DoesNotContain("LoadTutorialConstructorSceneCommand", first);
+				Assert.Contains("--- screen (Combat)", first);
+
+				// With the first chapter finished the second opens, and it plays in the hangar.
+				TutorialProgress progress = new TutorialProgress();
+				progress.tutorialFinish.Add(0);
+				SaveManagerOn(player).Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+				string second = player.Run("click Tutorial", "wait 0.1", "click Chapter2", "wait 2", "screen");
+				Assert.Contains("LoadTutorialConstructorSceneCommand: Execute", second);
+				Assert.Contains("--- screen (Constructor)", second);
+			}
+		}
+
+		[Fact]
+		public void TutorialBackReturnsToTheMainMenu()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Tutorial", "click Назад", "screen");
+				Assert.Contains("button   Common/Menus/MainMenuScreen/Buttons/NewGame ", output);
+				Assert.DoesNotContain("TutorialScreen/Chapters", output);
+			}
+		}
+
+		[Fact]
 		public void CommunityButtonsOpenTheirPages()
 		{
 			using (PlayerRun player = new PlayerRun())
