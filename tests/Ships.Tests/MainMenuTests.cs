@@ -94,6 +94,21 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void DebugChordArmsTheButtonThatLoadsTheStoryScene()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click MainMenu/Canvas/Debug", "wait 1", "screen",
+					"hold LeftShift", "hold LeftAlt", "hold LeftControl", "hold W", "hold N", "wait 0.1",
+					"release N", "release W", "release LeftControl", "release LeftAlt", "release LeftShift",
+					"click MainMenu/Canvas/Debug", "wait 1", "screen");
+				int armed = output.IndexOf("--- screen (MainMenu)");
+				Assert.True(armed >= 0, output);
+				Assert.Contains("--- screen (MainScene)", output.Substring(armed));
+			}
+		}
+
+		[Fact]
 		public void CommunityButtonsOpenTheirPages()
 		{
 			using (PlayerRun player = new PlayerRun())
