@@ -109,6 +109,48 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void HelpButtonOpensTheHelpScreenAndTheManualInTheOverlay()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Help", "screen", "click Manual", "click Return", "screen");
+				Assert.Contains("button   Common/Menus/HelpScreen/Manual \"Руководство\"", output);
+				Assert.Contains("LoadManualCommand: Execute", output);
+				Assert.Contains("Steam overlay: http://steamcommunity.com/sharedfiles/filedetails/?id=1224833451", output);
+				string back = output.Substring(output.LastIndexOf("--- screen"));
+				Assert.Contains("button   Common/Menus/MainMenuScreen/Buttons/NewGame ", back);
+				Assert.DoesNotContain("HelpScreen", back);
+			}
+		}
+
+		[Fact]
+		public void ManualPageFollowsTheLocale()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				SaveManager saveManager = SaveManagerOn(player);
+				CommonSettings settings = saveManager.LoadSettings();
+				settings.locale = Mgl.I18n.Locales.EN;
+				saveManager.Save(settings, player.SavePath, SaveManager.SETTINGS_TAG);
+				Assert.Contains("Steam overlay: http://steamcommunity.com/sharedfiles/filedetails/?id=1224465739", player.Run("click Help", "click Manual"));
+			}
+		}
+
+		[Fact]
+		public void BugReportButtonWritesTheReport()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Help", "click BugReport", "screen");
+				Assert.Contains("Bug report saved: ", output);
+				Assert.DoesNotContain("Common/Menus/HelpScreen/", output.Substring(output.LastIndexOf("--- screen")));
+				string[] reports = Directory.GetFiles(Path.Combine(player.DataPath, "BugReports"));
+				Assert.Single(reports);
+				Assert.Contains("\"scene\": \"MainMenu\"", File.ReadAllText(reports[0]));
+			}
+		}
+
+		[Fact]
 		public void CommunityButtonsOpenTheirPages()
 		{
 			using (PlayerRun player = new PlayerRun())
