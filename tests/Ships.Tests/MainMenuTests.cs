@@ -32,7 +32,8 @@ namespace Ships.Tests
 				Assert.Contains("LoadConstructorSceneCommand: Execute", skirmish);
 				Assert.Contains("--- screen (Constructor)", skirmish);
 
-				string roguelite = player.Run("click NewGame", "click Рогалик", "click Испытание", "wait 2", "screen");
+				string roguelite = player.Run("click NewGame", "hover Рогалик", "screen", "click Рогалик", "click Испытание", "wait 2", "screen");
+				Assert.Contains("text     MainMenu/Canvas/Description/Description \"Путь по звёздной карте", roguelite);
 				Assert.Contains("--- screen (Roguelite)", roguelite);
 
 				string warpNine = player.Run("click NewGame", "click \"Warp Nine\"", "click Приключение", "wait 1", "screen");
