@@ -20,7 +20,7 @@ namespace Ships.Tests
 		}
 
 		[Fact]
-		public void NewGameChoosesModeThenDifficultyAndLoadsTheModesScene()
+		public void NewSkirmishChoosesModeThenDifficultyAndLoadsTheHangar()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
@@ -31,7 +31,14 @@ namespace Ships.Tests
 				Assert.Contains("text     Common/Menus/LoadScreen/Loading \"Загрузка...\"", skirmish);
 				Assert.Contains("LoadConstructorSceneCommand: Execute", skirmish);
 				Assert.Contains("--- screen (Constructor)", skirmish);
+			}
+		}
 
+		[Fact]
+		public void NewRogueliteAndWarpNineLoadTheirScenes()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
 				string roguelite = player.Run("click NewGame", "hover Рогалик", "screen", "click Рогалик", "click Испытание", "wait 2", "screen");
 				Assert.Contains("text     MainMenu/Canvas/Description/Description \"Путь по звёздной карте", roguelite);
 				Assert.Contains("--- screen (Roguelite)", roguelite);
@@ -44,7 +51,7 @@ namespace Ships.Tests
 		}
 
 		[Fact]
-		public void ContinueResumesTheSavedRogueliteWhereItWasLeft()
+		public void ContinueResumesTheRogueliteOnItsMap()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
@@ -52,12 +59,19 @@ namespace Ships.Tests
 				Assert.Contains("LoadSaveGameCommand: Execute", fresh);
 				Assert.Contains("button   " + VerticalModal + "Buttons/ModalButton(Clone) \"Схватка\"", fresh);
 				Assert.Contains("--- screen (Roguelite)", fresh);
+			}
+		}
+
+		[Fact]
+		public void ContinueResumesTheHangarOfASkirmishAndOfARogueliteSavedThere()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Схватка", "wait 2", "screen"));
 
 				// A roguelite saved in the hangar resumes there.
 				SaveManagerOn(player).Save(new RogueliteData { isLoadConstructor = true }, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
 				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Рогалик", "wait 2", "screen"));
-
-				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Схватка", "wait 2", "screen"));
 			}
 		}
 
