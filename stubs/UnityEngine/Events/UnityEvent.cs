@@ -1,59 +1,16 @@
-// Stand-in for UnityEngine.Events.UnityEventBase, UnityEvent and UnityEvent<T0>: the calls set in the
-// editor (serialized with the event: a method of a target object, given the event's argument if it
-// takes one), then the runtime listeners in the order they were added.
+// Stand-in for UnityEngine.Events.UnityEventBase, UnityEvent and UnityEvent<T0>: runtime listeners,
+// called in the order they were added; a UnityEvent's calls set in the Inspector (serialized, in a scene
+// tree: {"m_PersistentCalls": [{"m_Target": "#path", "m_MethodName": "...", "m_ObjectArgument": "#path"}]})
+// are called first.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine.Events
 {
-	/// <summary>A call set in the editor: the public method methodName of target.</summary>
-	[Serializable]
-	public class PersistentCall
-	{
-		public Object target;
-		public string methodName;
-	}
-
 	[Serializable]
 	public abstract class UnityEventBase
 	{
-		[SerializeField]
-		List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-
-		/// <summary>Runs the editor-set calls whose target is alive; args is the event's argument, if any.</summary>
-		protected void InvokePersistent(params object[] args)
-		{
-			foreach (PersistentCall call in m_PersistentCalls.ToArray())
-			{
-				if (call.target == null || string.IsNullOrEmpty(call.methodName))
-					continue;
-				// A target given as a GameObject means the first of its components that has the method.
-				List<Object> candidates = new List<Object> { call.target };
-				GameObject go = call.target as GameObject;
-				if (go != null)
-					candidates.AddRange(go.GetComponents<Component>());
-				bool called = false;
-				foreach (Object target in candidates)
-				{
-					MethodInfo method = target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
-					object[] arguments = null;
-					if (method == null && args.Length == 1 && args[0] != null)
-					{
-						method = target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public, null, new[] { args[0].GetType() }, null);
-						arguments = args;
-					}
-					if (method == null)
-						continue;
-					method.Invoke(target, arguments);
-					called = true;
-					break;
-				}
-				if (!called)
-					Debug.LogError("UnityEvent: " + call.target.name + " has no public method " + call.methodName + ".");
-			}
-		}
-
 		// Runtime listeners are not serialized data: a copy of the component starts without them.
 		[NonSerialized]
 		List<Delegate> m_Calls;
@@ -80,12 +37,51 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
+		/// <summary>A call set in the Inspector: a public method of the target (a component, or the first component of a
+		/// GameObject that has the method) with no argument or with the given object (a GameObject's component of the
+		/// parameter's type).</summary>
+		[Serializable]
+		public class PersistentCall
+		{
+			public Object m_Target;
+			public string m_MethodName;
+			public Object m_ObjectArgument;
+
+			public void Invoke()
+			{
+				List<Object> targets = new List<Object>();
+				if (m_Target is GameObject)
+					targets.AddRange(((GameObject)m_Target).GetComponents<Component>());
+				else if (m_Target)
+					targets.Add(m_Target);
+				foreach (Object target in targets)
+					foreach (MethodInfo method in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+					{
+						ParameterInfo[] parameters = method.GetParameters();
+						if (method.Name != m_MethodName || parameters.Length != (m_ObjectArgument ? 1 : 0))
+							continue;
+						object argument = m_ObjectArgument;
+						if (parameters.Length == 1 && m_ObjectArgument is GameObject && typeof(Component).IsAssignableFrom(parameters[0].ParameterType))
+							argument = ((GameObject)m_ObjectArgument).GetComponent(parameters[0].ParameterType);
+						if (parameters.Length == 1 && !parameters[0].ParameterType.IsInstanceOfType(argument))
+							continue;
+						method.Invoke(target, parameters.Length == 1 ? new[] { argument } : null);
+						return;
+					}
+				Debug.LogError("No method " + m_MethodName + " on " + (m_Target ? m_Target.name : "a missing target") + " for an Inspector-set call.");
+			}
+		}
+
+		[SerializeField]
+		List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
 		public void AddListener(UnityAction call) { AddCall(call); }
 		public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
 		public void Invoke()
 		{
-			InvokePersistent();
+			foreach (PersistentCall call in m_PersistentCalls.ToArray())
+				call.Invoke();
 			foreach (Delegate call in CurrentCalls())
 				((UnityAction)call)();
 		}
@@ -99,7 +95,6 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
-			InvokePersistent(arg0);
 			foreach (Delegate call in CurrentCalls())
 				((UnityAction<T0>)call)(arg0);
 		}

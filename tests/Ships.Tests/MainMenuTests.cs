@@ -1,0 +1,208 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Ships.Tests
+{
+	public class MainMenuTests
+	{
+		const string VerticalModal = "MainMenu/Canvas/VerticalModal/";
+
+		/// <summary>The game's own SaveManager, to write into the run's save file (its path given: other tests
+		/// set the static one) what the next start reads.</summary>
+		static SaveManager SaveManagerOn(PlayerRun player)
+		{
+			Application.persistentDataPath = player.DataPath;
+			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+			Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
+			return new GameObject("SaveManager").AddComponent<SaveManager>();
+		}
+
+		[Fact]
+		public void NewSkirmishChoosesModeThenDifficultyAndLoadsTheHangar()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string skirmish = player.Run("click NewGame", "screen", "click Схватка", "screen", "click История", "screen", "wait 2", "screen");
+				Assert.Contains("text     " + VerticalModal + "Caption \"Выберите режим игры\"", skirmish);
+				Assert.Contains("button   " + VerticalModal + "Buttons/ModalButton(Clone) \"Warp Nine\"", skirmish);
+				Assert.Contains("text     " + VerticalModal + "Caption \"Выберите сложность\"", skirmish);
+				Assert.Contains("text     Common/Menus/LoadScreen/Loading \"Загрузка...\"", skirmish);
+				Assert.Contains("LoadConstructorSceneCommand: Execute", skirmish);
+				Assert.Contains("--- screen (Constructor)", skirmish);
+			}
+		}
+
+		[Fact]
+		public void NewRogueliteAndWarpNineLoadTheirScenes()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string roguelite = player.Run("click NewGame", "hover Рогалик", "screen", "click Рогалик", "click Испытание", "wait 2", "screen");
+				Assert.Contains("text     MainMenu/Canvas/Description/Description \"Путь по звёздной карте", roguelite);
+				Assert.Contains("--- screen (Roguelite)", roguelite);
+
+				string warpNine = player.Run("click NewGame", "click \"Warp Nine\"", "click Приключение", "wait 1", "screen");
+				Assert.Contains("LoadWarpBattleCommand: Execute", warpNine);
+				Assert.Contains("LoadCombatSceneCommand: Execute", warpNine);
+				Assert.Contains("--- screen (Combat)", warpNine);
+			}
+		}
+
+		[Fact]
+		public void ContinueResumesTheRogueliteOnItsMap()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string fresh = player.Run("click Continue", "screen", "click Рогалик", "wait 2", "screen");
+				Assert.Contains("LoadSaveGameCommand: Execute", fresh);
+				Assert.Contains("button   " + VerticalModal + "Buttons/ModalButton(Clone) \"Схватка\"", fresh);
+				Assert.Contains("--- screen (Roguelite)", fresh);
+			}
+		}
+
+		[Fact]
+		public void ContinueResumesTheHangarOfASkirmishAndOfARogueliteSavedThere()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Схватка", "wait 2", "screen"));
+
+				// A roguelite saved in the hangar resumes there.
+				SaveManagerOn(player).Save(new RogueliteData { isLoadConstructor = true }, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
+				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Рогалик", "wait 2", "screen"));
+			}
+		}
+
+		[Fact]
+		public void TutorialChapterLoadsItsSceneInTutorialMode()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string first = player.Run("click Tutorial", "wait 0.1", "screen", "click Chapter2", "click Chapter1", "wait 2", "screen");
+				Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter1 \"Глава 1\"\n", first);
+				Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter2 \"Глава 2\" (disabled)", first);
+				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", first);
+				Assert.DoesNotContain("LoadTutorialConstructorSceneCommand", first);
+				Assert.Contains("--- screen (Combat)", first);
+
+				// With the first chapter finished the second opens, and it plays in the hangar.
+				TutorialProgress progress = new TutorialProgress();
+				progress.tutorialFinish.Add(0);
+				SaveManagerOn(player).Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+				string second = player.Run("click Tutorial", "wait 0.1", "click Chapter2", "wait 2", "screen");
+				Assert.Contains("LoadTutorialConstructorSceneCommand: Execute", second);
+				Assert.Contains("--- screen (Constructor)", second);
+			}
+		}
+
+		[Fact]
+		public void TutorialBackReturnsToTheMainMenu()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Tutorial", "click Назад", "screen");
+				Assert.Contains("button   Common/Menus/MainMenuScreen/Buttons/NewGame ", output);
+				Assert.DoesNotContain("TutorialScreen/Chapters", output);
+			}
+		}
+
+		[Fact]
+		public void DebugChordArmsTheButtonThatLoadsTheStoryScene()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click MainMenu/Canvas/Debug", "wait 1", "screen",
+					"hold LeftShift", "hold LeftAlt", "hold LeftControl", "hold W", "hold N", "wait 0.1",
+					"release N", "release W", "release LeftControl", "release LeftAlt", "release LeftShift",
+					"click MainMenu/Canvas/Debug", "wait 1", "screen");
+				int armed = output.IndexOf("--- screen (MainMenu)");
+				Assert.True(armed >= 0, output);
+				Assert.Contains("--- screen (MainScene)", output.Substring(armed));
+			}
+		}
+
+		[Fact]
+		public void HelpButtonOpensTheHelpScreenAndTheManualInTheOverlay()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Help", "screen", "click Manual", "click Return", "screen");
+				Assert.Contains("button   Common/Menus/HelpScreen/Manual \"Руководство\"", output);
+				Assert.Contains("LoadManualCommand: Execute", output);
+				Assert.Contains("Steam overlay: http://steamcommunity.com/sharedfiles/filedetails/?id=1224833451", output);
+				string back = output.Substring(output.LastIndexOf("--- screen"));
+				Assert.Contains("button   Common/Menus/MainMenuScreen/Buttons/NewGame ", back);
+				Assert.DoesNotContain("HelpScreen", back);
+			}
+		}
+
+		[Fact]
+		public void ManualPageFollowsTheLocale()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				SaveManager saveManager = SaveManagerOn(player);
+				CommonSettings settings = saveManager.LoadSettings();
+				settings.locale = Mgl.I18n.Locales.EN;
+				saveManager.Save(settings, player.SavePath, SaveManager.SETTINGS_TAG);
+				Assert.Contains("Steam overlay: http://steamcommunity.com/sharedfiles/filedetails/?id=1224465739", player.Run("click Help", "click Manual"));
+			}
+		}
+
+		[Fact]
+		public void BugReportButtonWritesTheReport()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Help", "click BugReport", "screen");
+				Assert.Contains("Bug report saved: ", output);
+				Assert.DoesNotContain("Common/Menus/HelpScreen/", output.Substring(output.LastIndexOf("--- screen")));
+				string[] reports = Directory.GetFiles(Path.Combine(player.DataPath, "BugReports"));
+				Assert.Single(reports);
+				Assert.Contains("\"scene\": \"MainMenu\"", File.ReadAllText(reports[0]));
+			}
+		}
+
+		[Fact]
+		public void CommunityButtonsOpenTheirPages()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Discord", "click Youtube");
+				Assert.Contains("OpenURL: https://discord.gg/", output);
+				Assert.Contains("OpenURL: https://www.youtube.com/", output);
+			}
+		}
+
+		[Fact]
+		public void NewerVersionIsToldAndDownloadOpensTheStore()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Directory.CreateDirectory(player.DataPath);
+				File.WriteAllText(Path.Combine(player.DataPath, "RemoteSettings.json"), "{\"VersionGame\": \"1.1\"}");
+				string output = player.Run("screen", "click Скачать");
+				Assert.Contains("ShowNewVersionGameCommand: Execute", output);
+				Assert.Contains("text     " + VerticalModal + "Caption \"Вышла новая версия игры\"", output);
+				Assert.Contains("OpenURL: https://store.", output);
+				Assert.DoesNotContain("Exception", output);
+			}
+		}
+
+		[Fact]
+		public void SameOrOlderVersionIsNotTold()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Directory.CreateDirectory(player.DataPath);
+				string remote = Path.Combine(player.DataPath, "RemoteSettings.json");
+				File.WriteAllText(remote, "{\"VersionGame\": \"0.9.9\"}");
+				Assert.DoesNotContain("ShowNewVersionGameCommand", player.Run("screen"));
+				File.WriteAllText(remote, "{\"VersionGame\": \"1.0\"}");
+				Assert.DoesNotContain("ShowNewVersionGameCommand", player.Run("screen"));
+			}
+		}
+	}
+}
