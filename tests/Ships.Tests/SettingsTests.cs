@@ -121,6 +121,17 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void ControlsReturnGoesBackToSettings()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Settings", "click Controls", "click Common/Menus/ControlsScreen/Return", "screen");
+				Assert.Contains("button   " + Settings + "Controls", output);
+				Assert.DoesNotContain(Rows, output.Substring(output.LastIndexOf("--- screen")));
+			}
+		}
+
+		[Fact]
 		public void RebindingSwapsAKeyAndTheNextRunLoadsIt()
 		{
 			using (PlayerRun player = new PlayerRun())
