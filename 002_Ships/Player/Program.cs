@@ -296,6 +296,17 @@ namespace ShipsPlayer
 			return Camera.main.WorldToScreenPoint(go.transform.position);
 		}
 
+		/// <summary>Where on the screen an object one can click in the world (one with a collider) is: " at x,y" in
+		/// pixels, for `mouse x y`; nothing for the others.</summary>
+		static string Where(GameObject go)
+		{
+			Collider2D collider = go.GetComponent<Collider2D>();
+			if (collider == null || !collider.enabled)
+				return "";
+			Vector2 p = ScreenPoint(go);
+			return " at " + Mathf.RoundToInt(p.x).ToString(CultureInfo.InvariantCulture) + "," + Mathf.RoundToInt(p.y).ToString(CultureInfo.InvariantCulture);
+		}
+
 		/// <summary>What a player would see: the active texts, buttons, toggles, sliders, dropdowns, images and sprites.</summary>
 		public static void PrintScreen(TextWriter output)
 		{
@@ -331,7 +342,7 @@ namespace ShipsPlayer
 					output.WriteLine("image    " + path + " " + image.sprite.name);
 				SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
 				if (sprite != null && sprite.enabled && sprite.sprite != null)
-					output.WriteLine("sprite   " + path + " " + sprite.sprite.name);
+					output.WriteLine("sprite   " + path + " " + sprite.sprite.name + Where(go));
 			}
 			output.WriteLine("---");
 		}

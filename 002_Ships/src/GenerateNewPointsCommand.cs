@@ -355,8 +355,10 @@ public class GenerateNewPointsCommand
         Roguelite.Manager.controller.pointNodes.Add(lastPoint, new List<RoguelitePointView>());
 
         // Activation and line highlighting need the mediator, which is attached after
-        // instantiation.
+        // instantiation, and the lines, which GenerateNewLinesCommand makes right after this
+        // command: a WaitWhile already false goes on at once, so a frame is waited as well.
         yield return new WaitWhile(() => startPoint.GetComponent<RoguelitePointMediator>() == null);
+        yield return null;
 
         //активируем первую точку
         startPoint.Activate();

@@ -116,7 +116,7 @@ namespace UnityEngine
 					if (c == null || c.m_Destroyed || !c.enabled)
 						continue;
 					if (active == null)
-						active = go.activeInHierarchy;
+						active = go.activeInHierarchy && !go.IsTemplate;
 					if (active.Value)
 						live.Add(c);
 				}
