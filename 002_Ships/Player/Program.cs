@@ -1,7 +1,7 @@
 // The game's start. In Unity the player loads the first scene and calls the game's scripts; here this
 // program does that part on the engine stand-in, and no more: it registers the scene table, loads
 // MainMenu, runs frames, and between frames reads typed commands (click, hover, drag, keys, mouse,
-// wait, load, screen, quit) from standard input.
+// scroll, wait, load, screen, quit) from standard input.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -161,6 +161,18 @@ namespace ShipsPlayer
 					RunFrames(1);
 					break;
 				}
+				case "scroll":
+				{
+					float notches;
+					if (argument == null || !float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out notches))
+					{
+						output.WriteLine("usage: scroll <notches>");
+						return;
+					}
+					Input.SetAxis("Mouse ScrollWheel", 0.1f * notches);
+					RunFrames(1);
+					break;
+				}
 				case "wait":
 				{
 					float seconds;
@@ -188,7 +200,7 @@ namespace ShipsPlayer
 					Application.Quit();
 					break;
 				default:
-					output.WriteLine("unknown command: " + words[0] + " (click, rightclick, hover, drag, press, hold, release, mouse, wait, load, screen, quit)");
+					output.WriteLine("unknown command: " + words[0] + " (click, rightclick, hover, drag, press, hold, release, mouse, scroll, wait, load, screen, quit)");
 					break;
 			}
 		}

@@ -50,15 +50,14 @@ public class RogueliteEventPanelMediator : Mediator
 
             if (I18n.GetLocale() == I18n.Locales.ru_ru)
             {
-                // Fuel comes from the button view itself, not from the button settings.
-                buttonView.SetEquipment(buttonSettings.equipments, buttonSettings.textRU, buttonSettings.exp, buttonView.fuel, buttonSettings.reroll);
+                buttonView.SetEquipment(buttonSettings.equipments, buttonSettings.textRU, buttonSettings.exp, buttonSettings.fuel, buttonSettings.reroll);
                 // Choosing an option shows the result text and replaces all choices with a single
                 // OK button that hides the panel.
                 buttonView.button.onClick.AddListener(() => { view.StartCoroutine(SetText(buttonSettings.textResultRU, true, true)); });
             }
             else
             {
-                buttonView.SetEquipment(buttonSettings.equipments, buttonSettings.textEN, buttonSettings.exp, buttonView.fuel, buttonSettings.reroll);
+                buttonView.SetEquipment(buttonSettings.equipments, buttonSettings.textEN, buttonSettings.exp, buttonSettings.fuel, buttonSettings.reroll);
                 buttonView.button.onClick.AddListener(() => { view.StartCoroutine(SetText(buttonSettings.textResultEN, true, true)); });
             }
 

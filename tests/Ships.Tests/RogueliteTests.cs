@@ -1,0 +1,378 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Ships.Tests
+{
+	/// <summary>The star map (scene Roguelite): reached from the main menu (New Game or Continue → Roguelite),
+	/// played with the mouse on the map's points and the map's buttons.</summary>
+	public class RogueliteTests
+	{
+		static readonly object s_Engine = new object();
+
+		static readonly string[] NewRun = { "click NewGame", "wait 1", "click Рогалик", "wait 0.5", "click История", "wait 3" };
+		static readonly string[] ContinueRun = { "click Continue", "wait 0.5", "click Рогалик", "wait 3" };
+		const string CloseHelp = "click Roguelite/Canvas/Help/Window/Close";
+
+		// A small saved map. The camera starts on the Start point, 108 pixels a unit (1080 pixels over an
+		// orthographic size of 5) from the middle of the screen (960,540).
+		const string Event = "mouse 1392 972", Resources = "mouse 1392 702", Empty = "mouse 1392 378", Battle = "mouse 1392 108", Portal = "mouse 960 54";
+		const string Click = "press Mouse0";
+
+		static RoguelitePointSettings Point(int id, RoguelitePointType type, float x, float y, int line, bool open = true)
+		{
+			return new RoguelitePointSettings { id = id, pointType = type, position = new Vector3(x, y, 0f), Line = line, isActive = true, isOpen = open };
+		}
+
+		static RogueliteData SmallMap()
+		{
+			RogueliteData data = new RogueliteData(GameMode.Story);
+			data.objectSettings.Add(Point(0, RoguelitePointType.Start, -10f, 0f, 0, false));
+			data.objectSettings.Add(Point(1, RoguelitePointType.Event, -6f, 4f, 1));
+			RoguelitePointSettings resources = Point(2, RoguelitePointType.Resources, -6f, 1.5f, 1);
+			resources.fuel = 5;
+			resources.exp = 2;
+			data.objectSettings.Add(resources);
+			data.objectSettings.Add(Point(3, RoguelitePointType.EmptyPoint, -6f, -1.5f, 1));
+			RoguelitePointSettings battle = Point(4, RoguelitePointType.Standart, -6f, -4f, 1);
+			battle.waveOrEventNumber = 0;
+			battle.exp = 4;
+			battle.starCount = 1;
+			battle.fuel = 4;
+			data.objectSettings.Add(battle);
+			RoguelitePointSettings portal = Point(5, RoguelitePointType.Portal, -10f, -4.5f, 1);
+			portal.portalPointID = 6;
+			data.objectSettings.Add(portal);
+			RoguelitePointSettings pair = Point(6, RoguelitePointType.Portal, 2f, 0f, 4, false);
+			pair.isActive = false;
+			pair.portalPointID = 5;
+			data.objectSettings.Add(pair);
+			RoguelitePointSettings boss = Point(7, RoguelitePointType.Standart, 22f, 0f, 8);
+			boss.isActive = false;
+			boss.isLastButton = true;
+			data.objectSettings.Add(boss);
+			int id = 0;
+			foreach (int end in new[] { 1, 2, 3, 4, 5 })
+				data.lineSettings.Add(new RogueliteLineSettings { id = id++, idStartPoint = 0, idEndPoint = end, position = new Vector3(-10f, 0f, 0f), distance = 4f });
+			data.lineSettings.Add(new RogueliteLineSettings { id = id++, idStartPoint = 6, idEndPoint = 7, position = new Vector3(2f, 0f, 0f), distance = 20f });
+			return data;
+		}
+
+		/// <summary>Writes a save as the game's SaveManager does (encrypted entries), for the next start to read.</summary>
+		static void WriteSave(PlayerRun player, RogueliteData data, AdditionalData combat = null)
+		{
+			lock (s_Engine)
+			{
+				Application.persistentDataPath = player.DataPath;
+				UnityEngine.Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+				SaveManager.pathDirectory = Path.Combine(player.DataPath, "save") + "/";
+				Directory.CreateDirectory(SaveManager.pathDirectory);
+				SaveManager saveManager = new GameObject("SaveManager").AddComponent<SaveManager>();
+				saveManager.Save(data, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
+				saveManager.Save(combat ?? new AdditionalData { gameMode = GameMode.Story }, player.SavePath, SaveManager.ROGUELITE_PROGRESS_TAG);
+			}
+		}
+
+		static T Saved<T>(PlayerRun player, string tag) where T : new()
+		{
+			lock (s_Engine)
+			{
+				Application.persistentDataPath = player.DataPath;
+				UnityEngine.Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+				SaveManager.pathDirectory = Path.Combine(player.DataPath, "save") + "/";
+				return new GameObject("SaveManager").AddComponent<SaveManager>().Load<T>(player.SavePath, tag);
+			}
+		}
+
+		static RogueliteData SavedMap(PlayerRun player)
+		{
+			return Saved<RogueliteData>(player, SaveManager.ROGUELITE_DATA_TAG);
+		}
+
+		/// <summary>The output from the last `screen` on.</summary>
+		static string LastScreen(string output)
+		{
+			return output.Substring(output.LastIndexOf("--- screen", StringComparison.Ordinal));
+		}
+
+		static string[] Commands(params object[] parts)
+		{
+			List<string> commands = new List<string>();
+			foreach (object part in parts)
+			{
+				if (part is string)
+					commands.Add((string)part);
+				else
+					commands.AddRange((IEnumerable<string>)part);
+			}
+			return commands.ToArray();
+		}
+
+		static string Text(string screen, string path)
+		{
+			Match m = Regex.Match(screen, "(?:text|button) +Roguelite/Canvas/" + Regex.Escape(path) + " \"([^\"]*)\"");
+			return m.Success ? m.Groups[1].Value : null;
+		}
+
+		[Fact]
+		public void NewGameOpensANewMapAndContinueRestoresIt()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run(Commands(NewRun, CloseHelp, "screen"));
+				string screen = LastScreen(output);
+				Assert.StartsWith("--- screen (Roguelite)", screen);
+				Assert.Contains("sprite   Roguelite/Map/Point(Clone) Start at 960,540", screen);
+				Assert.Contains("sprite   Roguelite/Map/PlayerShip(Clone) Ship", screen);
+				Assert.Equal("20", Text(screen, "Top/Fuel"));
+				Assert.Equal("0", Text(screen, "Top/Level"));
+				Assert.Equal("0/20", Text(screen, "Top/Exp"));
+				Assert.Equal("3", Text(screen, "Top/FuelPerJump"));
+				Assert.DoesNotContain("Exception", output);
+				string[] points = Regex.Matches(screen, "Point\\(Clone\\) \\w+ at -?\\d+,-?\\d+").Cast<Match>().Select(m => m.Value).ToArray();
+				Assert.InRange(points.Length, 16, 30);
+				Assert.EndsWith(" Boss at 4416,540", points.Last());
+
+				RogueliteData map = SavedMap(player);
+				Assert.Equal(points.Length, map.objectSettings.Count);
+				Assert.Equal(20, map.fuel);
+				Assert.Equal(1, map.currentNumberMap);
+				// The start point is reached, and through its lines its neighbours can be.
+				Assert.Contains(map.lineSettings, l => l.idStartPoint == 0 && map.objectSettings[l.idEndPoint].isActive);
+
+				string restored = LastScreen(player.Run(Commands(ContinueRun, "screen")));
+				Assert.Equal(points, Regex.Matches(restored, "Point\\(Clone\\) \\w+ at -?\\d+,-?\\d+").Cast<Match>().Select(m => m.Value).ToArray());
+				Assert.Equal("20", Text(restored, "Top/Fuel"));
+			}
+		}
+
+		[Fact]
+		public void ClickingANeighbourJumpsThereForTwoFuel()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				string output = player.Run(Commands(ContinueRun, CloseHelp, Empty, Click, "wait 2.5", "screen"));
+				Assert.Contains("MoveToPointCommand: Execute", output);
+				Assert.Equal("18", Text(LastScreen(output), "Top/Fuel"));
+				RogueliteData map = SavedMap(player);
+				Assert.Equal(3, map.pointID);
+				Assert.Equal(18, map.fuel);
+				Assert.Equal(1, map.stepToFinishPoint);
+				Assert.False(map.objectSettings[3].isOpen);
+			}
+		}
+
+		[Fact]
+		public void PointsIgnoreClicksWhileTheHelpIsOpen()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				string output = player.Run(Commands(ContinueRun, Empty, Click, "wait 2.5", "screen"));
+				Assert.Contains("button   Roguelite/Canvas/Help/Window/Close", LastScreen(output));
+				Assert.DoesNotContain("MoveToPointCommand", output);
+				Assert.Equal("20", Text(LastScreen(output), "Top/Fuel"));
+			}
+		}
+
+		[Fact]
+		public void AResourcePointGivesFuelExpAndABonus()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				string output = player.Run(Commands(ContinueRun, CloseHelp, Resources, Click, "wait 2.2", "screen"));
+				string screen = LastScreen(output);
+				Assert.Contains("ActivateResourcesPointCommand: Execute", output);
+				Assert.Matches("text     Roguelite/Map/ResourcesText\\(Clone\\)/Count \"\\+[5-9]|10\"", screen);
+				Assert.Contains("text     Roguelite/Map/ResourcesText(Clone)/Name \"топливо\"", screen);
+				RogueliteData map = SavedMap(player);
+				Assert.InRange(map.fuel, 20 + 5 - 2, 20 + 5 + 5 - 2);
+				Assert.InRange(map.level * 20 + map.playerExp, 2, 2 + 5);
+				Assert.Equal(int.Parse(Text(screen, "Top/Fuel")), map.fuel);
+				Assert.False(map.objectSettings[2].isOpen);
+				Assert.Equal(2, map.pointID);
+			}
+		}
+
+		[Fact]
+		public void AnEventOffersChoicesAndTheChoiceIsApplied()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				string output = player.Run(Commands(ContinueRun, CloseHelp, Event, Click, "wait 0.1", "screen",
+					"click Roguelite/Canvas/EventPanel/Choices/EventButton(Clone)", "wait 0.1", "screen", "click OK", "wait 3", "screen"));
+				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				string intro = Text(screens[0], "EventPanel/Text");
+				bool derelict = intro.StartsWith("Дрейфующий грузовик", StringComparison.Ordinal);
+				Assert.True(derelict || intro.StartsWith("Старый маяк", StringComparison.Ordinal), intro);
+				Assert.Contains(derelict ? "\"Слить топливо\"" : "\"Записать карту\"", screens[0]);
+				Assert.Equal(derelict ? "В баках нашлось топливо.\n".Replace("\n", "\\n") : "Карта открывает новые пути.\\n", Text(screens[1], "EventPanel/Text"));
+				Assert.Contains("button   Roguelite/Canvas/EventPanel/Choices/EventButton(Clone) \"OK\"", screens[1]);
+				Assert.DoesNotContain("EventPanel", screens[2]);
+
+				RogueliteData map = SavedMap(player);
+				Assert.Equal(1, map.pointID);
+				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.ROGUELITE_PROGRESS_TAG);
+				if (derelict)
+					Assert.Equal(20 - 2 + 4, map.fuel);
+				else
+					Assert.Equal(1 + 2, combat.resetCount);
+			}
+		}
+
+		[Fact]
+		public void APortalCarriesTheShipToItsPair()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				string output = player.Run(Commands(ContinueRun, CloseHelp, Portal, Click, "wait 4", "screen"));
+				string screen = LastScreen(output);
+				Assert.Contains("ActivatePortalPointCommand: Execute", output);
+				// The camera follows the ship to the far portal.
+				Assert.Matches("Point\\(Clone\\) Portal at 960,540", screen);
+				Assert.Contains("sprite   Roguelite/Map/PlayerShip(Clone) Ship", screen);
+				RogueliteData map = SavedMap(player);
+				Assert.Equal(6, map.pointID);
+				Assert.Equal(18, map.fuel);
+				Assert.True(map.objectSettings[7].isActive);
+			}
+		}
+
+		[Fact]
+		public void ABattlePointShowsItsWaveAndStartLoadsTheHangar()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				string output = player.Run(Commands(ContinueRun, CloseHelp, Battle, Click, "wait 0.1", "screen",
+					"click Roguelite/Canvas/WaveInfo/Move", "wait 2.5", "screen", "click Roguelite/Canvas/WaveInfo/Start", "wait 2", "screen"));
+				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				Assert.Equal("Дозор", Text(screens[0], "WaveInfo/Name"));
+				Assert.Equal("4", Text(screens[0], "WaveInfo/Exp"));
+				Assert.Contains("image    Roguelite/Canvas/WaveInfo/Stars/Star(Clone) Star", screens[0]);
+				Assert.Contains("button   Roguelite/Canvas/WaveInfo/Move", screens[0]);
+				Assert.Contains("button   Roguelite/Canvas/WaveInfo/Start \"Начать бой\"", screens[0]);
+				Assert.Equal("18", Text(screens[1], "Top/Fuel"));
+				Assert.DoesNotContain("WaveInfo/Move", screens[1]);
+				Assert.StartsWith("--- screen (Constructor)", screens[2]);
+
+				RogueliteData map = SavedMap(player);
+				Assert.Equal(4, map.pointID);
+				Assert.Equal(0, map.waveID);
+				// Start moves to the point again (2) and spends the fuel per battle (3).
+				Assert.Equal(18 - 2 - 3, map.fuel);
+				Assert.True(Saved<AdditionalData>(player, SaveManager.ROGUELITE_PROGRESS_TAG).shouldGenerateNew);
+			}
+		}
+
+		[Fact]
+		public void TheFuelButtonCyclesTheFuelPerBattle()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				const string FuelButton = "click Roguelite/Canvas/Top/FuelPerJump";
+				string output = player.Run(Commands(ContinueRun, CloseHelp, FuelButton, "screen", FuelButton, "screen", FuelButton, "screen", FuelButton, "wait 0.5"));
+				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				Assert.Equal(new[] { "4", "1", "3" }, screens.Select(s => Text(s, "Top/FuelPerJump")).ToArray());
+				Assert.Equal(4, SavedMap(player).consumptionFuel);
+			}
+		}
+
+		[Fact]
+		public void LowFuelCapsTheFuelPerBattle()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				RogueliteData map = SmallMap();
+				map.fuel = 2;
+				WriteSave(player, map);
+				string output = player.Run(Commands(ContinueRun, CloseHelp, "screen", "click Roguelite/Canvas/Top/FuelPerJump", "screen"));
+				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				Assert.Equal("2", Text(screens[0], "Top/FuelPerJump"));
+				// With no more fuel than the spend, the button goes back to 1.
+				Assert.Equal("1", Text(screens[1], "Top/FuelPerJump"));
+			}
+		}
+
+		[Fact]
+		public void TheWheelZoomsOutAndBackAndTheRecentreButtonReturnsToTheShip()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				string output = player.Run(Commands(ContinueRun, CloseHelp, "scroll -1", "wait 0.5", "screen", "scroll 1", "wait 0.5", "screen",
+					"mouse 960 540", "hold Mouse0", "mouse 1020 540", "release Mouse0", "wait 1", "screen", "click Roguelite/Canvas/Top/Recentre", "screen"));
+				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				// Zoomed out (orthographic size 12: 45 pixels a unit) over the middle of the map, the far boss is in sight.
+				Assert.Contains("Point(Clone) Boss at 1320,540", screens[0]);
+				Assert.Contains("Point(Clone) Start at 960,540", screens[1]);
+				// Dragged 60 pixels to the right: the camera moves 6 units right.
+				Assert.Contains("Point(Clone) Start at 312,540", screens[2]);
+				Assert.Contains("Point(Clone) Start at 960,540", screens[3]);
+			}
+		}
+
+		[Fact]
+		public void HoveringAnOwnedItemShowsWhatItDoes()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				RogueliteData map = SmallMap();
+				map.equipment.Add(RogueliteEquipmentName.ThirtyTwo);
+				WriteSave(player, map);
+				string screen = LastScreen(player.Run(Commands(ContinueRun, CloseHelp, "hover EquipmentButton(Clone)", "screen")));
+				Assert.Equal("Топливный насос", Text(screen, "Popup/Name"));
+				Assert.Equal("+1 топливо с каждой ресурсной точки.", Text(screen, "Popup/Scroll/Description"));
+			}
+		}
+
+		[Fact]
+		public void OutOfFuelTheRunIsLostAndItsButtonLeadsToTheMainMenu()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				RogueliteData map = SmallMap();
+				map.fuel = 0;
+				WriteSave(player, map);
+				string output = player.Run(Commands(ContinueRun, CloseHelp, "screen", "click Roguelite/Canvas/EndGame/ToMainMenu", "wait 2", "screen"));
+				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				Assert.Contains("image    Roguelite/Canvas/EndGame Jessy Illustration 3", screens[0]);
+				Assert.DoesNotContain("EndGame/Score", screens[0]);
+				Assert.StartsWith("--- screen (MainMenu)", screens[1]);
+			}
+		}
+
+		[Fact]
+		public void PastTheThirdMapTheScoreIsShown()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				RogueliteData map = SmallMap();
+				map.needCreateNewGrid = true;
+				map.currentNumberMap = 3;
+				map.fuel = 10;
+				map.level = 2;
+				map.playerExp = 10;
+				map.multiplyEnemyStat = 2;
+				WriteSave(player, map);
+				string screen = LastScreen(player.Run(Commands(ContinueRun, CloseHelp, "screen")));
+				Assert.Contains("image    Roguelite/Canvas/EndGame STORY INTRO 5", screen);
+				// Exp (2 levels and 10) / 5 / 2 * 100; resources (10 fuel * 2 + 3 rerolls * 5) / 2 * 100.
+				Assert.Equal("500", Text(screen, "EndGame/Score/Exp"));
+				Assert.Equal("1750", Text(screen, "EndGame/Score/Resources"));
+				Assert.Equal("2250", Text(screen, "EndGame/Score/Total"));
+				Assert.Equal("Режим: История", Text(screen, "EndGame/Score/GameMode"));
+				Assert.Equal(4, SavedMap(player).currentNumberMap);
+			}
+		}
+	}
+}
