@@ -304,18 +304,22 @@ namespace Ships.Tests
 		}
 
 		[Fact]
-		public void TheWheelZoomsOutAndBackAndTheRecentreButtonReturnsToTheShip()
+		public void TheWheelZoomsOutTheDragPansAndTheRecentreButtonReturnsToTheShip()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
 				WriteSave(player, SmallMap());
-				string output = player.Run(Commands(ContinueRun, CloseHelp, "scroll -1", "wait 0.5", "screen", "scroll 1", "wait 0.5", "screen",
-					"mouse 960 540", "hold Mouse0", "mouse 1020 540", "release Mouse0", "wait 1", "screen", "click Roguelite/Canvas/Top/Recentre", "screen"));
+				const string Recentre = "click Roguelite/Canvas/Top/Recentre";
+				string output = player.Run(Commands(ContinueRun, CloseHelp, "scroll -1", "wait 0.5", "screen", "scroll 1", "wait 0.5", Recentre, "screen",
+					"hover Roguelite/Map", "mouse 960 540", "hold Mouse0", "mouse 1020 540", "release Mouse0", "wait 1", "screen", Recentre, "screen"));
 				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
-				// Zoomed out (orthographic size 12: 45 pixels a unit) over the middle of the map, the far boss is in sight.
-				Assert.Contains("Point(Clone) Boss at 1320,540", screens[0]);
+				// Zoomed out (orthographic size 12: 45 pixels a unit) over the middle of the map (x from -10 to 22),
+				// the far boss is in sight.
+				Assert.Contains("Point(Clone) Start at 240,540", screens[0]);
+				Assert.Contains("Point(Clone) Boss at 1680,540", screens[0]);
 				Assert.Contains("Point(Clone) Start at 960,540", screens[1]);
-				// Dragged 60 pixels to the right: the camera moves 6 units right.
+				// Off the top bar (which stops the camera under the pointer), dragged 60 pixels to the right: the camera
+				// moves 6 units right.
 				Assert.Contains("Point(Clone) Start at 312,540", screens[2]);
 				Assert.Contains("Point(Clone) Start at 960,540", screens[3]);
 			}
