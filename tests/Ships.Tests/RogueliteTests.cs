@@ -62,30 +62,32 @@ namespace Ships.Tests
 			return data;
 		}
 
-		/// <summary>Writes a save as the game's SaveManager does (encrypted entries), for the next start to read.</summary>
-		static void WriteSave(PlayerRun player, RogueliteData data, AdditionalData combat = null)
+		/// <summary>The game's SaveManager, for its Save and Load on a given file, kept inactive so that its Awake
+		/// (which takes the static paths and the slot, as the other tests' one does) never runs.</summary>
+		static SaveManager Saves(PlayerRun player)
 		{
 			lock (s_Engine)
 			{
-				Application.persistentDataPath = player.DataPath;
-				UnityEngine.Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
-				SaveManager.pathDirectory = Path.Combine(player.DataPath, "save") + "/";
-				Directory.CreateDirectory(SaveManager.pathDirectory);
-				SaveManager saveManager = new GameObject("SaveManager").AddComponent<SaveManager>();
-				saveManager.Save(data, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
-				saveManager.Save(combat ?? new AdditionalData { gameMode = GameMode.Story }, player.SavePath, SaveManager.ROGUELITE_PROGRESS_TAG);
+				Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
+				if (SaveManager.pathDirectory == null)
+					SaveManager.pathDirectory = Path.GetDirectoryName(player.SavePath) + "/";
+				GameObject go = new GameObject("SaveManager");
+				go.SetActive(false);
+				return go.AddComponent<SaveManager>();
 			}
+		}
+
+		/// <summary>Writes a save as the game's SaveManager does (encrypted entries), for the next start to read.</summary>
+		static void WriteSave(PlayerRun player, RogueliteData data, AdditionalData combat = null)
+		{
+			SaveManager saves = Saves(player);
+			saves.Save(data, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
+			saves.Save(combat ?? new AdditionalData { gameMode = GameMode.Story }, player.SavePath, SaveManager.ROGUELITE_PROGRESS_TAG);
 		}
 
 		static T Saved<T>(PlayerRun player, string tag) where T : new()
 		{
-			lock (s_Engine)
-			{
-				Application.persistentDataPath = player.DataPath;
-				UnityEngine.Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
-				SaveManager.pathDirectory = Path.Combine(player.DataPath, "save") + "/";
-				return new GameObject("SaveManager").AddComponent<SaveManager>().Load<T>(player.SavePath, tag);
-			}
+			return Saves(player).Load<T>(player.SavePath, tag);
 		}
 
 		static RogueliteData SavedMap(PlayerRun player)
