@@ -191,7 +191,7 @@ namespace Ships.Tests
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Resources, Click, "wait 2.2", "screen"));
 				string screen = LastScreen(output);
 				Assert.Contains("ActivateResourcesPointCommand: Execute", output);
-				Assert.Matches("text     Roguelite/Map/ResourcesText\\(Clone\\)/Count \"\\+[5-9]|10\"", screen);
+				Assert.Matches("text     Roguelite/Map/ResourcesText\\(Clone\\)/Count \"\\+([5-9]|10)\"", screen);
 				Assert.Contains("text     Roguelite/Map/ResourcesText(Clone)/Name \"топливо\"", screen);
 				RogueliteData map = SavedMap(player);
 				Assert.InRange(map.fuel, 20 + 5 - 2, 20 + 5 + 5 - 2);
