@@ -333,19 +333,12 @@ namespace UnityEngine
 					r = new Rect(Field(fields, "x", r.x), Field(fields, "y", r.y), Field(fields, "width", r.width), Field(fields, "height", r.height));
 				return r;
 			}
-			object target = existing ?? New(type);
+			// A class with no parameterless constructor is still read, its constructor not run.
+			object target = existing ?? (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type));
 			if (fields != null)
 				Fill(target, fields);
 			return target;
-		}
-
-		/// <summary>A new object to fill: by its parameterless constructor, else (a class with only constructors
-		/// taking arguments) uninitialised, as Unity's serializer makes one.</summary>
-		static object New(Type type)
-		{
-			if (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-				return Activator.CreateInstance(type, true);
-			return System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
 		}
 
 		static float Field(Dictionary<string, object> fields, string name, float fallback)
