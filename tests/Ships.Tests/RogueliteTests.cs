@@ -230,6 +230,34 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void AnEventChoiceHandsOutItsItemOrBuffAndExp()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				// The first choice of either event: only the one on show is there to click.
+				string output = player.Run(Commands(ContinueRun, CloseHelp, Event, Click, "wait 0.1", "click \"Снять насос\"", "click \"Настроить орудия\"",
+					"wait 0.1", "click OK", "hover EquipmentButton(Clone)", "screen"));
+				string screen = LastScreen(output);
+				RogueliteData map = SavedMap(player);
+				if (map.equipment.Contains(RogueliteEquipmentName.ThirtyTwo))
+				{
+					Assert.Equal(5, map.playerExp);
+					Assert.Equal("Топливный насос", Text(screen, "Popup/Name"));
+				}
+				else
+				{
+					RogueliteData.TempEffect buff = Assert.Single(map.tempEffects);
+					Assert.Equal(RogueliteEquipmentName.BuffPride, buff.name);
+					Assert.Equal(3, buff.tickCount);
+					Assert.Equal(3, map.playerExp);
+					Assert.Equal("Гордость", Text(screen, "Popup/Name"));
+				}
+				Assert.Equal(map.playerExp + "/20", Text(screen, "Top/Exp"));
+			}
+		}
+
+		[Fact]
 		public void APortalCarriesTheShipToItsPair()
 		{
 			using (PlayerRun player = new PlayerRun())
