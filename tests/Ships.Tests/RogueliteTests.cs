@@ -125,7 +125,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string output = player.Run(Commands(NewRun, CloseHelp, "screen"));
+				string output = player.Run(Commands(NewRun, "screen", CloseHelp, "screen"));
 				string screen = LastScreen(output);
 				Assert.StartsWith("--- screen (Roguelite)", screen);
 				Assert.Contains("sprite   Roguelite/Map/Point(Clone) Start at 960,540", screen);
@@ -149,6 +149,10 @@ namespace Ships.Tests
 				string restored = LastScreen(player.Run(Commands(ContinueRun, "screen")));
 				Assert.Equal(points, Regex.Matches(restored, "Point\\(Clone\\) \\w+ at -?\\d+,-?\\d+").Cast<Match>().Select(m => m.Value).ToArray());
 				Assert.Equal("20", Text(restored, "Top/Fuel"));
+				// The help opens on the first visit only.
+				Assert.Contains("button   Roguelite/Canvas/Help/Window/Close", output);
+				Assert.DoesNotContain("Help/Window", screen);
+				Assert.DoesNotContain("Help/Window", restored);
 			}
 		}
 
