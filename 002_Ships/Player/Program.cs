@@ -1,7 +1,7 @@
 // The game's start. In Unity the player loads the first scene and calls the game's scripts; here this
 // program does that part on the engine stand-in, and no more: it registers the scene table, loads
 // MainMenu, runs frames, and between frames reads typed commands (click, hover, drag, keys, mouse,
-// wait, load, screen, quit) from standard input.
+// scroll, wait, load, screen, quit) from standard input.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -161,6 +161,18 @@ namespace ShipsPlayer
 					RunFrames(1);
 					break;
 				}
+				case "scroll":
+				{
+					float notches;
+					if (argument == null || !float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out notches))
+					{
+						output.WriteLine("usage: scroll <notches>");
+						return;
+					}
+					Input.SetAxis("Mouse ScrollWheel", 0.1f * notches);
+					RunFrames(1);
+					break;
+				}
 				case "wait":
 				{
 					float seconds;
@@ -188,7 +200,7 @@ namespace ShipsPlayer
 					Application.Quit();
 					break;
 				default:
-					output.WriteLine("unknown command: " + words[0] + " (click, rightclick, hover, drag, press, hold, release, mouse, wait, load, screen, quit)");
+					output.WriteLine("unknown command: " + words[0] + " (click, rightclick, hover, drag, press, hold, release, mouse, scroll, wait, load, screen, quit)");
 					break;
 			}
 		}
@@ -296,6 +308,17 @@ namespace ShipsPlayer
 			return Camera.main.WorldToScreenPoint(go.transform.position);
 		}
 
+		/// <summary>Where on the screen an object one can click in the world (one with a collider) is: " at x,y" in
+		/// pixels, for `mouse x y`; nothing for the others.</summary>
+		static string Where(GameObject go)
+		{
+			Collider2D collider = go.GetComponent<Collider2D>();
+			if (collider == null || !collider.enabled)
+				return "";
+			Vector2 p = ScreenPoint(go);
+			return " at " + Mathf.RoundToInt(p.x).ToString(CultureInfo.InvariantCulture) + "," + Mathf.RoundToInt(p.y).ToString(CultureInfo.InvariantCulture);
+		}
+
 		/// <summary>What a player would see: the active texts, buttons, toggles, sliders, dropdowns, images and sprites.</summary>
 		public static void PrintScreen(TextWriter output)
 		{
@@ -331,7 +354,7 @@ namespace ShipsPlayer
 					output.WriteLine("image    " + path + " " + image.sprite.name);
 				SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
 				if (sprite != null && sprite.enabled && sprite.sprite != null)
-					output.WriteLine("sprite   " + path + " " + sprite.sprite.name);
+					output.WriteLine("sprite   " + path + " " + sprite.sprite.name + Where(go));
 			}
 			output.WriteLine("---");
 		}
