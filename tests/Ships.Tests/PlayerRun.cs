@@ -2,6 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
+// Some tests write a save through the game's SaveManager in this process, whose save paths are static:
+// the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Ships.Tests
 {
 	/// <summary>Runs the game's Player (Player.exe beside the tests) under Mono with commands on its input, in a

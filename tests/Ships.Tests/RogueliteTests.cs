@@ -213,14 +213,14 @@ namespace Ships.Tests
 			{
 				WriteSave(player, SmallMap());
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Event, Click, "wait 0.1", "screen",
-					"click Roguelite/Canvas/EventPanel/Choices/EventButton(Clone)", "wait 0.1", "screen", "click OK", "wait 3", "screen"));
+					"click Roguelite/Canvas/EventPanel/Choices/EventButton(Clone)", "wait 0.1", "screen", "click ОК", "wait 3", "screen"));
 				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
 				string intro = Text(screens[0], "EventPanel/Text");
 				bool derelict = intro.StartsWith("Дрейфующий грузовик", StringComparison.Ordinal);
 				Assert.True(derelict || intro.StartsWith("Старый маяк", StringComparison.Ordinal), intro);
 				Assert.Contains(derelict ? "\"Слить топливо\"" : "\"Записать карту\"", screens[0]);
 				Assert.Equal(derelict ? "В баках нашлось топливо.\n".Replace("\n", "\\n") : "Карта открывает новые пути.\\n", Text(screens[1], "EventPanel/Text"));
-				Assert.Contains("button   Roguelite/Canvas/EventPanel/Choices/EventButton(Clone) \"OK\"", screens[1]);
+				Assert.Contains("button   Roguelite/Canvas/EventPanel/Choices/EventButton(Clone) \"ОК\"", screens[1]);
 				Assert.DoesNotContain("EventPanel", screens[2]);
 
 				RogueliteData map = SavedMap(player);
@@ -241,7 +241,7 @@ namespace Ships.Tests
 				WriteSave(player, SmallMap());
 				// The first choice of either event: only the one on show is there to click.
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Event, Click, "wait 0.1", "click \"Снять насос\"", "click \"Настроить орудия\"",
-					"wait 0.1", "click OK", "hover EquipmentButton(Clone)", "screen"));
+					"wait 0.1", "click ОК", "hover EquipmentButton(Clone)", "screen"));
 				string screen = LastScreen(output);
 				RogueliteData map = SavedMap(player);
 				if (map.equipment.Contains(RogueliteEquipmentName.ThirtyTwo))
