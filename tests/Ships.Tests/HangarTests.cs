@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Ships.Tests
+{
+	/// <summary>The hangar (scene Constructor), reached as the player does: New Game, Skirmish, Story.</summary>
+	public class HangarTests
+	{
+		static readonly string[] EnterSkirmish = { "click NewGame", "click Схватка", "click История", "wait 2" };
+		static readonly string[] ContinueSkirmish = { "click Continue", "click Схватка", "wait 2" };
+		const string Canvas = "Constructor/Canvas/";
+
+		static string Run(PlayerRun player, params string[] commands)
+		{
+			string output = player.Run(EnterSkirmish.Concat(commands).ToArray());
+			Assert.DoesNotContain("Exception", output);
+			return output;
+		}
+
+		/// <summary>The items of a group shown in the hangar's lists (the rolled ones), from a screen.</summary>
+		static List<string> Listed(string screen, string group)
+		{
+			return Regex.Matches(screen, "button   " + Canvas + "Equipments/" + group + "/Cell(\\w+)/").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
+		}
+
+		/// <summary>The item a ship slot holds, from a screen, or null.</summary>
+		static string InSlot(string screen, string slot)
+		{
+			Match m = Regex.Match(screen, "button   " + Canvas + "Slots/" + slot + "/(\\w+) ");
+			return m.Success ? m.Groups[1].Value : null;
+		}
+
+		static string LastScreen(string output)
+		{
+			return output.Substring(output.LastIndexOf("--- screen", StringComparison.Ordinal));
+		}
+
+		/// <summary>An entry of the Player's save file, read by the game's own SaveManager.</summary>
+		static T Saved<T>(PlayerRun player, string tag) where T : new()
+		{
+			Assert.True(File.Exists(player.SavePath));
+			Application.persistentDataPath = player.DataPath;
+			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+			SaveManager reader = new GameObject("SaveReader").AddComponent<SaveManager>();
+			return reader.Load<T>(player.SavePath, tag);
+		}
+
+		[Fact]
+		public void EnteringRollsTheGearAndTheWaveFitsTheShipAndSaves()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string screen = LastScreen(Run(player, "screen"));
+				Assert.Contains("--- screen (Constructor)", screen);
+				List<string> guns = Listed(screen, "Guns");
+				Assert.Equal(3, guns.Count);
+				Assert.Equal(2, Listed(screen, "Tactics").Count);
+				Assert.Equal(2, Listed(screen, "Spells").Count);
+				Assert.Equal(2, Listed(screen, "Shields").Count);
+				Assert.Equal(2, Listed(screen, "Fighters").Count);
+				// The ship takes the first rolled item of each group, the second gun in the universal slot.
+				Assert.Equal(guns[0], InSlot(screen, "GunSlot"));
+				Assert.Equal(guns[1], InSlot(screen, "UniversalSlot"));
+				Assert.Equal(Listed(screen, "Spells")[0], InSlot(screen, "SpellSlot"));
+				Assert.Matches("text     " + Canvas + "Wave/Name \"(Crescent|Zenith)\"", screen);
+				Assert.Matches("button   " + Canvas + "Wave/Enemies/Moon ", screen);
+				Assert.Contains("button   " + Canvas + "StartCombat \"Start\"\n", screen);
+
+				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
+				Assert.False(combat.shouldGenerateNew);
+				Assert.Equal(guns, combat.generatedGuns.Select(g => g.ToString()).ToList());
+				ShipData ship = Saved<ShipData>(player, SaveManager.SKIRMISH_SHIP_TAG);
+				Assert.Equal(guns[0], ship.firstGun.ToString());
+			}
+		}
+
+		[Fact]
+		public void DoubleClickAndDragFitItemsAndTheFighter()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				// The first run rolls and saves the gear; the second goes back to the same hangar through Continue.
+				string rolled = LastScreen(Run(player, "screen"));
+				string gun = Listed(rolled, "Guns")[2];
+				string spell = Listed(rolled, "Spells")[1];
+				string tactic = Listed(rolled, "Tactics")[1];
+				string fighter = Listed(rolled, "Fighters")[1];
+				string output = player.Run(ContinueSkirmish.Concat(new[] {
+					"click Guns/Cell" + gun + "/" + gun, "click Guns/Cell" + gun + "/" + gun, "wait 1",
+					"drag Spells/Cell" + spell + "/" + spell + " UniversalSlot", "wait 1", "screen",
+					"rightclick Tactics/Cell" + tactic + "/" + tactic, "rightclick Tactics/Cell" + tactic + "/" + tactic, "wait 1",
+					"click Fighters/Cell" + fighter + "/" + fighter, "click Fighters/Cell" + fighter + "/" + fighter, "wait 1",
+					"screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string dragged = output.Substring(output.IndexOf("--- screen", StringComparison.Ordinal));
+				string after = LastScreen(output);
+				Assert.Equal(gun, InSlot(dragged, "GunSlot"));
+				Assert.Equal(spell, InSlot(dragged, "UniversalSlot"));
+				// The universal slot holds one item: the tactic replaces the spell.
+				Assert.Equal(tactic, InSlot(after, "UniversalSlot"));
+				Assert.Contains("sprite   " + Canvas + "FighterView/" + fighter + "(Clone) " + fighter, after);
+			}
+		}
+	}
+}
