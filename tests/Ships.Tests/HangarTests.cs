@@ -106,5 +106,51 @@ namespace Ships.Tests
 				Assert.Contains("sprite   " + Canvas + "FighterView/" + fighter + "(Clone) " + fighter, after);
 			}
 		}
+
+		[Fact]
+		public void DraggingAnItemOutEmptiesItsSlotAndAnIncompleteShipCannotLaunch()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string rolled = LastScreen(Run(player, "screen"));
+				string spell = InSlot(rolled, "SpellSlot");
+				Assert.NotNull(spell);
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "click StartCombat", "wait 2", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string after = LastScreen(output);
+				Assert.Null(InSlot(after, "SpellSlot"));
+				Assert.Contains("--- screen (Constructor)", after);
+				Assert.Contains("button   " + Canvas + "StartCombat \"Start\" (disabled)", after);
+				Assert.DoesNotContain("LoadCombatSceneCommand", output);
+			}
+		}
+
+		[Fact]
+		public void StartLoadsTheCombatScene()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run(EnterSkirmish.Concat(new[] { "click StartCombat", "wait 2", "screen" }).ToArray());
+				Assert.Contains("LoadCombatSceneCommand: Execute", output);
+				Assert.Contains("--- screen (Combat)", output);
+			}
+		}
+
+		[Fact]
+		public void ResetRollsTheWaveOnceAndSavesTheRerollUsed()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = Run(player, "screen", "click Reset", "wait 1", "screen", "click Reset", "wait 1", "screen");
+				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x1\"", output);
+				Assert.Single(Regex.Matches(output, "Generate new wave: Wave name: (Crescent|Zenith)"));
+				string after = LastScreen(output);
+				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x0\"", after);
+				Assert.Contains("button   " + Canvas + "Wave/Reset \"Reset\" (disabled)", after);
+				Assert.Matches("button   " + Canvas + "Wave/Enemies/(Moon|Star) ", after);
+				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
+				Assert.Equal(0, combat.resetCount);
+			}
+		}
 	}
 }
