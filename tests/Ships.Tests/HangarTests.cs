@@ -152,5 +152,31 @@ namespace Ships.Tests
 				Assert.Equal(0, combat.resetCount);
 			}
 		}
+
+		[Fact]
+		public void PlusButtonsSpendStatPointsOnPrimaryStats()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Assert.DoesNotContain("Add", Run(player, "screen"));
+				// Points come from won battles; here the saved combat data is given two.
+				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
+				combat.points = 2;
+				new GameObject("SaveWriter").AddComponent<SaveManager>().Save(combat, player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
+
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "screen", "click Pride/Add", "wait 1", "screen", "click Pride/Add", "wait 1", "screen", "click Reset", "wait 1" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Func<string, int> damage = screen => int.Parse(Regex.Match(screen, "Stats/Calculated/Damage \"(\\d+)\"").Groups[1].Value);
+				Assert.Contains("button   " + Canvas + "Stats/Pride/Add \"+\"", screens[0]);
+				Assert.Contains("button   " + Canvas + "Stats/Ardor/Add \"+\"", screens[1]);
+				Assert.Equal(damage(screens[0]) + 10, damage(screens[1]));
+				Assert.Equal(damage(screens[0]) + 20, damage(screens[2]));
+				Assert.DoesNotContain("/Add ", screens[2]);
+				// The points spent and the stats raised reach the save with the next save (here the re-roll's).
+				Assert.Equal(0, Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG).points);
+				Assert.Equal(2, Saved<ShipData>(player, SaveManager.SKIRMISH_SHIP_TAG).additionalStats.pride);
+			}
+		}
 	}
 }
