@@ -178,5 +178,25 @@ namespace Ships.Tests
 				Assert.Equal(2, Saved<ShipData>(player, SaveManager.SKIRMISH_SHIP_TAG).additionalStats.pride);
 			}
 		}
+
+		[Fact]
+		public void OneClickPreviewsAnItemWithoutFittingIt()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string gun = Listed(LastScreen(Run(player, "screen")), "Guns")[2];
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "click Guns/Cell" + gun + "/" + gun, "wait 0.2", "screen", "wait 3", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.Contains("text     " + Canvas + "Description/Header \"" + gun + "\"", screens[0]);
+				Assert.Contains("text     " + Canvas + "Description/Primary/Name \"Primary\"", screens[0]);
+				Assert.Contains("Основной огонь", screens[0]);
+				// The demo plays the gun's clips in turn: its primary fire, then its alternative fire.
+				Assert.Contains("text     " + Canvas + "Demo/Text \"Primary\"", screens[0]);
+				Assert.Contains("text     " + Canvas + "Demo/Text \"Alternative\"", screens[1]);
+				Assert.NotEqual(gun, InSlot(screens[1], "GunSlot"));
+				Assert.NotEqual(gun, InSlot(screens[1], "UniversalSlot"));
+			}
+		}
 	}
 }
