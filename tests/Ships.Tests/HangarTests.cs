@@ -198,5 +198,44 @@ namespace Ships.Tests
 				Assert.NotEqual(gun, InSlot(screens[1], "UniversalSlot"));
 			}
 		}
+
+		/// <summary>Holds the debug chord for one frame. LeftShift comes last and goes first: held, the "Shift" axis
+		/// presses Start, which a complete ship would answer by launching the battle.</summary>
+		static readonly string[] DebugChord = { "hold LeftControl", "hold LeftAlt", "hold W", "hold N", "hold LeftShift",
+			"release LeftShift", "release N", "release W", "release LeftAlt", "release LeftControl" };
+
+		[Fact]
+		public void DebugChordShowsTheTestButtonThenUnlocksEveryItemAndStepsTheWaves()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string spell = InSlot(LastScreen(Run(player, "screen")), "SpellSlot");
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "screen" })
+					.Concat(DebugChord).Concat(new[] { "screen", "click Debug", "wait 0.5", "screen", "click Debug", "screen", "click Debug", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.DoesNotContain("button   " + Canvas + "EquipTest ", screens[0]);
+				Assert.Contains("button   " + Canvas + "EquipTest \"Test\"", screens[1]);
+				Assert.Contains("CHEAT MODE ENABLED!", output);
+				Assert.Equal(12, Listed(screens[2], "Guns").Count);
+				Assert.Equal(5, Listed(screens[2], "Fighters").Count);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Crescent\"", screens[3]);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Zenith\"", screens[4]);
+			}
+		}
+
+		[Fact]
+		public void TestButtonStartsTheEquipmentTestBattle()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string spell = InSlot(LastScreen(Run(player, "screen")), "SpellSlot");
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1" })
+					.Concat(DebugChord).Concat(new[] { "click EquipTest", "wait 2", "screen" }).ToArray());
+				Assert.Contains("LoadTestEquipSceneCommand: Execute", output);
+				Assert.Contains("LoadCombatSceneCommand: Execute", output);
+				Assert.Contains("--- screen (Combat)", output);
+			}
+		}
 	}
 }
