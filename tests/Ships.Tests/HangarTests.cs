@@ -237,5 +237,26 @@ namespace Ships.Tests
 				Assert.Contains("--- screen (Combat)", output);
 			}
 		}
+
+		/// <summary>The calculated stats shown, from a screen.</summary>
+		static string Stats(string screen)
+		{
+			return string.Join("\n", screen.Split('\n').Where(l => l.Contains("Stats/Calculated/")));
+		}
+
+		[Fact]
+		public void SuggestCyclesThroughThePresetsOfTheRolledGear()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = Run(player, "screen", "click Suggest", "wait 0.5", "screen", "click Suggest", "wait 0.5", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				// One preset per fighter; the two rolled fighters' presets apply in turn, and the ship matches a preset.
+				Assert.NotEqual(Stats(screens[1]), Stats(screens[2]));
+				Assert.Contains(Stats(screens[0]), new[] { Stats(screens[1]), Stats(screens[2]) });
+				Assert.All(screens, screen => Assert.Contains("image    " + Canvas + "Suggest SuggestOn", screen));
+				Assert.DoesNotContain("There is no valid suggest option", output);
+			}
+		}
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.Events.UnityEventBase, UnityEvent and UnityEvent<T0>: runtime listeners,
-// called in the order they were added.
+// called in the order they were added, after the persistent ones (the Inspector's: a target object and
+// the name of one of its methods without parameters, in "m_PersistentCalls": {"m_Calls": [...]}).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -13,6 +15,51 @@ namespace UnityEngine.Events
 		List<Delegate> m_Calls;
 
 		List<Delegate> calls { get { return m_Calls ?? (m_Calls = new List<Delegate>()); } }
+
+		[Serializable]
+		class PersistentCall
+		{
+			[SerializeField]
+			Object m_Target = null;
+			[SerializeField]
+			string m_MethodName = null;
+
+			public void Invoke()
+			{
+				if (m_Target == null || string.IsNullOrEmpty(m_MethodName))
+					return;
+				// A GameObject target (how an object tree names one) stands for its component that has the method.
+				GameObject go = m_Target as GameObject;
+				foreach (Object target in go != null ? (Object[])go.GetComponents<Component>() : new[] { m_Target })
+				{
+					MethodInfo method = target.GetType().GetMethod(m_MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+					if (method != null)
+					{
+						method.Invoke(target, null);
+						return;
+					}
+				}
+			}
+		}
+
+		[Serializable]
+		class PersistentCallGroup
+		{
+			[SerializeField]
+			List<PersistentCall> m_Calls = new List<PersistentCall>();
+
+			public void Invoke()
+			{
+				foreach (PersistentCall call in m_Calls.ToArray())
+					call.Invoke();
+			}
+		}
+
+		[SerializeField]
+		PersistentCallGroup m_PersistentCalls = new PersistentCallGroup();
+
+		/// <summary>Calls the persistent listeners, as Invoke does before the runtime ones.</summary>
+		protected void InvokePersistent() { m_PersistentCalls.Invoke(); }
 
 		protected void AddCall(Delegate call)
 		{
@@ -39,6 +86,7 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			InvokePersistent();
 			foreach (Delegate call in CurrentCalls())
 				((UnityAction)call)();
 		}
@@ -52,6 +100,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
+			InvokePersistent();
 			foreach (Delegate call in CurrentCalls())
 				((UnityAction<T0>)call)(arg0);
 		}
