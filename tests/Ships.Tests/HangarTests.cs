@@ -258,5 +258,18 @@ namespace Ships.Tests
 				Assert.DoesNotContain("There is no valid suggest option", output);
 			}
 		}
+
+		[Fact]
+		public void HelpOpensOnTheFirstVisitOnly()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = Run(player, "screen", "click Help/Window/Close", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.Contains("button   " + Canvas + "Help/Window/Close \"Закрыть\"", screens[0]);
+				Assert.DoesNotContain("Help/Window", screens[1]);
+				Assert.DoesNotContain("Help/Window", player.Run(ContinueSkirmish.Concat(new[] { "screen" }).ToArray()));
+			}
+		}
 	}
 }
