@@ -271,5 +271,34 @@ namespace Ships.Tests
 				Assert.DoesNotContain("Help/Window", player.Run(ContinueSkirmish.Concat(new[] { "screen" }).ToArray()));
 			}
 		}
+
+		[Fact]
+		public void HangarTutorialChapterRunsItsStepsAndIsMarkedDone()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				player.Run("screen");
+				// Chapter 9, the first in the hangar, opens once chapters 1 to 8 (the fight's) are done.
+				Application.persistentDataPath = player.DataPath;
+				Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+				TutorialProgress progress = new TutorialProgress();
+				progress.tutorialFinish.AddRange(Enumerable.Range(0, 8));
+				Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
+				new GameObject("SaveWriter").AddComponent<SaveManager>().Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+
+				string output = player.Run("click Tutorial", "wait 0.5", "click Chapter9", "wait 3", "screen", "wait 4", "click StartCombat", "wait 2", "screen");
+				// With a complete ship the click on Start also launches the battle; the menu's load comes after it.
+				int battle = output.IndexOf("LoadCombatSceneCommand", StringComparison.Ordinal);
+				Assert.DoesNotContain("Exception", battle < 0 ? output : output.Substring(0, battle));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.Contains(" (Constructor)", screens[0]);
+				Assert.Contains("LoadTutorialConstructorSceneCommand: Execute", output);
+				// The steps: the start button shown, the click on it awaited, then the end of the chapter.
+				Assert.Contains(" (MainMenu)", screens[1]);
+				Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter9 \"Глава 9\"", screens[1]);
+				Assert.Contains("LoadMainMenuSceneCommand: Execute", output);
+				Assert.Contains("image    Common/Menus/TutorialScreen/Chapters/Chapter9/Checkmark Checkmark", screens[1]);
+			}
+		}
 	}
 }
