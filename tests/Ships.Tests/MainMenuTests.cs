@@ -87,11 +87,12 @@ namespace Ships.Tests
 				Assert.DoesNotContain("LoadTutorialConstructorSceneCommand", first);
 				Assert.Contains("--- screen (Combat)", first);
 
-				// With the first chapter finished the second opens, and it plays in the hangar.
+				// With the eight combat chapters finished the ninth opens, and it plays in the hangar.
 				TutorialProgress progress = new TutorialProgress();
-				progress.tutorialFinish.Add(0);
+				for (int chapter = 0; chapter < 8; chapter++)
+					progress.tutorialFinish.Add(chapter);
 				SaveManagerOn(player).Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
-				string second = player.Run("click Tutorial", "wait 0.1", "click Chapter2", "wait 2", "screen");
+				string second = player.Run("click Tutorial", "wait 0.1", "click Chapter9", "wait 2", "screen");
 				Assert.Contains("LoadTutorialConstructorSceneCommand: Execute", second);
 				Assert.Contains("--- screen (Constructor)", second);
 			}

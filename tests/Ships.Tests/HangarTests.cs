@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Ships.Tests
+{
+	/// <summary>The hangar (scene Constructor), reached as the player does: New Game, Skirmish, Story.</summary>
+	public class HangarTests
+	{
+		static readonly string[] EnterSkirmish = { "click NewGame", "click Схватка", "click История", "wait 2" };
+		static readonly string[] ContinueSkirmish = { "click Continue", "click Схватка", "wait 2" };
+		const string Canvas = "Constructor/Canvas/";
+
+		static string Run(PlayerRun player, params string[] commands)
+		{
+			string output = player.Run(EnterSkirmish.Concat(commands).ToArray());
+			Assert.DoesNotContain("Exception", output);
+			return output;
+		}
+
+		/// <summary>The items of a group shown in the hangar's lists (the rolled ones), from a screen.</summary>
+		static List<string> Listed(string screen, string group)
+		{
+			return Regex.Matches(screen, "button   " + Canvas + "Equipments/" + group + "/Cell(\\w+)/").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
+		}
+
+		/// <summary>The item a ship slot holds, from a screen, or null.</summary>
+		static string InSlot(string screen, string slot)
+		{
+			Match m = Regex.Match(screen, "button   " + Canvas + "Slots/" + slot + "/(\\w+) ");
+			return m.Success ? m.Groups[1].Value : null;
+		}
+
+		static string LastScreen(string output)
+		{
+			return output.Substring(output.LastIndexOf("--- screen", StringComparison.Ordinal));
+		}
+
+		/// <summary>An entry of the Player's save file, read by the game's own SaveManager.</summary>
+		static T Saved<T>(PlayerRun player, string tag) where T : new()
+		{
+			Assert.True(File.Exists(player.SavePath));
+			Application.persistentDataPath = player.DataPath;
+			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+			SaveManager reader = new GameObject("SaveReader").AddComponent<SaveManager>();
+			return reader.Load<T>(player.SavePath, tag);
+		}
+
+		[Fact]
+		public void EnteringRollsTheGearAndTheWaveFitsTheShipAndSaves()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string screen = LastScreen(Run(player, "screen"));
+				Assert.Contains("--- screen (Constructor)", screen);
+				List<string> guns = Listed(screen, "Guns");
+				Assert.Equal(3, guns.Count);
+				Assert.Equal(2, Listed(screen, "Tactics").Count);
+				Assert.Equal(2, Listed(screen, "Spells").Count);
+				Assert.Equal(2, Listed(screen, "Shields").Count);
+				Assert.Equal(2, Listed(screen, "Fighters").Count);
+				// The ship takes the first rolled item of each group, the second gun in the universal slot.
+				Assert.Equal(guns[0], InSlot(screen, "GunSlot"));
+				Assert.Equal(guns[1], InSlot(screen, "UniversalSlot"));
+				Assert.Equal(Listed(screen, "Spells")[0], InSlot(screen, "SpellSlot"));
+				Assert.Matches("text     " + Canvas + "Wave/Name \"[^\"]+\"", screen);
+				Assert.Matches("button   " + Canvas + "Wave/Enemies/Moon ", screen);
+				Assert.Contains("button   " + Canvas + "StartCombat \"Start\"\n", screen);
+
+				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
+				Assert.False(combat.shouldGenerateNew);
+				Assert.Equal(guns, combat.generatedGuns.Select(g => g.ToString()).ToList());
+				ShipData ship = Saved<ShipData>(player, SaveManager.SKIRMISH_SHIP_TAG);
+				Assert.Equal(guns[0], ship.firstGun.ToString());
+			}
+		}
+
+		[Fact]
+		public void DoubleClickAndDragFitItemsAndTheFighter()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				// The first run rolls and saves the gear; the second goes back to the same hangar through Continue.
+				string rolled = LastScreen(Run(player, "screen"));
+				string gun = Listed(rolled, "Guns")[2];
+				string spell = Listed(rolled, "Spells")[1];
+				string tactic = Listed(rolled, "Tactics")[1];
+				string fighter = Listed(rolled, "Fighters")[1];
+				string output = player.Run(ContinueSkirmish.Concat(new[] {
+					"click Guns/Cell" + gun + "/" + gun, "click Guns/Cell" + gun + "/" + gun, "wait 1",
+					"drag Spells/Cell" + spell + "/" + spell + " UniversalSlot", "wait 1", "screen",
+					"rightclick Tactics/Cell" + tactic + "/" + tactic, "rightclick Tactics/Cell" + tactic + "/" + tactic, "wait 1",
+					"click Fighters/Cell" + fighter + "/" + fighter, "click Fighters/Cell" + fighter + "/" + fighter, "wait 1",
+					"screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string dragged = output.Substring(output.IndexOf("--- screen", StringComparison.Ordinal));
+				string after = LastScreen(output);
+				Assert.Equal(gun, InSlot(dragged, "GunSlot"));
+				Assert.Equal(spell, InSlot(dragged, "UniversalSlot"));
+				// The universal slot holds one item: the tactic replaces the spell.
+				Assert.Equal(tactic, InSlot(after, "UniversalSlot"));
+				Assert.Contains("sprite   " + Canvas + "FighterView/" + fighter + "(Clone) " + fighter, after);
+			}
+		}
+
+		[Fact]
+		public void DraggingAnItemOutEmptiesItsSlotAndAnIncompleteShipCannotLaunch()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string rolled = LastScreen(Run(player, "screen"));
+				string spell = InSlot(rolled, "SpellSlot");
+				Assert.NotNull(spell);
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "click StartCombat", "wait 2", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string after = LastScreen(output);
+				Assert.Null(InSlot(after, "SpellSlot"));
+				Assert.Contains("--- screen (Constructor)", after);
+				Assert.Contains("button   " + Canvas + "StartCombat \"Start\" (disabled)", after);
+				Assert.DoesNotContain("LoadCombatSceneCommand", output);
+			}
+		}
+
+		[Fact]
+		public void StartLoadsTheCombatScene()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run(EnterSkirmish.Concat(new[] { "click StartCombat", "wait 2", "screen" }).ToArray());
+				Assert.Contains("LoadCombatSceneCommand: Execute", output);
+				Assert.Contains("--- screen (Combat)", output);
+			}
+		}
+
+		[Fact]
+		public void ResetRollsTheWaveOnceAndSavesTheRerollUsed()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = Run(player, "screen", "click Reset", "wait 1", "screen", "click Reset", "wait 1", "screen");
+				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x1\"", output);
+				Assert.Single(Regex.Matches(output, "Generate new wave: Wave name: "));
+				string after = LastScreen(output);
+				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x0\"", after);
+				Assert.Contains("button   " + Canvas + "Wave/Reset \"Reset\" (disabled)", after);
+				Assert.Matches("button   " + Canvas + "Wave/Enemies/(Moon|Star) ", after);
+				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
+				Assert.Equal(0, combat.resetCount);
+			}
+		}
+
+		[Fact]
+		public void PlusButtonsSpendStatPointsOnPrimaryStats()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Assert.DoesNotContain("Add", Run(player, "screen"));
+				// Points come from won battles; here the saved combat data is given two.
+				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
+				combat.points = 2;
+				new GameObject("SaveWriter").AddComponent<SaveManager>().Save(combat, player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
+
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "screen", "click Pride/Add", "wait 1", "screen", "click Pride/Add", "wait 1", "screen", "click Reset", "wait 1" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Func<string, int> damage = screen => int.Parse(Regex.Match(screen, "Stats/Calculated/Damage \"(\\d+)\"").Groups[1].Value);
+				Assert.Contains("button   " + Canvas + "Stats/Pride/Add \"+\"", screens[0]);
+				Assert.Contains("button   " + Canvas + "Stats/Ardor/Add \"+\"", screens[1]);
+				Assert.Equal(damage(screens[0]) + 10, damage(screens[1]));
+				Assert.Equal(damage(screens[0]) + 20, damage(screens[2]));
+				Assert.DoesNotContain("/Add ", screens[2]);
+				// The points spent and the stats raised reach the save with the next save (here the re-roll's).
+				Assert.Equal(0, Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG).points);
+				Assert.Equal(2, Saved<ShipData>(player, SaveManager.SKIRMISH_SHIP_TAG).additionalStats.pride);
+			}
+		}
+
+		[Fact]
+		public void OneClickPreviewsAnItemWithoutFittingIt()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string gun = Listed(LastScreen(Run(player, "screen")), "Guns")[2];
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "click Guns/Cell" + gun + "/" + gun, "wait 0.2", "screen", "wait 3", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.Contains("text     " + Canvas + "Description/Header \"" + gun + "\"", screens[0]);
+				Assert.Contains("text     " + Canvas + "Description/Primary/Name \"Primary\"", screens[0]);
+				Assert.Contains("Основной огонь", screens[0]);
+				// The demo plays the gun's clips in turn: its primary fire, then its alternative fire.
+				Assert.Contains("text     " + Canvas + "Demo/Text \"Primary\"", screens[0]);
+				Assert.Contains("text     " + Canvas + "Demo/Text \"Alternative\"", screens[1]);
+				Assert.NotEqual(gun, InSlot(screens[1], "GunSlot"));
+				Assert.NotEqual(gun, InSlot(screens[1], "UniversalSlot"));
+			}
+		}
+
+		/// <summary>Holds the debug chord for one frame. LeftShift comes last and goes first: held, the "Shift" axis
+		/// presses Start, which a complete ship would answer by launching the battle.</summary>
+		static readonly string[] DebugChord = { "hold LeftControl", "hold LeftAlt", "hold W", "hold N", "hold LeftShift",
+			"release LeftShift", "release N", "release W", "release LeftAlt", "release LeftControl" };
+
+		[Fact]
+		public void DebugChordShowsTheTestButtonThenUnlocksEveryItemAndStepsTheWaves()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string spell = InSlot(LastScreen(Run(player, "screen")), "SpellSlot");
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "screen" })
+					.Concat(DebugChord).Concat(new[] { "screen", "click Debug", "wait 0.5", "screen", "click Debug", "screen", "click Debug", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.DoesNotContain("button   " + Canvas + "EquipTest ", screens[0]);
+				Assert.Contains("button   " + Canvas + "EquipTest \"Test\"", screens[1]);
+				Assert.Contains("CHEAT MODE ENABLED!", output);
+				Assert.Equal(12, Listed(screens[2], "Guns").Count);
+				Assert.Equal(5, Listed(screens[2], "Fighters").Count);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Дозор\"", screens[3]);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Дозор и флагман\"", screens[4]);
+			}
+		}
+
+		[Fact]
+		public void TestButtonStartsTheEquipmentTestBattle()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string spell = InSlot(LastScreen(Run(player, "screen")), "SpellSlot");
+				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1" })
+					.Concat(DebugChord).Concat(new[] { "click EquipTest", "wait 2", "screen" }).ToArray());
+				Assert.Contains("LoadTestEquipSceneCommand: Execute", output);
+				Assert.Contains("LoadCombatSceneCommand: Execute", output);
+				Assert.Contains("--- screen (Combat)", output);
+			}
+		}
+
+		/// <summary>The calculated stats shown, from a screen.</summary>
+		static string Stats(string screen)
+		{
+			return string.Join("\n", screen.Split('\n').Where(l => l.Contains("Stats/Calculated/")));
+		}
+
+		[Fact]
+		public void SuggestCyclesThroughThePresetsOfTheRolledGear()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = Run(player, "screen", "click Suggest", "wait 0.5", "screen", "click Suggest", "wait 0.5", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				// One preset per fighter; the two rolled fighters' presets apply in turn, and the ship matches a preset.
+				Assert.NotEqual(Stats(screens[1]), Stats(screens[2]));
+				Assert.Contains(Stats(screens[0]), new[] { Stats(screens[1]), Stats(screens[2]) });
+				Assert.All(screens, screen => Assert.Contains("image    " + Canvas + "Suggest SuggestOn", screen));
+				Assert.DoesNotContain("There is no valid suggest option", output);
+			}
+		}
+
+		[Fact]
+		public void HelpOpensOnTheFirstVisitOnly()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = Run(player, "screen", "click Help/Window/Close", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.Contains("button   " + Canvas + "Help/Window/Close \"Закрыть\"", screens[0]);
+				Assert.DoesNotContain("Help/Window", screens[1]);
+				Assert.DoesNotContain("Help/Window", player.Run(ContinueSkirmish.Concat(new[] { "screen" }).ToArray()));
+			}
+		}
+
+		[Fact]
+		public void HangarTutorialChapterRunsItsStepsAndIsMarkedDone()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				player.Run("screen");
+				// Chapter 9, the first in the hangar, opens once chapters 1 to 8 (the fight's) are done.
+				Application.persistentDataPath = player.DataPath;
+				Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+				TutorialProgress progress = new TutorialProgress();
+				progress.tutorialFinish.AddRange(Enumerable.Range(0, 8));
+				Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
+				new GameObject("SaveWriter").AddComponent<SaveManager>().Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+
+				string output = player.Run("click Tutorial", "wait 0.5", "click Chapter9", "wait 3", "screen", "wait 4", "click StartCombat", "wait 2", "screen");
+				// With a complete ship the click on Start also launches the battle; the menu's load comes after it.
+				int battle = output.IndexOf("LoadCombatSceneCommand", StringComparison.Ordinal);
+				Assert.DoesNotContain("Exception", battle < 0 ? output : output.Substring(0, battle));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.Contains(" (Constructor)", screens[0]);
+				Assert.Contains("LoadTutorialConstructorSceneCommand: Execute", output);
+				// The steps: the start button shown, the click on it awaited, then the end of the chapter.
+				Assert.Contains(" (MainMenu)", screens[1]);
+				Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter9 \"Глава 9\"", screens[1]);
+				Assert.Contains("LoadMainMenuSceneCommand: Execute", output);
+				Assert.Contains("image    Common/Menus/TutorialScreen/Chapters/Chapter9/Checkmark Checkmark", screens[1]);
+			}
+		}
+	}
+}
