@@ -1,7 +1,5 @@
-using System;
 using System.IO;
 using Mgl;
-using UnityEngine;
 using Xunit;
 
 namespace Ships.Tests
@@ -21,12 +19,9 @@ namespace Ships.Tests
 				Assert.DoesNotContain("Exception", fresh);
 
 				// A save written by the game's SaveManager (encrypted) is what the next start reads and applies.
-				Application.persistentDataPath = player.DataPath;
-				Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
-				SaveManager saveManager = new GameObject("SaveManager").AddComponent<SaveManager>();
-				CommonSettings settings = saveManager.LoadSettings();
+				CommonSettings settings = new CommonSettings();
 				settings.locale = I18n.Locales.EN;
-				saveManager.Save(settings, SaveManager.CloudFileName, SaveManager.SETTINGS_TAG);
+				player.Saves().Save(settings, player.SavePath, SaveManager.SETTINGS_TAG);
 				Assert.DoesNotContain("\"locale\"", File.ReadAllText(player.SavePath));
 
 				Assert.Contains(NewGameButton + "\"New Game\"", player.Run("screen"));

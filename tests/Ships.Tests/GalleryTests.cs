@@ -31,18 +31,12 @@ namespace Ships.Tests
 			return screen.Split('\n').Where(l => l.StartsWith("image    " + Thumbnail + " ")).Select(l => l.Substring(("image    " + Thumbnail + " ").Length)).ToArray();
 		}
 
-		/// <summary>Opens images as the game keeps them: a GlobalNovelData under SaveManager.GLOBAL_TAG in the save
-		/// file. The SaveManager is left inactive (no Awake), so the paths of another test's boot stay as they are.</summary>
+		/// <summary>Opens images as the game keeps them: a GlobalNovelData under SaveManager.GLOBAL_TAG in the save file.</summary>
 		static void Open(PlayerRun player, params string[] images)
 		{
-			string folder = Path.GetDirectoryName(player.SavePath);
-			Directory.CreateDirectory(folder);
-			SaveManager.pathDirectory = folder;
-			GameObject holder = new GameObject("SaveManager");
-			holder.SetActive(false);
 			GlobalNovelData opened = new GlobalNovelData();
 			opened.openedImages.AddRange(images);
-			holder.AddComponent<SaveManager>().Save(opened, player.SavePath, SaveManager.GLOBAL_TAG);
+			player.Saves().Save(opened, player.SavePath, SaveManager.GLOBAL_TAG);
 		}
 
 		[Fact]

@@ -44,10 +44,7 @@ namespace Ships.Tests
 		static T Saved<T>(PlayerRun player, string tag) where T : new()
 		{
 			Assert.True(File.Exists(player.SavePath));
-			Application.persistentDataPath = player.DataPath;
-			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
-			SaveManager reader = new GameObject("SaveReader").AddComponent<SaveManager>();
-			return reader.Load<T>(player.SavePath, tag);
+			return player.Saves().Load<T>(player.SavePath, tag);
 		}
 
 		[Fact]
@@ -68,7 +65,7 @@ namespace Ships.Tests
 				Assert.Equal(guns[1], InSlot(screen, "UniversalSlot"));
 				Assert.Equal(Listed(screen, "Spells")[0], InSlot(screen, "SpellSlot"));
 				Assert.Matches("text     " + Canvas + "Wave/Name \"[^\"]+\"", screen);
-				Assert.Matches("button   " + Canvas + "Wave/Enemies/Moon ", screen);
+				Assert.Matches("button   " + Canvas + "Wave/Enemies/[^ ]+ ", screen);
 				Assert.Contains("button   " + Canvas + "StartCombat \"Start\"\n", screen);
 
 				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);

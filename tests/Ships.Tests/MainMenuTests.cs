@@ -9,16 +9,6 @@ namespace Ships.Tests
 	{
 		const string VerticalModal = "MainMenu/Canvas/VerticalModal/";
 
-		/// <summary>The game's own SaveManager, to write into the run's save file (its path given: other tests
-		/// set the static one) what the next start reads.</summary>
-		static SaveManager SaveManagerOn(PlayerRun player)
-		{
-			Application.persistentDataPath = player.DataPath;
-			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
-			Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
-			return new GameObject("SaveManager").AddComponent<SaveManager>();
-		}
-
 		[Fact]
 		public void NewSkirmishChoosesModeThenDifficultyAndLoadsTheHangar()
 		{
@@ -70,7 +60,7 @@ namespace Ships.Tests
 				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Схватка", "wait 2", "screen"));
 
 				// A roguelite saved in the hangar resumes there.
-				SaveManagerOn(player).Save(new RogueliteData { isLoadConstructor = true }, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
+				player.Saves().Save(new RogueliteData { isLoadConstructor = true }, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
 				Assert.Contains("--- screen (Constructor)", player.Run("click Continue", "click Рогалик", "wait 2", "screen"));
 			}
 		}
@@ -91,7 +81,7 @@ namespace Ships.Tests
 				TutorialProgress progress = new TutorialProgress();
 				for (int chapter = 0; chapter < 8; chapter++)
 					progress.tutorialFinish.Add(chapter);
-				SaveManagerOn(player).Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+				player.Saves().Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
 				string second = player.Run("click Tutorial", "wait 0.1", "click Chapter9", "wait 2", "screen");
 				Assert.Contains("LoadTutorialConstructorSceneCommand: Execute", second);
 				Assert.Contains("--- screen (Constructor)", second);
@@ -144,7 +134,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				SaveManager saveManager = SaveManagerOn(player);
+				SaveManager saveManager = player.Saves();
 				CommonSettings settings = saveManager.LoadSettings();
 				settings.locale = Mgl.I18n.Locales.EN;
 				saveManager.Save(settings, player.SavePath, SaveManager.SETTINGS_TAG);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using UnityEngine;
 
 // Some tests write a save through the game's SaveManager in this process, whose save paths are static:
 // the tests run one at a time.
@@ -17,6 +18,18 @@ namespace Ships.Tests
 		public string SavePath { get { return Path.Combine(DataPath, "save", "PlayerData.svf"); } }
 
 		public int ExitCode { get; private set; }
+
+		/// <summary>The game's SaveManager, for its Save and Load on this run's save file, as the Player's next start
+		/// reads it. It is kept inactive so that its Awake (which takes the slot and the save paths, static in this
+		/// process) never runs; Save makes the save folder from the static path it is pointed at here.</summary>
+		public SaveManager Saves()
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(SavePath));
+			SaveManager.pathDirectory = Path.GetDirectoryName(SavePath) + "/";
+			GameObject holder = new GameObject("SaveManager");
+			holder.SetActive(false);
+			return holder.AddComponent<SaveManager>();
+		}
 
 		/// <summary>The output of one run of the Player, given these command lines.</summary>
 		public string Run(params string[] commands)

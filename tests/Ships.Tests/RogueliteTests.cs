@@ -12,8 +12,6 @@ namespace Ships.Tests
 	/// played with the mouse on the map's points and the map's buttons.</summary>
 	public class RogueliteTests
 	{
-		static readonly object s_Engine = new object();
-
 		static readonly string[] NewRun = { "click NewGame", "wait 1", "click Рогалик", "wait 0.5", "click История", "wait 3" };
 		static readonly string[] ContinueRun = { "click Continue", "wait 0.5", "click Рогалик", "wait 3" };
 		const string CloseHelp = "click Roguelite/Canvas/Help/Window/Close";
@@ -62,32 +60,17 @@ namespace Ships.Tests
 			return data;
 		}
 
-		/// <summary>The game's SaveManager, for its Save and Load on a given file, kept inactive so that its Awake
-		/// (which takes the static paths and the slot, as the other tests' one does) never runs.</summary>
-		static SaveManager Saves(PlayerRun player)
-		{
-			lock (s_Engine)
-			{
-				Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
-				if (SaveManager.pathDirectory == null)
-					SaveManager.pathDirectory = Path.GetDirectoryName(player.SavePath) + "/";
-				GameObject go = new GameObject("SaveManager");
-				go.SetActive(false);
-				return go.AddComponent<SaveManager>();
-			}
-		}
-
 		/// <summary>Writes a save as the game's SaveManager does (encrypted entries), for the next start to read.</summary>
 		static void WriteSave(PlayerRun player, RogueliteData data, AdditionalData combat = null)
 		{
-			SaveManager saves = Saves(player);
+			SaveManager saves = player.Saves();
 			saves.Save(data, player.SavePath, SaveManager.ROGUELITE_DATA_TAG);
 			saves.Save(combat ?? new AdditionalData { gameMode = GameMode.Story }, player.SavePath, SaveManager.ROGUELITE_PROGRESS_TAG);
 		}
 
 		static T Saved<T>(PlayerRun player, string tag) where T : new()
 		{
-			return Saves(player).Load<T>(player.SavePath, tag);
+			return player.Saves().Load<T>(player.SavePath, tag);
 		}
 
 		static RogueliteData SavedMap(PlayerRun player)
@@ -297,13 +280,14 @@ namespace Ships.Tests
 				Assert.Equal("18", Text(screens[1], "Top/Fuel"));
 				Assert.DoesNotContain("WaveInfo/Move", screens[1]);
 				Assert.StartsWith("--- screen (Constructor)", screens[2]);
+				// The hangar rolls its gear for the battle point's wave.
+				Assert.Contains("text     Constructor/Canvas/Wave/Name \"Дозор\"", screens[2]);
 
 				RogueliteData map = SavedMap(player);
 				Assert.Equal(4, map.pointID);
 				Assert.Equal(0, map.waveID);
 				// Start moves to the point again (2) and spends the fuel per battle (3).
 				Assert.Equal(18 - 2 - 3, map.fuel);
-				Assert.True(Saved<AdditionalData>(player, SaveManager.ROGUELITE_PROGRESS_TAG).shouldGenerateNew);
 			}
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization;
 using Xunit;
 
 namespace Ships.Tests
@@ -11,12 +10,10 @@ namespace Ships.Tests
 		const string Settings = "Common/Menus/SettingsScreen/";
 		const string Rows = "Common/Menus/ControlsScreen/Rows/";
 
-		/// <summary>The settings the Player's run wrote to its save, read by the game's SaveManager.Load. Load reads only
-		/// the file it is given; a SaveManager made without its Awake leaves the process's static save paths alone.</summary>
+		/// <summary>The settings the Player's run wrote to its save, read by the game's SaveManager.Load.</summary>
 		static CommonSettings SavedSettings(PlayerRun player)
 		{
-			SaveManager saveManager = (SaveManager)FormatterServices.GetUninitializedObject(typeof(SaveManager));
-			return saveManager.Load<CommonSettings>(player.SavePath, SaveManager.SETTINGS_TAG);
+			return player.Saves().Load<CommonSettings>(player.SavePath, SaveManager.SETTINGS_TAG);
 		}
 
 		[Fact]
