@@ -301,8 +301,18 @@ namespace UnityEngine
 			}
 		}
 
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Component, HashSet<string>> s_LeftEmpty = new System.Runtime.CompilerServices.ConditionalWeakTable<Component, HashSet<string>>();
+
+		/// <summary>Marks a field the object's data left empty on purpose (JSON null): it gets no placeholder.</summary>
+		internal static void LeaveEmpty(Component c, string field)
+		{
+			s_LeftEmpty.GetOrCreateValue(c).Add(field);
+		}
+
 		static void GivePlaceholders(Component c)
 		{
+			HashSet<string> leftEmpty;
+			s_LeftEmpty.TryGetValue(c, out leftEmpty);
 			if (c.GetType().Assembly != typeof(Object).Assembly)
 				JsonUtility.FillNullClasses(c, 0);
 			foreach (FieldInfo f in JsonUtility.SerializedFields(c.GetType()))
@@ -310,7 +320,7 @@ namespace UnityEngine
 				Type t = f.FieldType;
 				if (!typeof(Object).IsAssignableFrom(t) || f.DeclaringType.Assembly == typeof(Object).Assembly)
 					continue;
-				if ((Object)f.GetValue(c) != null)
+				if ((Object)f.GetValue(c) != null || (leftEmpty != null && leftEmpty.Contains(f.Name)))
 					continue;
 				Object blank = MakePlaceholder(c, f.Name, t);
 				if (blank != null)

@@ -116,7 +116,7 @@ namespace UnityEngine
 					if (c == null || c.m_Destroyed || !c.enabled)
 						continue;
 					if (active == null)
-						active = go.activeInHierarchy;
+						active = go.activeInHierarchy && !go.IsTemplate;
 					if (active.Value)
 						live.Add(c);
 				}
@@ -134,7 +134,7 @@ namespace UnityEngine
 		public static bool Simulate(float step)
 		{
 			foreach (GameObject go in Engine.gameObjects.ToArray())
-				if (go && go.activeInHierarchy)
+				if (go && go.activeInHierarchy && !go.IsTemplate)
 					foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>())
 						body.Step(step);
 

@@ -216,7 +216,13 @@ namespace UnityEngine
 				Fill(target, data);
 				HashSet<string> fields = new HashSet<string>();
 				foreach (FieldInfo f in SerializedFields(target.GetType()))
+				{
 					fields.Add(f.Name);
+					// An explicit null leaves an object reference empty, as an unassigned field in the editor: no placeholder.
+					object raw;
+					if (typeof(Object).IsAssignableFrom(f.FieldType) && data.TryGetValue(f.Name, out raw) && raw == null)
+						Engine.LeaveEmpty(target, f.Name);
+				}
 				foreach (KeyValuePair<string, object> entry in data)
 				{
 					if (fields.Contains(entry.Key))

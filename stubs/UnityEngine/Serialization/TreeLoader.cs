@@ -22,7 +22,8 @@
 // alone being the root; for a component field, its component of the field's type), "@Root/path"
 // (the same from the first live root object of that name, e.g. one an earlier file of the scene
 // built, or one kept by DontDestroyOnLoad from an earlier load) or any other
-// string, an asset path for Resources.Load. Objects are all made first, then data is filled, so
+// string, an asset path for Resources.Load; null leaves the reference empty (no placeholder), as an
+// unassigned field. Objects are all made first, then data is filled, so
 // references may point forward.
 using System;
 using System.Collections.Generic;
