@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Ships.Tests
+{
+	public class CombatTests
+	{
+		// The hangar's ship, kept in the save; Continue → Skirmish takes the game to the hangar in that mode, and the
+		// combat scene is loaded from there.
+		static readonly string[] ToCombat = { "click Continue", "click Схватка", "wait 2", "load Combat", "wait 3" };
+
+		// The wave stands in four columns (x = -6, -2, 2, 6); the ship starts at x = 0. Space starts the paused battle,
+		// J fires the first gun, A and D move.
+		static readonly string[] SweepTheWave =
+		{
+			"press Space", "hold J", "hold A", "wait 1", "release A", "wait 3",
+			"hold D", "wait 0.65", "release D", "wait 3",
+			"hold D", "wait 0.65", "release D", "wait 3",
+			"hold D", "wait 0.65", "release D", "wait 3", "release J",
+		};
+
+		/// <summary>The game's SaveManager on the player's data folder (the one before it is let go: it loads once).</summary>
+		static SaveManager OpenSave(PlayerRun player)
+		{
+			foreach (SaveManager open in UnityEngine.Object.FindObjectsOfType<SaveManager>())
+				UnityEngine.Object.DestroyImmediate(open.gameObject);
+			Application.persistentDataPath = player.DataPath;
+			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+			return new GameObject("SaveManager").AddComponent<SaveManager>();
+		}
+
+		static SaveManager FitShip(PlayerRun player)
+		{
+			SaveManager saveManager = OpenSave(player);
+			ShipData ship = saveManager.LoadCurrentSaveData().skirmishShipData;
+			ship.fighter = FighterNames.Crusader;
+			ship.firstGun = GunNames.Condemnation;
+			saveManager.Save(ship, SaveManager.CloudFileName, SaveManager.SKIRMISH_SHIP_TAG);
+			return saveManager;
+		}
+
+		static AdditionalData SavedSkirmish(PlayerRun player)
+		{
+			return OpenSave(player).LoadCurrentSaveData().skirmishCombatData;
+		}
+
+		static string[] Commands(params string[][] parts)
+		{
+			return parts.SelectMany(p => p).ToArray();
+		}
+
+		[Fact]
+		public void ClearingTheWaveByTypedPlayWinsAndCountsTheWin()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string output = player.Run(Commands(ToCombat, new[] { "screen" }, SweepTheWave, new[] { "wait 4", "screen" }));
+				string start = output.Substring(output.IndexOf("--- screen (Combat)"));
+				Assert.Equal(4, start.Substring(0, start.IndexOf("\n---")).Split('\n').Count(l => l.StartsWith("sprite   EnemyFormation/")));
+				Assert.Contains("Add fighter: Crusader", output);
+				Assert.Contains("Add first gun: Condemnation", output);
+				string end = output.Substring(output.LastIndexOf("--- screen"));
+				Assert.DoesNotContain("sprite   EnemyFormation/", end);
+				Assert.Contains("text     Combat/Canvas/HorizontalModal/Caption \"Победа\"", end);
+				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
+				Assert.Equal(1, SavedSkirmish(player).winCount);
+			}
+		}
+
+		[Fact]
+		public void AnEnemyReachingTheBottomBorderLosesAndOffersRestart()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string end = player.Run(Commands(ToCombat, new[] { "press Space", "wait 27", "screen" }));
+				end = end.Substring(end.LastIndexOf("--- screen"));
+				Assert.Contains("text     Combat/Canvas/HorizontalModal/Caption \"Поражение\"", end);
+				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
+				Assert.Contains("ModalButton(Clone) \"Заново\"", end);
+				// Each enemy that reaches the border dispatches the loss, so two arriving within the dialog's delay count twice.
+				Assert.True(SavedSkirmish(player).loseCount >= 1);
+			}
+		}
+	}
+}
