@@ -4,6 +4,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+// The tests write saves through the game's SaveManager, which keeps process-wide state (its instance, the
+// persistent data path): test classes must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Ships.Tests
 {
 	public class CombatTests
@@ -22,29 +26,41 @@ namespace Ships.Tests
 			"hold D", "wait 0.65", "release D", "wait 3", "release J",
 		};
 
-		/// <summary>The game's SaveManager on the player's data folder (the one before it is let go: it loads once).</summary>
-		static SaveManager OpenSave(PlayerRun player)
+		/// <summary>Runs use with the game's SaveManager on the player's data folder, then lets it go (it is a
+		/// process-wide singleton that loads once).</summary>
+		static T WithSave<T>(PlayerRun player, Func<SaveManager, T> use)
 		{
-			foreach (SaveManager open in UnityEngine.Object.FindObjectsOfType<SaveManager>())
-				UnityEngine.Object.DestroyImmediate(open.gameObject);
+			foreach (SaveManager earlier in UnityEngine.Object.FindObjectsOfType<SaveManager>())
+				UnityEngine.Object.DestroyImmediate(earlier.gameObject);
 			Application.persistentDataPath = player.DataPath;
 			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
-			return new GameObject("SaveManager").AddComponent<SaveManager>();
+			GameObject holder = new GameObject("SaveManager");
+			try
+			{
+				return use(holder.AddComponent<SaveManager>());
+			}
+			finally
+			{
+				UnityEngine.Object.DestroyImmediate(holder);
+			}
 		}
 
-		static SaveManager FitShip(PlayerRun player)
+		/// <summary>The hangar's result: the ship fitted with the Crusader fighter and the Condemnation gun.</summary>
+		static void FitShip(PlayerRun player)
 		{
-			SaveManager saveManager = OpenSave(player);
-			ShipData ship = saveManager.LoadCurrentSaveData().skirmishShipData;
-			ship.fighter = FighterNames.Crusader;
-			ship.firstGun = GunNames.Condemnation;
-			saveManager.Save(ship, SaveManager.CloudFileName, SaveManager.SKIRMISH_SHIP_TAG);
-			return saveManager;
+			WithSave(player, saveManager =>
+			{
+				ShipData ship = saveManager.LoadCurrentSaveData().skirmishShipData;
+				ship.fighter = FighterNames.Crusader;
+				ship.firstGun = GunNames.Condemnation;
+				saveManager.Save(ship, SaveManager.CloudFileName, SaveManager.SKIRMISH_SHIP_TAG);
+				return ship;
+			});
 		}
 
 		static AdditionalData SavedSkirmish(PlayerRun player)
 		{
-			return OpenSave(player).LoadCurrentSaveData().skirmishCombatData;
+			return WithSave(player, saveManager => saveManager.LoadCurrentSaveData().skirmishCombatData);
 		}
 
 		static string[] Commands(params string[][] parts)
