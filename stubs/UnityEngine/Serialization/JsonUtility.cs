@@ -339,7 +339,9 @@ namespace UnityEngine
 					r = new Rect(Field(fields, "x", r.x), Field(fields, "y", r.y), Field(fields, "width", r.width), Field(fields, "height", r.height));
 				return r;
 			}
-			object target = existing ?? Activator.CreateInstance(type, true);
+			// A class with no parameterless constructor is still read, its constructor not run.
+			object target = existing ?? (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type));
 			if (fields != null)
 				Fill(target, fields);
 			return target;
