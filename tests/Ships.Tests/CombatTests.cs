@@ -81,7 +81,7 @@ namespace Ships.Tests
 				Assert.Contains("Add first gun: Condemnation", output);
 				string end = output.Substring(output.LastIndexOf("--- screen"));
 				Assert.DoesNotContain("sprite   EnemyFormation/", end);
-				Assert.Contains("text     Combat/Canvas/HorizontalModal/Caption \"Победа\"", end);
+				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Победа\"", end);
 				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
 				Assert.Equal(1, SavedSkirmish(player).winCount);
 			}
@@ -95,11 +95,60 @@ namespace Ships.Tests
 				FitShip(player);
 				string end = player.Run(Commands(ToCombat, new[] { "press Space", "wait 27", "screen" }));
 				end = end.Substring(end.LastIndexOf("--- screen"));
-				Assert.Contains("text     Combat/Canvas/HorizontalModal/Caption \"Поражение\"", end);
+				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Поражение\"", end);
 				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
 				Assert.Contains("ModalButton(Clone) \"Заново\"", end);
 				// Each enemy that reaches the border dispatches the loss, so two arriving within the dialog's delay count twice.
 				Assert.True(SavedSkirmish(player).loseCount >= 1);
+			}
+		}
+	
+		[Fact]
+		public void TheWinKeysOpenTheResultDialogWhoseButtonGoesToTheHangar()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "hold LeftShift", "hold W", "press N", "release W", "release LeftShift", "wait 4", "screen",
+					"click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 3", "screen" }));
+				string dialog = output.Substring(output.IndexOf("--- screen (Combat)"));
+				Assert.Contains("Caption \"Победа\"", dialog);
+				Assert.Contains("--- screen (Constructor)", output);
+				Assert.Equal(1, SavedSkirmish(player).winCount);
+			}
+		}
+
+		[Fact]
+		public void TheLoseKeysOpenTheResultDialogWhoseRestartReloadsTheBattle()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "hold LeftShift", "hold W", "press L", "release W", "release LeftShift", "wait 4", "screen",
+					"click Заново", "wait 4", "screen" }));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("Caption \"Поражение\"", screens[1]);
+				Assert.StartsWith(" (Combat)", screens[2]);
+				Assert.DoesNotContain("HorizontalModal", screens[2]);
+				Assert.Contains("PauseCanvas/Hint", screens[2]);
+				Assert.Equal(2, output.Split(new[] { "Add fighter: Crusader" }, StringSplitOptions.None).Length - 1);
+			}
+		}
+
+		[Fact]
+		public void SpaceTogglesThePauseAndLeftControlTheSpeed()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string[] screens = player.Run(Commands(ToCombat, new[] { "screen", "press Space", "screen", "press LeftControl", "screen",
+					"press LeftControl", "screen", "press Space", "screen" })).Split(new[] { "--- screen" }, StringSplitOptions.None);
+				// The battle starts paused, with the hint; Space starts it.
+				Assert.Contains("PauseCanvas/Hint", screens[1]);
+				Assert.DoesNotContain("PauseCanvas", screens[2]);
+				Assert.Contains("HUD/Speed TripleSpeed", screens[3]);
+				Assert.Contains("HUD/Speed NormalSpeed", screens[4]);
+				Assert.Contains("PauseCanvas/PauseText \"Пауза\"", screens[5]);
 			}
 		}
 	}
