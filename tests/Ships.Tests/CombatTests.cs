@@ -151,5 +151,22 @@ namespace Ships.Tests
 				Assert.Contains("PauseCanvas/PauseText \"Пауза\"", screens[5]);
 			}
 		}
+
+		[Fact]
+		public void EscapeOpensThePauseMenuWhoseHangarButtonCountsALoss()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string[] screens = player.Run(Commands(ToCombat, new[] { "press Space", "wait 1", "press Escape", "wait 0.1", "screen",
+					"click Resume", "wait 0.1", "screen", "press Escape", "wait 0.1", "click Hangar", "wait 3", "screen" })).Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("EscMenuScreen/Buttons/Resume \"Продолжить бой\"", screens[1]);
+				Assert.Contains("EscMenuScreen/Buttons/Hangar \"В ангар\"", screens[1]);
+				Assert.Contains("PauseCanvas/PauseText \"Пауза\"", screens[1]);
+				Assert.DoesNotContain("EscMenuScreen", screens[2]);
+				Assert.StartsWith(" (Constructor)", screens[3]);
+				Assert.Equal(1, SavedSkirmish(player).loseCount);
+			}
+		}
 	}
 }
