@@ -168,5 +168,22 @@ namespace Ships.Tests
 				Assert.Equal(1, SavedSkirmish(player).loseCount);
 			}
 		}
+
+		[Fact]
+		public void WarpNineBattlesFollowEachOtherThroughNextThenTheMainMenu()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] winAndGoOn = { "press Space", "hold LeftShift", "hold W", "press N", "release W", "release LeftShift", "wait 4", "screen",
+					"click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 4" };
+				string output = player.Run(Commands(new[] { "click NewGame", "click \"Warp Nine\"", "click История", "wait 4" }, winAndGoOn, winAndGoOn, winAndGoOn, new[] { "screen" }));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Equal(3, output.Split(new[] { "LoadWarpBattleCommand: Execute" }, StringSplitOptions.None).Length - 1);
+				Assert.Contains("ModalButton(Clone) \"Дальше\"", screens[1]);
+				Assert.Contains("ModalButton(Clone) \"Дальше\"", screens[2]);
+				Assert.Contains("ModalButton(Clone) \"Главное меню\"", screens[3]);
+				Assert.StartsWith(" (MainMenu)", screens[4]);
+			}
+		}
 	}
 }
