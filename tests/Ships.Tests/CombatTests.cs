@@ -46,13 +46,14 @@ namespace Ships.Tests
 		}
 
 		/// <summary>The hangar's result: the ship fitted with the Crusader fighter and the Condemnation gun.</summary>
-		static void FitShip(PlayerRun player)
+		static void FitShip(PlayerRun player, GunNames secondGun = GunNames.Null)
 		{
 			WithSave(player, saveManager =>
 			{
 				ShipData ship = saveManager.LoadCurrentSaveData().skirmishShipData;
 				ship.fighter = FighterNames.Crusader;
 				ship.firstGun = GunNames.Condemnation;
+				ship.secondGun = secondGun;
 				saveManager.Save(ship, SaveManager.CloudFileName, SaveManager.SKIRMISH_SHIP_TAG);
 				return ship;
 			});
@@ -183,6 +184,23 @@ namespace Ships.Tests
 				Assert.Contains("ModalButton(Clone) \"Дальше\"", screens[2]);
 				Assert.Contains("ModalButton(Clone) \"Главное меню\"", screens[3]);
 				Assert.StartsWith(" (MainMenu)", screens[4]);
+			}
+		}
+
+		[Fact]
+		public void FSwitchesTheActiveGunAndTheFireKeyThenFiresTheSecond()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player, GunNames.Parable);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "screen", "press F", "hold J", "wait 0.1", "release J", "screen" }));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("Add second gun: Parable", output);
+				Assert.Contains("HotKeys/ActiveGun MainGun", screens[1]);
+				Assert.Contains("Energy/Current \"100\"", screens[1]);
+				Assert.Contains("HotKeys/ActiveGun AlterGun", screens[2]);
+				// The second gun's main shot costs 2 energy (the first gun's, 1).
+				Assert.Contains("Energy/Current \"98\"", screens[2]);
 			}
 		}
 	}
