@@ -46,7 +46,7 @@ namespace Ships.Tests
 		}
 
 		/// <summary>The hangar's result: the ship fitted with the Crusader fighter and the Condemnation gun.</summary>
-		static void FitShip(PlayerRun player, GunNames secondGun = GunNames.Null)
+		static void FitShip(PlayerRun player, GunNames secondGun = GunNames.Null, ShieldNames shield = ShieldNames.Null, SpellNames spell = SpellNames.Null)
 		{
 			WithSave(player, saveManager =>
 			{
@@ -54,6 +54,8 @@ namespace Ships.Tests
 				ship.fighter = FighterNames.Crusader;
 				ship.firstGun = GunNames.Condemnation;
 				ship.secondGun = secondGun;
+				ship.shield = shield;
+				ship.spell = spell;
 				saveManager.Save(ship, SaveManager.CloudFileName, SaveManager.SKIRMISH_SHIP_TAG);
 				return ship;
 			});
@@ -201,6 +203,25 @@ namespace Ships.Tests
 				Assert.Contains("HotKeys/ActiveGun AlterGun", screens[2]);
 				// The second gun's main shot costs 2 energy (the first gun's, 1).
 				Assert.Contains("Energy/Current \"98\"", screens[2]);
+			}
+		}
+
+		[Fact]
+		public void ECastsTheSpellForSpiritAndTheShieldTakesEnemyShotsOnSpirit()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player, shield: ShieldNames.Grace, spell: SpellNames.Dogma);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "press E", "wait 0.1", "screen",
+					"hold A", "wait 0.33", "release A", "wait 8", "screen" }));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("Add first shield: Grace", output);
+				Assert.Contains("Add first spell: Dogma", output);
+				// Dogma costs 20 spirit.
+				Assert.Contains("Spirit/Current \"80\"", screens[1]);
+				// Under the enemy at x = -2 its shots hit the ship: Grace turns each into 10 spirit, the structure stays whole.
+				Assert.Contains("Structure/Current \"100\"", screens[2]);
+				Assert.DoesNotContain("Spirit/Current \"80\"", screens[2]);
 			}
 		}
 	}
