@@ -224,5 +224,27 @@ namespace Ships.Tests
 				Assert.DoesNotContain("Spirit/Current \"80\"", screens[2]);
 			}
 		}
+
+		[Fact]
+		public void TheBossWaveBringsTheEmpressWhoCallsInDronesFromTheDroneSet()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				// The wave the hangar rolled is kept in the save: the third, the boss wave.
+				WithSave(player, saveManager =>
+				{
+					AdditionalData combat = saveManager.LoadCurrentSaveData().skirmishCombatData;
+					combat.generatedWave = 2;
+					saveManager.Save(combat, SaveManager.CloudFileName, SaveManager.SKIRMISH_PROGRESS_TAG);
+					return combat;
+				});
+				string[] screens = player.Run(Commands(ToCombat, new[] { "screen", "press Space", "wait 6", "screen" })).Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Func<string, int> count = screen => screen.Split('\n').Count(l => l.StartsWith("sprite   EnemyFormation/"));
+				Assert.Contains("sprite   EnemyFormation/Empress(Clone) Empress", screens[1]);
+				Assert.True(count(screens[1]) >= 4);
+				Assert.True(count(screens[2]) > count(screens[1]));
+			}
+		}
 	}
 }
