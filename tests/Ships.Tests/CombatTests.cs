@@ -46,7 +46,7 @@ namespace Ships.Tests
 		}
 
 		/// <summary>The hangar's result: the ship fitted with the Crusader fighter and the Condemnation gun.</summary>
-		static void FitShip(PlayerRun player, GunNames secondGun = GunNames.Null, ShieldNames shield = ShieldNames.Null, SpellNames spell = SpellNames.Null)
+		static void FitShip(PlayerRun player, GunNames secondGun = GunNames.Null, ShieldNames shield = ShieldNames.Null, SpellNames spell = SpellNames.Null, TacticNames tactic = TacticNames.Null)
 		{
 			WithSave(player, saveManager =>
 			{
@@ -56,6 +56,7 @@ namespace Ships.Tests
 				ship.secondGun = secondGun;
 				ship.shield = shield;
 				ship.spell = spell;
+				ship.tactic = tactic;
 				saveManager.Save(ship, SaveManager.CloudFileName, SaveManager.SKIRMISH_SHIP_TAG);
 				return ship;
 			});
@@ -244,6 +245,21 @@ namespace Ships.Tests
 				Assert.Contains("sprite   EnemyFormation/Empress(Clone) Empress", screens[1]);
 				Assert.True(count(screens[1]) >= 4);
 				Assert.True(count(screens[2]) > count(screens[1]));
+			}
+		}
+
+		[Fact]
+		public void WithTheBurntSoulTacticTheSpellIsPaidWithStructureOnceSpiritRunsOut()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player, spell: SpellNames.Dogma, tactic: TacticNames.BurntSoul);
+				string[] casts = Enumerable.Repeat(new[] { "press E", "wait 1.2" }, 6).SelectMany(c => c).ToArray();
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "wait 1" }, casts, new[] { "screen" }));
+				Assert.Contains("Add first tactic: BurntSoul", output);
+				// Five casts of 20 spend the spirit; the sixth takes 20 structure.
+				Assert.Contains("Spirit/Current \"0\"", output);
+				Assert.Contains("Structure/Current \"80\"", output);
 			}
 		}
 	}
