@@ -262,5 +262,20 @@ namespace Ships.Tests
 				Assert.Contains("Structure/Current \"80\"", output);
 			}
 		}
+
+		[Fact]
+		public void RTogglesTheEnemiesDescriptionLabels()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string[] screens = player.Run(Commands(ToCombat, new[] { "press Space", "wait 1", "screen", "press R", "screen", "press R", "screen" }))
+					.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Func<string, int> labels = screen => screen.Split('\n').Count(l => l.Contains("/Description/Label/Name"));
+				Assert.Equal(0, labels(screens[1]));
+				Assert.Equal(4, labels(screens[2]));
+				Assert.Equal(0, labels(screens[3]));
+			}
+		}
 	}
 }
