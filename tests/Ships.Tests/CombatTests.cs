@@ -277,5 +277,24 @@ namespace Ships.Tests
 				Assert.Equal(0, labels(screens[3]));
 			}
 		}
+
+		[Fact]
+		public void TheCombatTutorialChapterTalksWaitsForMovementAndEndsWon()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Tutorial", "wait 0.2", "click Chapter1", "wait 5", "press Space", "wait 1", "screen",
+					"press Mouse0", "wait 0.5", "press Mouse0", "wait 0.5", "hold A", "wait 1", "release A", "wait 1", "screen",
+					"press Mouse0", "wait 0.5", "press Mouse0", "wait 5", "screen", "click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 4", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
+				Assert.Contains("TutorialPanel/Root/Text \"Корабль движется клавишами A и D.\"", screens[1]);
+				// Mouse0 turns the line and closes the dialog; moving ends the step and the last one speaks.
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[2]);
+				Assert.Contains("Caption \"Победа\"", screens[3]);
+				Assert.Contains("ModalButton(Clone) \"Выйти в главное меню\"", screens[3]);
+				Assert.StartsWith(" (MainMenu)", screens[4]);
+			}
+		}
 	}
 }
