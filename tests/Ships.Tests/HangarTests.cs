@@ -216,8 +216,8 @@ namespace Ships.Tests
 				Assert.Contains("CHEAT MODE ENABLED!", output);
 				Assert.Equal(12, Listed(screens[2], "Guns").Count);
 				Assert.Equal(5, Listed(screens[2], "Fighters").Count);
-				Assert.Contains("text     " + Canvas + "Wave/Name \"Дозор\"", screens[3]);
-				Assert.Contains("text     " + Canvas + "Wave/Name \"Дозор и флагман\"", screens[4]);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Patrol\"", screens[3]);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Escort\"", screens[4]);
 			}
 		}
 

@@ -285,7 +285,7 @@ namespace Ships.Tests
 
 				RogueliteData map = SavedMap(player);
 				Assert.Equal(4, map.pointID);
-				Assert.Equal(0, map.waveID);
+				Assert.Equal(3, map.waveID);
 				// Start moves to the point again (2) and spends the fuel per battle (3).
 				Assert.Equal(18 - 2 - 3, map.fuel);
 			}

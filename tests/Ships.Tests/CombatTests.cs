@@ -1,0 +1,270 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Ships.Tests
+{
+	public class CombatTests
+	{
+		// The hangar's ship, kept in the save; Continue → Skirmish takes the game to the hangar in that mode, and the
+		// combat scene is loaded from there.
+		static readonly string[] ToCombat = { "click Continue", "click Схватка", "wait 2", "load Combat", "wait 3" };
+
+		// The wave stands in four columns (x = -6, -2, 2, 6); the ship starts at x = 0. Space starts the paused battle,
+		// J fires the first gun, A and D move.
+		static readonly string[] SweepTheWave =
+		{
+			"press Space", "hold J", "hold A", "wait 1", "release A", "wait 3",
+			"hold D", "wait 0.65", "release D", "wait 3",
+			"hold D", "wait 0.65", "release D", "wait 3",
+			"hold D", "wait 0.65", "release D", "wait 3", "release J",
+		};
+
+		/// <summary>The hangar's result: the ship fitted with the Crusader fighter and the Condemnation gun.</summary>
+		static void FitShip(PlayerRun player, GunNames secondGun = GunNames.Null, ShieldNames shield = ShieldNames.Null, SpellNames spell = SpellNames.Null, TacticNames tactic = TacticNames.Null)
+		{
+			SaveManager saves = player.Saves();
+			ShipData ship = saves.Load<ShipData>(player.SavePath, SaveManager.SKIRMISH_SHIP_TAG);
+			ship.fighter = FighterNames.Crusader;
+			ship.firstGun = GunNames.Condemnation;
+			ship.secondGun = secondGun;
+			ship.shield = shield;
+			ship.spell = spell;
+			ship.tactic = tactic;
+			saves.Save(ship, player.SavePath, SaveManager.SKIRMISH_SHIP_TAG);
+		}
+
+		static AdditionalData SavedSkirmish(PlayerRun player)
+		{
+			return player.Saves().Load<AdditionalData>(player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
+		}
+
+		static string[] Commands(params string[][] parts)
+		{
+			return parts.SelectMany(p => p).ToArray();
+		}
+
+		[Fact]
+		public void ClearingTheWaveByTypedPlayWinsAndCountsTheWin()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string output = player.Run(Commands(ToCombat, new[] { "screen" }, SweepTheWave, new[] { "wait 4", "screen" }));
+				string start = output.Substring(output.IndexOf("--- screen (Combat)"));
+				Assert.Equal(4, start.Substring(0, start.IndexOf("\n---")).Split('\n').Count(l => l.StartsWith("sprite   EnemyFormation/")));
+				Assert.Contains("Add fighter: Crusader", output);
+				Assert.Contains("Add first gun: Condemnation", output);
+				string end = output.Substring(output.LastIndexOf("--- screen"));
+				Assert.DoesNotContain("sprite   EnemyFormation/", end);
+				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Победа\"", end);
+				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
+				Assert.Equal(1, SavedSkirmish(player).winCount);
+			}
+		}
+
+		[Fact]
+		public void AnEnemyReachingTheBottomBorderLosesAndOffersRestart()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string end = player.Run(Commands(ToCombat, new[] { "press Space", "wait 27", "screen" }));
+				end = end.Substring(end.LastIndexOf("--- screen"));
+				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Поражение\"", end);
+				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
+				Assert.Contains("ModalButton(Clone) \"Заново\"", end);
+				// Each enemy that reaches the border dispatches the loss, so two arriving within the dialog's delay count twice.
+				Assert.True(SavedSkirmish(player).loseCount >= 1);
+			}
+		}
+	
+		[Fact]
+		public void TheWinKeysOpenTheResultDialogWhoseButtonGoesToTheHangar()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "hold LeftShift", "hold W", "press N", "release W", "release LeftShift", "wait 4", "screen",
+					"click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 3", "screen" }));
+				string dialog = output.Substring(output.IndexOf("--- screen (Combat)"));
+				Assert.Contains("Caption \"Победа\"", dialog);
+				Assert.Contains("--- screen (Constructor)", output);
+				Assert.Equal(1, SavedSkirmish(player).winCount);
+			}
+		}
+
+		[Fact]
+		public void TheLoseKeysOpenTheResultDialogWhoseRestartReloadsTheBattle()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "hold LeftShift", "hold W", "press L", "release W", "release LeftShift", "wait 4", "screen",
+					"click Заново", "wait 4", "screen" }));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("Caption \"Поражение\"", screens[1]);
+				Assert.StartsWith(" (Combat)", screens[2]);
+				Assert.DoesNotContain("HorizontalModal", screens[2]);
+				Assert.Contains("PauseCanvas/Hint", screens[2]);
+				Assert.Equal(2, output.Split(new[] { "Add fighter: Crusader" }, StringSplitOptions.None).Length - 1);
+			}
+		}
+
+		[Fact]
+		public void SpaceTogglesThePauseAndLeftControlTheSpeed()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string[] screens = player.Run(Commands(ToCombat, new[] { "screen", "press Space", "screen", "press LeftControl", "screen",
+					"press LeftControl", "screen", "press Space", "screen" })).Split(new[] { "--- screen" }, StringSplitOptions.None);
+				// The battle starts paused, with the hint; Space starts it.
+				Assert.Contains("PauseCanvas/Hint", screens[1]);
+				Assert.DoesNotContain("PauseCanvas", screens[2]);
+				Assert.Contains("HUD/Speed TripleSpeed", screens[3]);
+				Assert.Contains("HUD/Speed NormalSpeed", screens[4]);
+				Assert.Contains("PauseCanvas/PauseText \"Пауза\"", screens[5]);
+			}
+		}
+
+		[Fact]
+		public void EscapeOpensThePauseMenuWhoseHangarButtonCountsALoss()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string[] screens = player.Run(Commands(ToCombat, new[] { "press Space", "wait 1", "press Escape", "wait 0.1", "screen",
+					"click Resume", "wait 0.1", "screen", "press Escape", "wait 0.1", "click Hangar", "wait 3", "screen" })).Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("EscMenuScreen/Buttons/Resume \"Продолжить бой\"", screens[1]);
+				Assert.Contains("EscMenuScreen/Buttons/Hangar \"В ангар\"", screens[1]);
+				Assert.Contains("PauseCanvas/PauseText \"Пауза\"", screens[1]);
+				Assert.DoesNotContain("EscMenuScreen", screens[2]);
+				Assert.StartsWith(" (Constructor)", screens[3]);
+				Assert.Equal(1, SavedSkirmish(player).loseCount);
+			}
+		}
+
+		[Fact]
+		public void WarpNineBattlesFollowEachOtherThroughNextThenTheMainMenu()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] winAndGoOn = { "press Space", "hold LeftShift", "hold W", "press N", "release W", "release LeftShift", "wait 4", "screen",
+					"click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 4" };
+				string output = player.Run(Commands(new[] { "click NewGame", "click \"Warp Nine\"", "click История", "wait 4" }, winAndGoOn, winAndGoOn, winAndGoOn, new[] { "screen" }));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Equal(3, output.Split(new[] { "LoadWarpBattleCommand: Execute" }, StringSplitOptions.None).Length - 1);
+				Assert.Contains("ModalButton(Clone) \"Дальше\"", screens[1]);
+				Assert.Contains("ModalButton(Clone) \"Дальше\"", screens[2]);
+				Assert.Contains("ModalButton(Clone) \"Главное меню\"", screens[3]);
+				Assert.StartsWith(" (MainMenu)", screens[4]);
+			}
+		}
+
+		[Fact]
+		public void FSwitchesTheActiveGunAndTheFireKeyThenFiresTheSecond()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player, GunNames.Parable);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "screen", "press F", "hold J", "wait 0.1", "release J", "screen" }));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("Add second gun: Parable", output);
+				Assert.Contains("HotKeys/ActiveGun MainGun", screens[1]);
+				Assert.Contains("Energy/Current \"100\"", screens[1]);
+				Assert.Contains("HotKeys/ActiveGun AlterGun", screens[2]);
+				// The second gun's main shot costs 2 energy (the first gun's, 1).
+				Assert.Contains("Energy/Current \"98\"", screens[2]);
+			}
+		}
+
+		[Fact]
+		public void ECastsTheSpellForSpiritAndTheShieldTakesEnemyShotsOnSpirit()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player, shield: ShieldNames.Grace, spell: SpellNames.Dogma);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "press E", "wait 0.1", "screen",
+					"hold A", "wait 0.33", "release A", "wait 8", "screen" }));
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("Add first shield: Grace", output);
+				Assert.Contains("Add first spell: Dogma", output);
+				// Dogma costs 20 spirit.
+				Assert.Contains("Spirit/Current \"80\"", screens[1]);
+				// Under the enemy at x = -2 its shots hit the ship: Grace turns each into 10 spirit, the structure stays whole.
+				Assert.Contains("Structure/Current \"100\"", screens[2]);
+				Assert.DoesNotContain("Spirit/Current \"80\"", screens[2]);
+			}
+		}
+
+		[Fact]
+		public void TheBossWaveBringsTheEmpressWhoCallsInDronesFromTheDroneSet()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				// The wave the hangar rolled is kept in the save: the third, the boss wave.
+				AdditionalData combat = SavedSkirmish(player);
+				combat.generatedWave = 2;
+				player.Saves().Save(combat, player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
+				string[] screens = player.Run(Commands(ToCombat, new[] { "screen", "press Space", "wait 6", "screen" })).Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Func<string, int> count = screen => screen.Split('\n').Count(l => l.StartsWith("sprite   EnemyFormation/"));
+				Assert.Contains("sprite   EnemyFormation/Empress(Clone) Empress", screens[1]);
+				Assert.True(count(screens[1]) >= 4);
+				Assert.True(count(screens[2]) > count(screens[1]));
+			}
+		}
+
+		[Fact]
+		public void WithTheBurntSoulTacticTheSpellIsPaidWithStructureOnceSpiritRunsOut()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player, spell: SpellNames.Dogma, tactic: TacticNames.BurntSoul);
+				string[] casts = Enumerable.Repeat(new[] { "press E", "wait 1.2" }, 6).SelectMany(c => c).ToArray();
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "wait 1" }, casts, new[] { "screen" }));
+				Assert.Contains("Add first tactic: BurntSoul", output);
+				// Five casts of 20 spend the spirit; the sixth takes 20 structure.
+				Assert.Contains("Spirit/Current \"0\"", output);
+				Assert.Contains("Structure/Current \"80\"", output);
+			}
+		}
+
+		[Fact]
+		public void RTogglesTheEnemiesDescriptionLabels()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				string[] screens = player.Run(Commands(ToCombat, new[] { "press Space", "wait 1", "screen", "press R", "screen", "press R", "screen" }))
+					.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Func<string, int> labels = screen => screen.Split('\n').Count(l => l.Contains("/Description/Label/Name"));
+				Assert.Equal(0, labels(screens[1]));
+				Assert.Equal(4, labels(screens[2]));
+				Assert.Equal(0, labels(screens[3]));
+			}
+		}
+
+		[Fact]
+		public void TheCombatTutorialChapterTalksWaitsForMovementAndEndsWon()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("click Tutorial", "wait 0.2", "click Chapter1", "wait 5", "press Space", "wait 1", "screen",
+					"press Mouse0", "wait 0.5", "press Mouse0", "wait 0.5", "hold A", "wait 1", "release A", "wait 1", "screen",
+					"press Mouse0", "wait 0.5", "press Mouse0", "wait 5", "screen", "click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 4", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
+				Assert.Contains("TutorialPanel/Root/Text \"Корабль движется клавишами A и D.\"", screens[1]);
+				// Mouse0 turns the line and closes the dialog; moving ends the step and the last one speaks.
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[2]);
+				Assert.Contains("Caption \"Победа\"", screens[3]);
+				Assert.Contains("ModalButton(Clone) \"Выйти в главное меню\"", screens[3]);
+				Assert.StartsWith(" (MainMenu)", screens[4]);
+			}
+		}
+	}
+}
