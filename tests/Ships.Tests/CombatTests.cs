@@ -34,6 +34,10 @@ namespace Ships.Tests
 			ship.spell = spell;
 			ship.tactic = tactic;
 			saves.Save(ship, player.SavePath, SaveManager.SKIRMISH_SHIP_TAG);
+			// The hangar the Continue passes through keeps this ship and the saved wave, the first, rolling nothing new.
+			AdditionalData combat = saves.Load<AdditionalData>(player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
+			combat.shouldGenerateNew = false;
+			saves.Save(combat, player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
 		}
 
 		static AdditionalData SavedSkirmish(PlayerRun player)

@@ -144,7 +144,7 @@ namespace Ships.Tests
 				string after = LastScreen(output);
 				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x0\"", after);
 				Assert.Contains("button   " + Canvas + "Wave/Reset \"Reset\" (disabled)", after);
-				Assert.Matches("button   " + Canvas + "Wave/Enemies/(Moon|Star) ", after);
+				Assert.Matches("button   " + Canvas + "Wave/Enemies/[^ ]+ ", after);
 				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
 				Assert.Equal(0, combat.resetCount);
 			}

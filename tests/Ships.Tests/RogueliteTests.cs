@@ -37,7 +37,7 @@ namespace Ships.Tests
 			data.objectSettings.Add(resources);
 			data.objectSettings.Add(Point(3, RoguelitePointType.EmptyPoint, -6f, -1.5f, 1));
 			RoguelitePointSettings battle = Point(4, RoguelitePointType.Standart, -6f, -4f, 1);
-			battle.waveOrEventNumber = 0;
+			battle.waveOrEventNumber = 3;
 			battle.exp = 4;
 			battle.starCount = 1;
 			battle.fuel = 4;
