@@ -202,6 +202,20 @@ namespace Ships.Tests
 			"release LeftShift", "release N", "release W", "release LeftAlt", "release LeftControl" };
 
 		[Fact]
+		public void MenuOpensTheEscMenuWhoseMainMenuLeavesTheHangar()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = Run(player, "click " + Canvas + "Menu", "wait 0.5", "screen", "click Common/Menus/EscMenuScreen/Buttons/MainMenu", "wait 2", "screen");
+				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				Assert.StartsWith(" (Constructor)", screens[0]);
+				Assert.Contains("button   Common/Menus/EscMenuScreen/Buttons/Settings", screens[0]);
+				Assert.StartsWith(" (MainMenu)", screens[1]);
+				Assert.Contains("Common/Menus/MainMenuScreen/Buttons/NewGame", screens[1]);
+			}
+		}
+
+		[Fact]
 		public void DebugChordShowsTheTestButtonThenUnlocksEveryItemAndStepsTheWaves()
 		{
 			using (PlayerRun player = new PlayerRun())
