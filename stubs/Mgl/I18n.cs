@@ -1,10 +1,9 @@
 // Stand-in for Mgl.I18n, the game's modified copy of the Mgl i18n asset: a current locale, a key -> text
-// table per locale read from Resources ("Locales/<code>", a flat JSON object of strings, e.g.
-// Locales/en.json), translation and formatting, and the updatedLocale event that localised labels follow.
+// table per locale read from Resources ("Locales/<code>", e.g. Locales/en.json, in JsonUtility's form:
+// {"texts": [{"key": ..., "text": ...}]}), translation and formatting, and the updatedLocale event that localised labels follow.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
 using UnityEngine;
 
 namespace Mgl
@@ -135,9 +134,10 @@ namespace Mgl
 			{
 				try
 				{
-					new FlatJson(asset.text).ReadInto(table);
+					foreach (Entry entry in JsonUtility.FromJson<LocaleFile>(asset.text).texts)
+						table[entry.key] = entry.text;
 				}
-				catch (FormatException e)
+				catch (ArgumentException e)
 				{
 					Debug.LogError("I18n: Locales/" + name + ": " + e.Message);
 				}
@@ -146,107 +146,18 @@ namespace Mgl
 			return table;
 		}
 
-		/// <summary>Reads one JSON object whose values are all strings: { "key": "text", ... }.</summary>
-		struct FlatJson
+		/// <summary>A locale file: {"texts": [{"key": "...", "text": "..."}, ...]}.</summary>
+		[Serializable]
+		class LocaleFile
 		{
-			readonly string m_Text;
-			int m_Pos;
+			public List<Entry> texts = new List<Entry>();
+		}
 
-			public FlatJson(string text)
-			{
-				m_Text = text;
-				m_Pos = 0;
-			}
-
-			public void ReadInto(Dictionary<string, string> table)
-			{
-				Expect('{');
-				if (Peek() == '}')
-				{
-					m_Pos++;
-					return;
-				}
-				while (true)
-				{
-					string key = ReadString();
-					Expect(':');
-					table[key] = ReadString();
-					char c = Next();
-					if (c == '}')
-						return;
-					if (c != ',')
-						throw Error("',' or '}'");
-				}
-			}
-
-			char Peek()
-			{
-				while (m_Pos < m_Text.Length && char.IsWhiteSpace(m_Text[m_Pos]))
-					m_Pos++;
-				// A UTF-8 byte order mark may lead the file.
-				if (m_Pos < m_Text.Length && m_Text[m_Pos] == '\uFEFF')
-				{
-					m_Pos++;
-					return Peek();
-				}
-				return m_Pos < m_Text.Length ? m_Text[m_Pos] : '\0';
-			}
-
-			char Next()
-			{
-				char c = Peek();
-				if (c == '\0')
-					throw Error("more text");
-				m_Pos++;
-				return c;
-			}
-
-			void Expect(char expected)
-			{
-				if (Next() != expected)
-					throw Error("'" + expected + "'");
-			}
-
-			string ReadString()
-			{
-				Expect('"');
-				StringBuilder sb = new StringBuilder();
-				while (m_Pos < m_Text.Length)
-				{
-					char c = m_Text[m_Pos++];
-					if (c == '"')
-						return sb.ToString();
-					if (c != '\\')
-					{
-						sb.Append(c);
-						continue;
-					}
-					if (m_Pos >= m_Text.Length)
-						break;
-					char e = m_Text[m_Pos++];
-					switch (e)
-					{
-						case 'n': sb.Append('\n'); break;
-						case 't': sb.Append('\t'); break;
-						case 'r': sb.Append('\r'); break;
-						case 'b': sb.Append('\b'); break;
-						case 'f': sb.Append('\f'); break;
-						case 'u':
-							if (m_Pos + 4 > m_Text.Length)
-								throw Error("four hex digits");
-							sb.Append((char)int.Parse(m_Text.Substring(m_Pos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-							m_Pos += 4;
-							break;
-						default: sb.Append(e); break;
-					}
-				}
-				throw Error("the closing '\"'");
-			}
-
-			FormatException Error(string expected)
-			{
-				return new FormatException("expected " + expected + " at character " + m_Pos);
-			}
+		[Serializable]
+		class Entry
+		{
+			public string key;
+			public string text;
 		}
 	}
 }
