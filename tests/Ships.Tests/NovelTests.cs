@@ -64,6 +64,7 @@ namespace Ships.Tests
 				Assert.Contains("text     Vinoma/GUI/Dialogue \"На сегодня всё.\"", screens[5]);
 				Assert.Contains("LoadConstructorSceneCommand: Execute", screens[5]);
 				Assert.StartsWith(" (Constructor)", screens[6]);
+				Assert.Equal(1, player.Saves().Load<ProgressSaveData>(player.SavePath, SaveManager.NOVEL_TAG).progress);
 				Assert.Contains("button   Novel/EndCanvas/EndPart \"The end of the part\"", screens[7]);
 				Assert.DoesNotContain("Novel/Rooms/RoomsController", screens[7]);
 			}
