@@ -47,5 +47,32 @@ namespace Ships.Tests
 				Assert.Equal(rolled, Guns(screen));
 			}
 		}
-	}
+	
+		[Fact]
+		public void TheHangarsRerollCompletesAnAchievementWhosePopupShowsAndWhoseStacksAreKept()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run(EnterSkirmish.Concat(new[] { "click Reset", "wait 0.5", "screen", "wait 4", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				Assert.Contains("Set RESET_BTN_ACH achievent done", output);
+				string[] screens = Screens(output);
+				Assert.Contains("image    " + Canvas + "AchievementDescription/Panel/Icon RESET_BTN_ACH", screens[0]);
+				Assert.Contains("text     " + Canvas + "AchievementDescription/Panel/Header \"Второй шанс\"", screens[0]);
+				Assert.Contains("text     " + Canvas + "AchievementDescription/Panel/Description \"Перебросьте бой в ангаре\"", screens[0]);
+				// The popup hides after its three seconds.
+				Assert.DoesNotContain("AchievementDescription", screens[1]);
+				Achievements.AchievementSettings saved = player.Saves().Load<AchievementsData>(player.SavePath, SaveManager.ACHIEVEMENTS_TAG)
+					.achievements.Single(a => a.name == "RESET_BTN_ACH");
+				Assert.Equal(1, saved.currentStacks);
+
+				// The next start reads the stacks back: the achievement is done, another re-roll neither counts nor shows it.
+				string again = player.Run(EnterSkirmish.Concat(new[] { "click Reset", "wait 0.5", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", again);
+				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x0\"", again);
+				Assert.DoesNotContain("RESET_BTN_ACH", again);
+				Assert.DoesNotContain("AchievementDescription", again);
+			}
+		}
+}
 }
