@@ -74,5 +74,67 @@ namespace Ships.Tests
 				Assert.DoesNotContain("AchievementDescription", again);
 			}
 		}
+
+		/// <summary>Runs frames of the engine stand-in in this process, with what the game logs meanwhile.</summary>
+		static string Frames(int count)
+		{
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				for (int i = 0; i < count; i++)
+					Engine.RunFrame();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return log.ToString();
+		}
+
+		[Fact]
+		public void TheLeaderboardFindsItsBoardUploadsTheValueAndDownloadsTheEntriesThroughSteam()
+		{
+			// Steam starts with its boot object; its Update runs Steam's callbacks each frame.
+			new GameObject("SteamManager").AddComponent<SteamManager>();
+			Frames(1);
+			Assert.True(SteamManager.Initialized);
+			Leaderboard.LeaderboardManager leaderboard = ScriptableObject.CreateInstance<Leaderboard.LeaderboardManager>();
+			leaderboard.currentChanger = Leaderboard.LeaderboardChangers.Steam;
+			leaderboard.SetUp();
+			Assert.Same(leaderboard, Leaderboard.LeaderboardManager.Instance);
+			// The board is found (made) on a later frame; the current stat is uploaded to it.
+			string found = Frames(2);
+			Assert.Contains("Leaderboard TOP_RUNNER_BOARD was downloaded", found);
+			Assert.Contains("Successfully update leaderboard", found);
+
+			leaderboard.SetValue(Leaderboard.LeaderboardManager.LeaderStats.TOP_RUNNER, 42);
+			Assert.Contains("Successfully update leaderboard", Frames(1));
+			Assert.Equal(42, leaderboard.GetStat(Leaderboard.LeaderboardManager.LeaderStats.TOP_RUNNER));
+
+			// The entries fill the list handed back once the download arrives.
+			List<Leaderboard.UserEntry> global = leaderboard.GetGlobalLeaderboardEntries(Leaderboard.LeaderboardManager.LeaderStats.TOP_RUNNER, 10, 0);
+			List<Leaderboard.UserEntry> around = leaderboard.GetAroundLeaderboard("TOP_RUNNER", -2, 2);
+			Assert.Empty(global);
+			Frames(1);
+			Leaderboard.UserEntry mine = Assert.Single(global);
+			Assert.Equal(Steamworks.SteamFriends.GetPersonaName(), mine.name);
+			Assert.Equal(1, mine.position);
+			Assert.Equal(42, mine.score);
+			Assert.Equal(42, Assert.Single(around).score);
+		}
+
+		[Fact]
+		public void WithoutSteamTheLeaderboardKeepsNothingAndHandsBackBlankEntries()
+		{
+			Leaderboard.ILeaderboardChanger empty = new Leaderboard.EmptyLeaderboardChanger();
+			empty.SetStatValue("TOP_RUNNER", 42);
+			Assert.Equal(0, empty.GetCurrentStatValue("TOP_RUNNER"));
+			List<Leaderboard.UserEntry> global = empty.GetGlobalLeaderboard("TOP_RUNNER", 3, 0);
+			Assert.Equal(3, global.Count);
+			Assert.All(global, entry => Assert.True(entry.name == null && entry.score == 0));
+			Assert.Equal(4, empty.GetAroundLeaderboard("TOP_RUNNER", 2, 2).Count);
+		}
 }
 }
