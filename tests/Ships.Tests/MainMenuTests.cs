@@ -134,10 +134,9 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				SaveManager saveManager = player.Saves();
-				CommonSettings settings = saveManager.LoadSettings();
+				CommonSettings settings = new CommonSettings();
 				settings.locale = Mgl.I18n.Locales.EN;
-				saveManager.Save(settings, player.SavePath, SaveManager.SETTINGS_TAG);
+				player.Saves().Save(settings, player.SavePath, SaveManager.SETTINGS_TAG);
 				Assert.Contains("Steam overlay: http://steamcommunity.com/sharedfiles/filedetails/?id=1224465739", player.Run("click Help", "click Manual"));
 			}
 		}
