@@ -16,6 +16,7 @@ using static EnemyFormationView;
 public class BaseEnemyFormationMediator : MonoBehaviour
 {
     protected EnemyFormationView view;
+    private bool winDispatched;
     public virtual void RegisterFormation()
     {
         view.ApplyToAllSignal.AddListener(ApplyToAll);
@@ -348,11 +349,12 @@ public class BaseEnemyFormationMediator : MonoBehaviour
         }
 
         // Win is declared once the formation has no children left, except in the tutorial. The
-        // signal is dispatched on every frame this stays true.
-        if (transform.childCount == 0)
+        // signal is dispatched once.
+        if (transform.childCount == 0 && !winDispatched)
         {
             if (Common.manager.gameManager.CurrentType != CombatType.TutorialCombat)
             {
+                winDispatched = true;
                 Combat.WinSignal.Dispatch();
             }
         }

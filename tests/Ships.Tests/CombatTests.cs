@@ -51,20 +51,23 @@ namespace Ships.Tests
 		}
 
 		[Fact]
-		public void ClearingTheWaveByTypedPlayWinsAndCountsTheWin()
+		public void ClearingTheWaveByTypedPlayWinsAndCountsTheWinAndTheDialogGoesToTheHangar()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
 				FitShip(player);
-				string output = player.Run(Commands(ToCombat, new[] { "screen" }, SweepTheWave, new[] { "wait 4", "screen" }));
+				string output = player.Run(Commands(ToCombat, new[] { "screen" }, SweepTheWave, new[] { "wait 4", "screen",
+					"click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 3", "screen" }));
 				string start = output.Substring(output.IndexOf("--- screen (Combat)"));
 				Assert.Equal(4, start.Substring(0, start.IndexOf("\n---")).Split('\n').Count(l => l.StartsWith("sprite   EnemyFormation/")));
 				Assert.Contains("Add fighter: Crusader", output);
 				Assert.Contains("Add first gun: Condemnation", output);
-				string end = output.Substring(output.LastIndexOf("--- screen"));
+				string end = output.Substring(output.IndexOf("--- screen", output.IndexOf("--- screen (Combat)") + 1));
 				Assert.DoesNotContain("sprite   EnemyFormation/", end);
 				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Победа\"", end);
 				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
+				// The emptied formation sends the win once: the button's wait ends and the hangar loads.
+				Assert.Contains("--- screen (Constructor)", output.Substring(output.LastIndexOf("--- screen")));
 				Assert.Equal(1, SavedSkirmish(player).winCount);
 			}
 		}
