@@ -73,6 +73,20 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void HoveringAnEnemyShowsItsPopup()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				// The enemy's own label shows after the publisher's delay.
+				string output = player.Run(Commands(ToCombat, new[] { "screen", "hover EnemyFormation/Knave(Clone)/Description", "wait 1", "screen" }));
+				string[] screens = output.Split(new[] { "--- screen (Combat)" }, StringSplitOptions.None);
+				Assert.DoesNotContain("/Description/Label/Name", screens[1]);
+				Assert.Contains("Knave(Clone)/Description/Label/Name \"Knave\"", screens[2]);
+			}
+		}
+
+		[Fact]
 		public void AnEnemyReachingTheBottomBorderLosesAndOffersRestart()
 		{
 			using (PlayerRun player = new PlayerRun())
