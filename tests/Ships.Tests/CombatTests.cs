@@ -73,6 +73,21 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void TheHangarsTestWaveButtonStartsTheCombatOnThatWave()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				// The hangar has a button per wave of WaveSettings; Escort (not the saved wave, Patrol) has Strength and Knave.
+				string output = player.Run("click Continue", "click Схватка", "wait 2", "screen", "click Escort", "wait 3", "screen");
+				Assert.Contains("TestWaves/WaveButton(Clone) \"Escort\"", output);
+				string combat = output.Substring(output.IndexOf("--- screen (Combat)"));
+				Assert.Contains("sprite   EnemyFormation/Knave(Clone)", combat);
+				Assert.Contains("sprite   EnemyFormation/Strength(Clone)", combat);
+			}
+		}
+
+		[Fact]
 		public void HoveringAnEnemyShowsItsPopup()
 		{
 			using (PlayerRun player = new PlayerRun())

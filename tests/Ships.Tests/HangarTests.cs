@@ -151,6 +151,17 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void AWeatherButtonShowsAndSavesItsWeather()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string after = LastScreen(Run(player, "click Weather/SolarWind", "wait 1", "screen"));
+				Assert.Contains("text     " + Canvas + "DebugPanels/Weather/Current \"SolarWind\"", after);
+				Assert.Equal(WeatherConditions.SolarWind, Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG).weatherConditions);
+			}
+		}
+
+		[Fact]
 		public void PlusButtonsSpendStatPointsOnPrimaryStats()
 		{
 			using (PlayerRun player = new PlayerRun())
