@@ -51,21 +51,53 @@ namespace Ships.Tests
 		}
 
 		[Fact]
-		public void ClearingTheWaveByTypedPlayWinsAndCountsTheWin()
+		public void ClearingTheWaveByTypedPlayWinsAndCountsTheWinAndTheDialogGoesToTheHangar()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
 				FitShip(player);
-				string output = player.Run(Commands(ToCombat, new[] { "screen" }, SweepTheWave, new[] { "wait 4", "screen" }));
+				string output = player.Run(Commands(ToCombat, new[] { "screen" }, SweepTheWave, new[] { "wait 4", "screen",
+					"click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 3", "screen" }));
 				string start = output.Substring(output.IndexOf("--- screen (Combat)"));
 				Assert.Equal(4, start.Substring(0, start.IndexOf("\n---")).Split('\n').Count(l => l.StartsWith("sprite   EnemyFormation/")));
 				Assert.Contains("Add fighter: Crusader", output);
 				Assert.Contains("Add first gun: Condemnation", output);
-				string end = output.Substring(output.LastIndexOf("--- screen"));
+				string end = output.Substring(output.IndexOf("--- screen", output.IndexOf("--- screen (Combat)") + 1));
 				Assert.DoesNotContain("sprite   EnemyFormation/", end);
 				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Победа\"", end);
 				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
+				// The emptied formation sends the win once: the button's wait ends and the hangar loads.
+				Assert.Contains("--- screen (Constructor)", output.Substring(output.LastIndexOf("--- screen")));
 				Assert.Equal(1, SavedSkirmish(player).winCount);
+			}
+		}
+
+		[Fact]
+		public void TheHangarsTestWaveButtonStartsTheCombatOnThatWave()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				// The hangar has a button per wave of WaveSettings; Escort (not the saved wave, Patrol) has Strength and Knave.
+				string output = player.Run("click Continue", "click Схватка", "wait 2", "screen", "click Escort", "wait 3", "screen");
+				Assert.Contains("TestWaves/WaveButton(Clone) \"Escort\"", output);
+				string combat = output.Substring(output.IndexOf("--- screen (Combat)"));
+				Assert.Contains("sprite   EnemyFormation/Knave(Clone)", combat);
+				Assert.Contains("sprite   EnemyFormation/Strength(Clone)", combat);
+			}
+		}
+
+		[Fact]
+		public void HoveringAnEnemyShowsItsPopup()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				// The enemy's own label shows after the publisher's delay.
+				string output = player.Run(Commands(ToCombat, new[] { "screen", "hover EnemyFormation/Knave(Clone)/Description", "wait 1", "screen" }));
+				string[] screens = output.Split(new[] { "--- screen (Combat)" }, StringSplitOptions.None);
+				Assert.DoesNotContain("/Description/Label/Name", screens[1]);
+				Assert.Contains("Knave(Clone)/Description/Label/Name \"Knave\"", screens[2]);
 			}
 		}
 
