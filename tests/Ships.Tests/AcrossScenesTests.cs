@@ -94,6 +94,24 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void WithSteamACompletedAchievementIsSetInSteam()
+		{
+			if (!SteamManager.Initialized)
+				new GameObject("SteamManager").AddComponent<SteamManager>();
+			Achievements.AchievementManager manager = ScriptableObject.CreateInstance<Achievements.AchievementManager>();
+			manager.m_names = new List<Achievements.AchievementSettings> { new Achievements.AchievementSettings("RESET_BTN_ACH", 1, 0) };
+			manager.Initialize(new Signal<AchievementsDoneVO>(), GameType.Steam);
+
+			manager.AddStacksToAchievement("RESET_BTN_ACH", 1);
+
+			bool achieved;
+			int stacks;
+			Assert.True(Steamworks.SteamUserStats.GetAchievement("RESET_BTN_ACH", out achieved) && achieved);
+			Assert.True(Steamworks.SteamUserStats.GetStat("RESET_BTN_ACH_STAT", out stacks));
+			Assert.Equal(1, stacks);
+		}
+
+		[Fact]
 		public void TheLeaderboardFindsItsBoardUploadsTheValueAndDownloadsTheEntriesThroughSteam()
 		{
 			// Steam starts with its boot object; its Update runs Steam's callbacks each frame.
