@@ -11,8 +11,6 @@ namespace Ships.Tests
 	/// <summary>What crosses scenes and runs: the autosave read back at the next start, achievements, the leaderboard.</summary>
 	public class AcrossScenesTests
 	{
-		static readonly string[] EnterSkirmish = { "click NewGame", "click Схватка", "click История", "wait 2" };
-		static readonly string[] ContinueSkirmish = { "click Continue", "click Схватка", "wait 2" };
 		const string Canvas = "Constructor/Canvas/";
 
 		static string[] Screens(string output)
@@ -31,7 +29,7 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				// The hangar's roll saves at its checkpoint (GlobalSaveAction.save(Constructor)).
-				string first = player.Run(EnterSkirmish.Concat(new[] { "screen" }).ToArray());
+				string first = player.Run(PlayerRun.EnterSkirmish.Concat(new[] { "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", first);
 				List<string> rolled = Guns(Screens(first)[0]);
 				Assert.Equal(3, rolled.Count);
@@ -40,7 +38,7 @@ namespace Ships.Tests
 					Assert.Contains("\"sid\":\"" + tag + "\"", file);
 
 				// A new Player: the start reads the file into ShipSlot, Continue goes back to the same gear.
-				string second = player.Run(ContinueSkirmish.Concat(new[] { "screen" }).ToArray());
+				string second = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", second);
 				string screen = Screens(second)[0];
 				Assert.StartsWith(" (Constructor)", screen);
@@ -53,7 +51,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string output = player.Run(EnterSkirmish.Concat(new[] { "click Reset", "wait 0.5", "screen", "wait 4", "screen" }).ToArray());
+				string output = player.Run(PlayerRun.EnterSkirmish.Concat(new[] { "click Reset", "wait 0.5", "screen", "wait 4", "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
 				Assert.Contains("Set RESET_BTN_ACH achievent done", output);
 				string[] screens = Screens(output);
@@ -67,7 +65,7 @@ namespace Ships.Tests
 				Assert.Equal(1, saved.currentStacks);
 
 				// The next start reads the stacks back: the achievement is done, another re-roll neither counts nor shows it.
-				string again = player.Run(EnterSkirmish.Concat(new[] { "click Reset", "wait 0.5", "screen" }).ToArray());
+				string again = player.Run(PlayerRun.EnterSkirmish.Concat(new[] { "click Reset", "wait 0.5", "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", again);
 				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x0\"", again);
 				Assert.DoesNotContain("RESET_BTN_ACH", again);

@@ -11,13 +11,11 @@ namespace Ships.Tests
 	/// <summary>The hangar (scene Constructor), reached as the player does: New Game, Skirmish, Story.</summary>
 	public class HangarTests
 	{
-		static readonly string[] EnterSkirmish = { "click NewGame", "click Схватка", "click История", "wait 2" };
-		static readonly string[] ContinueSkirmish = { "click Continue", "click Схватка", "wait 2" };
 		const string Canvas = "Constructor/Canvas/";
 
 		static string Run(PlayerRun player, params string[] commands)
 		{
-			string output = player.Run(EnterSkirmish.Concat(commands).ToArray());
+			string output = player.Run(PlayerRun.EnterSkirmish.Concat(commands).ToArray());
 			Assert.DoesNotContain("Exception", output);
 			return output;
 		}
@@ -35,11 +33,6 @@ namespace Ships.Tests
 			return m.Success ? m.Groups[1].Value : null;
 		}
 
-		static string LastScreen(string output)
-		{
-			return output.Substring(output.LastIndexOf("--- screen", StringComparison.Ordinal));
-		}
-
 		/// <summary>An entry of the Player's save file, read by the game's own SaveManager.</summary>
 		static T Saved<T>(PlayerRun player, string tag) where T : new()
 		{
@@ -52,7 +45,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string screen = LastScreen(Run(player, "screen"));
+				string screen = PlayerRun.LastScreen(Run(player, "screen"));
 				Assert.Contains("--- screen (Constructor)", screen);
 				List<string> guns = Listed(screen, "Guns");
 				Assert.Equal(3, guns.Count);
@@ -82,12 +75,12 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				// The first run rolls and saves the gear; the second goes back to the same hangar through Continue.
-				string rolled = LastScreen(Run(player, "screen"));
+				string rolled = PlayerRun.LastScreen(Run(player, "screen"));
 				string gun = Listed(rolled, "Guns")[2];
 				string spell = Listed(rolled, "Spells")[1];
 				string tactic = Listed(rolled, "Tactics")[1];
 				string fighter = Listed(rolled, "Fighters")[1];
-				string output = player.Run(ContinueSkirmish.Concat(new[] {
+				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] {
 					"click Guns/Cell" + gun + "/" + gun, "click Guns/Cell" + gun + "/" + gun, "wait 1",
 					"drag Spells/Cell" + spell + "/" + spell + " UniversalSlot", "wait 1", "screen",
 					"rightclick Tactics/Cell" + tactic + "/" + tactic, "rightclick Tactics/Cell" + tactic + "/" + tactic, "wait 1",
@@ -95,7 +88,7 @@ namespace Ships.Tests
 					"screen" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
 				string dragged = output.Substring(output.IndexOf("--- screen", StringComparison.Ordinal));
-				string after = LastScreen(output);
+				string after = PlayerRun.LastScreen(output);
 				Assert.Equal(gun, InSlot(dragged, "GunSlot"));
 				Assert.Equal(spell, InSlot(dragged, "UniversalSlot"));
 				// The universal slot holds one item: the tactic replaces the spell.
@@ -109,12 +102,12 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string rolled = LastScreen(Run(player, "screen"));
+				string rolled = PlayerRun.LastScreen(Run(player, "screen"));
 				string spell = InSlot(rolled, "SpellSlot");
 				Assert.NotNull(spell);
-				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "click StartCombat", "wait 2", "screen" }).ToArray());
+				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "click StartCombat", "wait 2", "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
-				string after = LastScreen(output);
+				string after = PlayerRun.LastScreen(output);
 				Assert.Null(InSlot(after, "SpellSlot"));
 				Assert.Contains("--- screen (Constructor)", after);
 				Assert.Contains("button   " + Canvas + "StartCombat \"Start\" (disabled)", after);
@@ -127,7 +120,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string output = player.Run(EnterSkirmish.Concat(new[] { "click StartCombat", "wait 2", "screen" }).ToArray());
+				string output = player.Run(PlayerRun.EnterSkirmish.Concat(new[] { "click StartCombat", "wait 2", "screen" }).ToArray());
 				Assert.Contains("LoadCombatSceneCommand: Execute", output);
 				Assert.Contains("--- screen (Combat)", output);
 			}
@@ -141,7 +134,7 @@ namespace Ships.Tests
 				string output = Run(player, "screen", "click Reset", "wait 1", "screen", "click Reset", "wait 1", "screen");
 				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x1\"", output);
 				Assert.Single(Regex.Matches(output, "Generate new wave: Wave name: "));
-				string after = LastScreen(output);
+				string after = PlayerRun.LastScreen(output);
 				Assert.Contains("text     " + Canvas + "Wave/Rerolls \"x0\"", after);
 				Assert.Contains("button   " + Canvas + "Wave/Reset \"Reset\" (disabled)", after);
 				Assert.Matches("button   " + Canvas + "Wave/Enemies/[^ ]+ ", after);
@@ -155,7 +148,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string after = LastScreen(Run(player, "click Weather/SolarWind", "wait 1", "screen"));
+				string after = PlayerRun.LastScreen(Run(player, "click Weather/SolarWind", "wait 1", "screen"));
 				Assert.Contains("text     " + Canvas + "DebugPanels/Weather/Current \"SolarWind\"", after);
 				Assert.Equal(WeatherConditions.SolarWind, Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG).weatherConditions);
 			}
@@ -172,7 +165,7 @@ namespace Ships.Tests
 				combat.points = 2;
 				new GameObject("SaveWriter").AddComponent<SaveManager>().Save(combat, player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
 
-				string output = player.Run(ContinueSkirmish.Concat(new[] { "screen", "click Pride/Add", "wait 1", "screen", "click Pride/Add", "wait 1", "screen", "click Reset", "wait 1" }).ToArray());
+				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "screen", "click Pride/Add", "wait 1", "screen", "click Pride/Add", "wait 1", "screen", "click Reset", "wait 1" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
 				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
 				Func<string, int> damage = screen => int.Parse(Regex.Match(screen, "Stats/Calculated/Damage \"(\\d+)\"").Groups[1].Value);
@@ -192,8 +185,8 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string gun = Listed(LastScreen(Run(player, "screen")), "Guns")[2];
-				string output = player.Run(ContinueSkirmish.Concat(new[] { "click Guns/Cell" + gun + "/" + gun, "wait 0.2", "screen", "wait 3", "screen" }).ToArray());
+				string gun = Listed(PlayerRun.LastScreen(Run(player, "screen")), "Guns")[2];
+				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "click Guns/Cell" + gun + "/" + gun, "wait 0.2", "screen", "wait 3", "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
 				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
 				Assert.Contains("text     " + Canvas + "Description/Header \"" + gun + "\"", screens[0]);
@@ -231,8 +224,8 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string spell = InSlot(LastScreen(Run(player, "screen")), "SpellSlot");
-				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "screen" })
+				string spell = InSlot(PlayerRun.LastScreen(Run(player, "screen")), "SpellSlot");
+				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "screen" })
 					.Concat(DebugChord).Concat(new[] { "screen", "click Debug", "wait 0.5", "screen", "click Debug", "screen", "click Debug", "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
 				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
@@ -251,8 +244,8 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string spell = InSlot(LastScreen(Run(player, "screen")), "SpellSlot");
-				string output = player.Run(ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1" })
+				string spell = InSlot(PlayerRun.LastScreen(Run(player, "screen")), "SpellSlot");
+				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1" })
 					.Concat(DebugChord).Concat(new[] { "click EquipTest", "wait 2", "screen" }).ToArray());
 				Assert.Contains("LoadTestEquipSceneCommand: Execute", output);
 				Assert.Contains("LoadCombatSceneCommand: Execute", output);
@@ -290,7 +283,7 @@ namespace Ships.Tests
 				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
 				Assert.Contains("button   " + Canvas + "Help/Window/Close \"Закрыть\"", screens[0]);
 				Assert.DoesNotContain("Help/Window", screens[1]);
-				Assert.DoesNotContain("Help/Window", player.Run(ContinueSkirmish.Concat(new[] { "screen" }).ToArray()));
+				Assert.DoesNotContain("Help/Window", player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "screen" }).ToArray()));
 			}
 		}
 

@@ -13,6 +13,16 @@ namespace Ships.Tests
 	/// persistent data folder of its own, and keeps what it printed.</summary>
 	public sealed class PlayerRun : IDisposable
 	{
+		/// <summary>From the main menu into the hangar: a new skirmish, or the saved one.</summary>
+		public static readonly string[] EnterSkirmish = { "click NewGame", "click Схватка", "click История", "wait 2" };
+		public static readonly string[] ContinueSkirmish = { "click Continue", "click Схватка", "wait 2" };
+
+		/// <summary>The last `screen` of an output, from its "--- screen" header on.</summary>
+		public static string LastScreen(string output)
+		{
+			return output.Substring(output.LastIndexOf("--- screen", StringComparison.Ordinal));
+		}
+
 		public readonly string DataPath = Path.Combine(Path.GetTempPath(), "Ships.Tests." + Guid.NewGuid().ToString("N"));
 
 		public string SavePath { get { return Path.Combine(DataPath, "save", "PlayerData.svf"); } }

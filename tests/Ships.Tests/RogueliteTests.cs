@@ -79,11 +79,6 @@ namespace Ships.Tests
 		}
 
 		/// <summary>The output from the last `screen` on.</summary>
-		static string LastScreen(string output)
-		{
-			return output.Substring(output.LastIndexOf("--- screen", StringComparison.Ordinal));
-		}
-
 		static string[] Commands(params object[] parts)
 		{
 			List<string> commands = new List<string>();
@@ -109,7 +104,7 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				string output = player.Run(Commands(NewRun, "screen", CloseHelp, "screen"));
-				string screen = LastScreen(output);
+				string screen = PlayerRun.LastScreen(output);
 				Assert.StartsWith("--- screen (Roguelite)", screen);
 				Assert.Contains("sprite   Roguelite/Map/Point(Clone) Start at 960,540", screen);
 				Assert.Contains("sprite   Roguelite/Map/PlayerShip(Clone) Ship", screen);
@@ -129,7 +124,7 @@ namespace Ships.Tests
 				// The start point is reached, and through its lines its neighbours can be.
 				Assert.Contains(map.lineSettings, l => l.idStartPoint == 0 && map.objectSettings[l.idEndPoint].isActive);
 
-				string restored = LastScreen(player.Run(Commands(ContinueRun, "screen")));
+				string restored = PlayerRun.LastScreen(player.Run(Commands(ContinueRun, "screen")));
 				Assert.Equal(points, Regex.Matches(restored, "Point\\(Clone\\) \\w+ at -?\\d+,-?\\d+").Cast<Match>().Select(m => m.Value).ToArray());
 				Assert.Equal("20", Text(restored, "Top/Fuel"));
 				// The help opens on the first visit only.
@@ -147,7 +142,7 @@ namespace Ships.Tests
 				WriteSave(player, SmallMap());
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Empty, Click, "wait 2.5", "screen"));
 				Assert.Contains("MoveToPointCommand: Execute", output);
-				Assert.Equal("18", Text(LastScreen(output), "Top/Fuel"));
+				Assert.Equal("18", Text(PlayerRun.LastScreen(output), "Top/Fuel"));
 				RogueliteData map = SavedMap(player);
 				Assert.Equal(3, map.pointID);
 				Assert.Equal(18, map.fuel);
@@ -163,9 +158,9 @@ namespace Ships.Tests
 			{
 				WriteSave(player, SmallMap());
 				string output = player.Run(Commands(ContinueRun, Empty, Click, "wait 2.5", "screen"));
-				Assert.Contains("button   Roguelite/Canvas/Help/Window/Close", LastScreen(output));
+				Assert.Contains("button   Roguelite/Canvas/Help/Window/Close", PlayerRun.LastScreen(output));
 				Assert.DoesNotContain("MoveToPointCommand", output);
-				Assert.Equal("20", Text(LastScreen(output), "Top/Fuel"));
+				Assert.Equal("20", Text(PlayerRun.LastScreen(output), "Top/Fuel"));
 			}
 		}
 
@@ -176,7 +171,7 @@ namespace Ships.Tests
 			{
 				WriteSave(player, SmallMap());
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Resources, Click, "wait 2.2", "screen"));
-				string screen = LastScreen(output);
+				string screen = PlayerRun.LastScreen(output);
 				Assert.Contains("ActivateResourcesPointCommand: Execute", output);
 				Assert.Matches("text     Roguelite/Map/ResourcesText\\(Clone\\)/Count \"\\+([5-9]|10)\"", screen);
 				Assert.Contains("text     Roguelite/Map/ResourcesText(Clone)/Name \"топливо\"", screen);
@@ -225,7 +220,7 @@ namespace Ships.Tests
 				// The first choice of either event: only the one on show is there to click.
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Event, Click, "wait 0.1", "click \"Снять насос\"", "click \"Настроить орудия\"",
 					"wait 0.1", "click ОК", "hover EquipmentButton(Clone)", "screen"));
-				string screen = LastScreen(output);
+				string screen = PlayerRun.LastScreen(output);
 				RogueliteData map = SavedMap(player);
 				if (map.equipment.Contains(RogueliteEquipmentName.ThirtyTwo))
 				{
@@ -251,7 +246,7 @@ namespace Ships.Tests
 			{
 				WriteSave(player, SmallMap());
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Portal, Click, "wait 4", "screen"));
-				string screen = LastScreen(output);
+				string screen = PlayerRun.LastScreen(output);
 				Assert.Contains("ActivatePortalPointCommand: Execute", output);
 				// The camera follows the ship to the far portal.
 				Assert.Matches("Point\\(Clone\\) Portal at 960,540", screen);
@@ -351,7 +346,7 @@ namespace Ships.Tests
 				RogueliteData map = SmallMap();
 				map.equipment.Add(RogueliteEquipmentName.ThirtyTwo);
 				WriteSave(player, map);
-				string screen = LastScreen(player.Run(Commands(ContinueRun, CloseHelp, "hover EquipmentButton(Clone)", "screen")));
+				string screen = PlayerRun.LastScreen(player.Run(Commands(ContinueRun, CloseHelp, "hover EquipmentButton(Clone)", "screen")));
 				Assert.Equal("Топливный насос", Text(screen, "Popup/Name"));
 				Assert.Equal("+1 топливо с каждой ресурсной точки.", Text(screen, "Popup/Scroll/Description"));
 			}
@@ -386,7 +381,7 @@ namespace Ships.Tests
 				map.playerExp = 10;
 				map.multiplyEnemyStat = 2;
 				WriteSave(player, map);
-				string screen = LastScreen(player.Run(Commands(ContinueRun, CloseHelp, "screen")));
+				string screen = PlayerRun.LastScreen(player.Run(Commands(ContinueRun, CloseHelp, "screen")));
 				Assert.Contains("image    Roguelite/Canvas/EndGame STORY INTRO 5", screen);
 				// Exp (2 levels and 10) / 5 / 2 * 100; resources (10 fuel * 2 + 3 rerolls * 5) / 2 * 100.
 				Assert.Equal("500", Text(screen, "EndGame/Score/Exp"));
