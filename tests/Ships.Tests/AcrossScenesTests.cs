@@ -13,11 +13,6 @@ namespace Ships.Tests
 	{
 		const string Canvas = "Constructor/Canvas/";
 
-		static string[] Screens(string output)
-		{
-			return output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
-		}
-
 		static List<string> Guns(string screen)
 		{
 			return Regex.Matches(screen, "button   " + Canvas + "Equipments/Guns/Cell(\\w+)/").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
@@ -31,7 +26,7 @@ namespace Ships.Tests
 				// The hangar's roll saves at its checkpoint (GlobalSaveAction.save(Constructor)).
 				string first = player.Run(PlayerRun.EnterSkirmish.Concat(new[] { "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", first);
-				List<string> rolled = Guns(Screens(first)[0]);
+				List<string> rolled = Guns(PlayerRun.Screens(first)[0]);
 				Assert.Equal(3, rolled.Count);
 				string file = File.ReadAllText(player.SavePath);
 				foreach (string tag in new[] { SaveManager.SKIRMISH_SHIP_TAG, SaveManager.SKIRMISH_PROGRESS_TAG, "novel", "achievements", "settings" })
@@ -40,7 +35,7 @@ namespace Ships.Tests
 				// A new Player: the start reads the file into ShipSlot, Continue goes back to the same gear.
 				string second = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", second);
-				string screen = Screens(second)[0];
+				string screen = PlayerRun.Screens(second)[0];
 				Assert.StartsWith(" (Constructor)", screen);
 				Assert.Equal(rolled, Guns(screen));
 			}
@@ -54,7 +49,7 @@ namespace Ships.Tests
 				string output = player.Run(PlayerRun.EnterSkirmish.Concat(new[] { "click Reset", "wait 0.5", "screen", "wait 4", "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
 				Assert.Contains("Set RESET_BTN_ACH achievent done", output);
-				string[] screens = Screens(output);
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("image    " + Canvas + "AchievementDescription/Panel/Icon RESET_BTN_ACH", screens[0]);
 				Assert.Contains("text     " + Canvas + "AchievementDescription/Panel/Header \"Второй шанс\"", screens[0]);
 				Assert.Contains("text     " + Canvas + "AchievementDescription/Panel/Description \"Перебросьте бой в ангаре\"", screens[0]);

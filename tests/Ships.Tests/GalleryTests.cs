@@ -14,12 +14,6 @@ namespace Ships.Tests
 		const string MainMenu = "button   Common/Menus/MainMenuScreen/Buttons/NewGame ";
 		const string Profile = "Common/Menus/CharactersScreen/Profile/";
 
-		/// <summary>What each `screen` command printed, in order.</summary>
-		static string[] Screens(string output)
-		{
-			return Regex.Split(output, "^--- screen", RegexOptions.Multiline).Skip(1).ToArray();
-		}
-
 		static int Count(string screen, string line)
 		{
 			return screen.Split('\n').Count(l => l == line);
@@ -46,7 +40,7 @@ namespace Ships.Tests
 			{
 				Open(player, "Alice_1", "Tutorial_2");
 				string output = player.Run("click Gallery", "screen", "click " + Thumbnail, "screen", "click Return", "screen");
-				string[] screens = Screens(output);
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Equal(3, screens.Length);
 
 				// One thumbnail per illustration of every key (two each shipped), the opened ones in the order loaded.
@@ -74,7 +68,7 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				string output = player.Run("click Gallery", "click " + Thumbnail, "screen");
-				string screen = Screens(output).Single();
+				string screen = PlayerRun.Screens(output).Single();
 				string[] thumbnails = Thumbnails(screen);
 				Assert.True(thumbnails.Length >= 18);
 				Assert.All(thumbnails, t => Assert.Equal("NotAvailable", t));
@@ -90,7 +84,7 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				Open(player, "Tutorial_2");
-				string[] screens = Screens(player.Run("click Gallery", "click " + Thumbnail, "press Escape", "screen", "press Escape", "screen"));
+				string[] screens = PlayerRun.Screens(player.Run("click Gallery", "click " + Thumbnail, "press Escape", "screen", "press Escape", "screen"));
 				Assert.DoesNotContain(FullScreen, screens[0]);
 				Assert.Contains("image    " + Thumbnail + " Tutorial_2", screens[0]);
 				Assert.Contains(MainMenu, screens[1]);
@@ -103,7 +97,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string[] screens = Screens(player.Run("click Credits", "screen", "click Return", "screen"));
+				string[] screens = PlayerRun.Screens(player.Run("click Credits", "screen", "click Return", "screen"));
 				Assert.Contains("text     Common/Menus/CreditsScreen/Title \"Авторы\"", screens[0]);
 				Assert.Contains("text     Common/Menus/CreditsScreen/Thanks \"Спасибо, что играете!\"", screens[0]);
 				Assert.DoesNotContain(MainMenu, screens[0]);
@@ -117,7 +111,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string[] screens = Screens(player.Run("click Credits", "press Escape", "screen", "press Escape", "screen"));
+				string[] screens = PlayerRun.Screens(player.Run("click Credits", "press Escape", "screen", "press Escape", "screen"));
 				Assert.Contains(MainMenu, screens[0]);
 				Assert.DoesNotContain("CreditsScreen", screens[0]);
 				Assert.Contains(MainMenu, screens[1]);
@@ -129,7 +123,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string[] screens = Screens(player.Run("click Characters", "screen", "click Next", "screen", "click Return", "screen"));
+				string[] screens = PlayerRun.Screens(player.Run("click Characters", "screen", "click Next", "screen", "click Return", "screen"));
 				Assert.Contains("image    " + Profile + "Portrait Alice", screens[0]);
 				Assert.Contains("text     " + Profile + "Name \"Алиса\"", screens[0]);
 				Assert.Contains("text     " + Profile + "Info \"Досье Алисы.\"", screens[0]);
@@ -146,7 +140,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string[] screens = Screens(player.Run("click Characters", "click Previous", "screen", "click Next", "screen"));
+				string[] screens = PlayerRun.Screens(player.Run("click Characters", "click Previous", "screen", "click Next", "screen"));
 				Assert.Contains("text     " + Profile + "Name \"Саша\"", screens[0]);
 				Assert.Contains("text     " + Profile + "Name \"Алиса\"", screens[1]);
 			}

@@ -167,7 +167,7 @@ namespace Ships.Tests
 
 				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "screen", "click Pride/Add", "wait 1", "screen", "click Pride/Add", "wait 1", "screen", "click Reset", "wait 1" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Func<string, int> damage = screen => int.Parse(Regex.Match(screen, "Stats/Calculated/Damage \"(\\d+)\"").Groups[1].Value);
 				Assert.Contains("button   " + Canvas + "Stats/Pride/Add \"+\"", screens[0]);
 				Assert.Contains("button   " + Canvas + "Stats/Ardor/Add \"+\"", screens[1]);
@@ -188,7 +188,7 @@ namespace Ships.Tests
 				string gun = Listed(PlayerRun.LastScreen(Run(player, "screen")), "Guns")[2];
 				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "click Guns/Cell" + gun + "/" + gun, "wait 0.2", "screen", "wait 3", "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("text     " + Canvas + "Description/Header \"" + gun + "\"", screens[0]);
 				Assert.Contains("text     " + Canvas + "Description/Primary/Name \"Primary\"", screens[0]);
 				Assert.Contains("Основной огонь", screens[0]);
@@ -211,7 +211,7 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				string output = Run(player, "click " + Canvas + "Menu", "wait 0.5", "screen", "click Common/Menus/EscMenuScreen/Buttons/MainMenu", "wait 2", "screen");
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.StartsWith(" (Constructor)", screens[0]);
 				Assert.Contains("button   Common/Menus/EscMenuScreen/Buttons/Settings", screens[0]);
 				Assert.StartsWith(" (MainMenu)", screens[1]);
@@ -228,7 +228,7 @@ namespace Ships.Tests
 				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "drag SpellSlot/" + spell + " Wave/Name", "wait 1", "screen" })
 					.Concat(DebugChord).Concat(new[] { "screen", "click Debug", "wait 0.5", "screen", "click Debug", "screen", "click Debug", "screen" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.DoesNotContain("button   " + Canvas + "EquipTest ", screens[0]);
 				Assert.Contains("button   " + Canvas + "EquipTest \"Test\"", screens[1]);
 				Assert.Contains("CHEAT MODE ENABLED!", output);
@@ -265,7 +265,7 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				string output = Run(player, "screen", "click Suggest", "wait 0.5", "screen", "click Suggest", "wait 0.5", "screen");
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				// One preset per fighter; the two rolled fighters' presets apply in turn, and the ship matches a preset.
 				Assert.NotEqual(Stats(screens[1]), Stats(screens[2]));
 				Assert.Contains(Stats(screens[0]), new[] { Stats(screens[1]), Stats(screens[2]) });
@@ -280,7 +280,7 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				string output = Run(player, "screen", "click Help/Window/Close", "screen");
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("button   " + Canvas + "Help/Window/Close \"Закрыть\"", screens[0]);
 				Assert.DoesNotContain("Help/Window", screens[1]);
 				Assert.DoesNotContain("Help/Window", player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "screen" }).ToArray()));
@@ -305,7 +305,7 @@ namespace Ships.Tests
 				// With a complete ship the click on Start also launches the battle; the menu's load comes after it.
 				int battle = output.IndexOf("LoadCombatSceneCommand", StringComparison.Ordinal);
 				Assert.DoesNotContain("Exception", battle < 0 ? output : output.Substring(0, battle));
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains(" (Constructor)", screens[0]);
 				Assert.Contains("LoadTutorialConstructorSceneCommand: Execute", output);
 				// The steps: the start button shown, the click on it awaited, then the end of the chapter.

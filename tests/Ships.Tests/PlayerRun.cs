@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // Some tests write a save through the game's SaveManager in this process, whose save paths are static:
@@ -16,6 +17,12 @@ namespace Ships.Tests
 		/// <summary>From the main menu into the hangar: a new skirmish, or the saved one.</summary>
 		public static readonly string[] EnterSkirmish = { "click NewGame", "click Схватка", "click История", "wait 2" };
 		public static readonly string[] ContinueSkirmish = { "click Continue", "click Схватка", "wait 2" };
+
+		/// <summary>What each `screen` command printed, in order, each from its header's scene name on.</summary>
+		public static string[] Screens(string output)
+		{
+			return output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+		}
 
 		/// <summary>The last `screen` of an output, from its "--- screen" header on.</summary>
 		public static string LastScreen(string output)
