@@ -79,11 +79,15 @@ namespace Ships.Tests
 			{
 				FitShip(player);
 				// The hangar has a button per wave of WaveSettings; Escort (not the saved wave, Patrol) has Strength and Knave.
-				string output = player.Run("click Continue", "click Схватка", "wait 2", "screen", "click Escort", "wait 3", "screen");
+				string output = player.Run("click Continue", "click Схватка", "wait 2", "screen", "click Escort", "wait 3", "screen",
+					"press Space", "hold LeftShift", "hold W", "press L", "release W", "release LeftShift", "wait 4", "screen");
 				Assert.Contains("TestWaves/WaveButton(Clone) \"Escort\"", output);
 				string combat = output.Substring(output.IndexOf("--- screen (Combat)"));
 				Assert.Contains("sprite   EnemyFormation/Knave(Clone)", combat);
 				Assert.Contains("sprite   EnemyFormation/Strength(Clone)", combat);
+				// A loss in an enemy test is not counted as the skirmish's (a skirmish battle counts it).
+				Assert.Contains("Caption \"Поражение\"", PlayerRun.LastScreen(output));
+				Assert.Equal(0, SavedSkirmish(player).loseCount);
 			}
 		}
 
