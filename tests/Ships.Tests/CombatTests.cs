@@ -199,6 +199,8 @@ namespace Ships.Tests
 				Assert.Equal(3, output.Split(new[] { "LoadWarpBattleCommand: Execute" }, StringSplitOptions.None).Length - 1);
 				Assert.Contains("ModalButton(Clone) \"Дальше\"", screens[1]);
 				Assert.Contains("ModalButton(Clone) \"Дальше\"", screens[2]);
+				// The two wins that go on complete WARP_DIPLOMA_ACH, and its popup shows.
+				Assert.Contains("text     Canvas/AchievementDescription/Panel/Header \"Варп-диплом\"", screens[2]);
 				Assert.Contains("ModalButton(Clone) \"Главное меню\"", screens[3]);
 				Assert.StartsWith(" (MainMenu)", screens[4]);
 			}
