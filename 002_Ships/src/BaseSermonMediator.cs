@@ -22,7 +22,7 @@ public class BaseSermonMediator : BaseDominionMediator
         StartCoroutine(AfterPause());
 
         sermon.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()]
-            .AddChangerOnTop(new RoleSystem.StatChanger((float)(sermon.settings.lent.resistanceToDamage), false));
+            .AddChangerOnTop(new RoleSystem.StatChanger((float)(sermon.settings.sermon.resistanceToDamage), false));
     }
 
     IEnumerator AfterPause()
