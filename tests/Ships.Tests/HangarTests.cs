@@ -287,8 +287,31 @@ namespace Ships.Tests
 			}
 		}
 
+		/// <summary>One dialog line of a tutorial step: it types out, a click ends it, the dialog closes.</summary>
+		static readonly string[] Line = { "wait 3.2", "press Mouse0", "wait 1.1" };
+
+		static string[] Say(params string[] then)
+		{
+			return Line.Concat(then).ToArray();
+		}
+
+		/// <summary>The same commands for each item of a group (the hangar's roll decides which are shown; a hidden
+		/// item is not found and costs no time).</summary>
+		static string[] Each<T>(Func<string, string[]> commands)
+		{
+			return Enum.GetNames(typeof(T)).Where(name => name != "Null").SelectMany(commands).ToArray();
+		}
+
+		/// <summary>Takes an item out of its cell if it is fitted (a double click), then drags it onto its main cell; a
+		/// double click on an item not fitted fits it there already.</summary>
+		static string[] FitMain(string item, string slot)
+		{
+			string button = "Cell" + item + "/" + item;
+			return Say("click " + button, "click " + button, "wait 1", "drag " + button + " " + slot, "wait 1");
+		}
+
 		[Fact]
-		public void HangarTutorialChapterRunsItsStepsAndIsMarkedDone()
+		public void HangarTutorialChaptersRunTheirStepsOneAfterAnotherAndAreMarkedDone()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
@@ -301,18 +324,70 @@ namespace Ships.Tests
 				Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
 				new GameObject("SaveWriter").AddComponent<SaveManager>().Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
 
-				string output = player.Run("click Tutorial", "wait 0.5", "click Chapter9", "wait 3", "screen", "wait 4", "click StartCombat", "wait 2", "screen");
-				// With a complete ship the click on Start also launches the battle; the menu's load comes after it.
-				int battle = output.IndexOf("LoadCombatSceneCommand", StringComparison.Ordinal);
-				Assert.DoesNotContain("Exception", battle < 0 ? output : output.Substring(0, battle));
-				string[] screens = PlayerRun.Screens(output);
-				Assert.Contains(" (Constructor)", screens[0]);
-				Assert.Contains("LoadTutorialConstructorSceneCommand: Execute", output);
-				// The steps: the start button shown, the click on it awaited, then the end of the chapter.
-				Assert.Contains(" (MainMenu)", screens[1]);
-				Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter9 \"Глава 9\"", screens[1]);
-				Assert.Contains("LoadMainMenuSceneCommand: Execute", output);
-				Assert.Contains("image    Common/Menus/TutorialScreen/Chapters/Chapter9/Checkmark Checkmark", screens[1]);
+				// Each chapter's typed input, step by step: a dialog line where the step has one, then what the step
+				// waits for (a hover, a click, a drag) or its time; the steps that only show something run on their own.
+				string[][] chapters =
+				{
+					Say("wait 6.2")
+						.Concat(Say()).Concat(Each<GunNames>(gun => new[] { "hover Cell" + gun + "/" + gun, "wait 1.1" }))
+						.Concat(new[] { "wait 5.2" })
+						.Concat(Say()).Concat(Each<GunNames>(gun => new[] { "drag Cell" + gun + "/" + gun + " GunSlot" }))
+						.Concat(Say("wait 1.5", "hover UniversalSlot/BacklightUniversalCell(Clone)", "wait 5.2"))
+						.Concat(Say()).Concat(Each<GunNames>(gun => new[] { "drag Cell" + gun + "/" + gun + " UniversalSlot" }))
+						.Concat(Say()).Concat(Each<ShieldNames>(shield => new[] { "drag Cell" + shield + "/" + shield + " UniversalSlot" }))
+						.Concat(new[] { "wait 5.2" })
+						.Concat(Say()).Concat(Each<FighterNames>(fighter => new[] { "click Cell" + fighter + "/" + fighter, "click Cell" + fighter + "/" + fighter, "wait 0.5" }))
+						.ToArray(),
+					Say("hover GunIcon")
+						.Concat(Say()).Concat(Each<GunNames>(gun => new[] { "click Cell" + gun + "/" + gun, "wait 0.6" }))
+						.Concat(new[] { "wait 12.3" })
+						.Concat(Say()).Concat(Each<GunNames>(gun => new[] { "click Cell" + gun + "/" + gun, "wait 0.6" }))
+						.Concat(Say("hover Pride", "wait 4.2"))
+						.Concat(Say("click CellPontiff/Pontiff", "wait 8.2", "wait 24.3"))
+						.Concat(Say("click StartCombat"))
+						.ToArray(),
+					FitMain("Purgatory", "GunSlot").Concat(FitMain("Longinus", "GunSlot")).Concat(FitMain("Gehenna", "GunSlot"))
+						.Concat(FitMain("Sacrament", "ShieldSlot")).Concat(FitMain("Eternal", "TacticSlot")).Concat(FitMain("TotalTerror", "TacticSlot"))
+						.ToArray(),
+					Say("wait 4.2", "wait 20.3"),
+					Say("wait 2", "screen", "wait 2.2", "wait 12.3"),
+					Say("wait 4.2", "wait 24.6"),
+					Say("wait 4.2", "wait 24.3"),
+					Say("wait 1", "press Mouse0"),
+				};
+				List<string> commands = new List<string> { "click Tutorial", "wait 0.5" };
+				for (int i = 0; i < chapters.Length; i++)
+				{
+					commands.Add("click Chapter" + (9 + i));
+					commands.Add("wait 2");
+					commands.AddRange(chapters[i]);
+					// The chapter's last line (but the art's), then its end: back to the chapter list.
+					if (i < chapters.Length - 1)
+						commands.AddRange(Line);
+					commands.Add("wait 3");
+					commands.Add("screen");
+				}
+				string output = player.Run(commands.ToArray());
+				Assert.DoesNotContain("Exception", output);
+				List<string> screens = PlayerRun.Screens(output).ToList();
+				// Chapter 13 midway: the help caption and the highlights of the items it names.
+				string shown = screens[4];
+				screens.RemoveAt(4);
+				Assert.Contains("text     Constructor/Tutorial/HelpText \"Причастие и Чистилище.\"", shown);
+				Assert.Contains("image    " + Canvas + "Equipments/Guns/CellCommunion/BacklightGunCell(Clone) Backlight", shown);
+				Assert.Contains("image    " + Canvas + "Equipments/Guns/CellPurgatory/BacklightGunCell(Clone) Backlight", shown);
+				// After each chapter: the chapter list, the chapter checked and the next one open.
+				Assert.Equal(8, screens.Count);
+				for (int i = 0; i < screens.Count; i++)
+				{
+					int chapter = 9 + i;
+					Assert.Contains(" (MainMenu)", screens[i]);
+					Assert.Contains("image    Common/Menus/TutorialScreen/Chapters/Chapter" + chapter + "/Checkmark Checkmark", screens[i]);
+					if (chapter < 16)
+						Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter" + (chapter + 1) + " \"Глава " + (chapter + 1) + "\"\n", screens[i]);
+				}
+				Assert.Equal(8, Regex.Matches(output, "LoadTutorialConstructorSceneCommand: Execute").Count);
+				Assert.Equal(Enumerable.Range(0, 16), Saved<TutorialProgress>(player, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish.OrderBy(i => i));
 			}
 		}
 	}
