@@ -287,6 +287,18 @@ namespace Ships.Tests
 			}
 		}
 
+		/// <summary>A save (made by a first start) in which the first chapters are done.</summary>
+		static void FinishChapters(PlayerRun player, int count)
+		{
+			player.Run("screen");
+			Application.persistentDataPath = player.DataPath;
+			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+			TutorialProgress progress = new TutorialProgress();
+			progress.tutorialFinish.AddRange(Enumerable.Range(0, count));
+			Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
+			new GameObject("SaveWriter").AddComponent<SaveManager>().Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+		}
+
 		/// <summary>One dialog line of a tutorial step: it types out, a click ends it, the dialog closes.</summary>
 		static readonly string[] Line = { "wait 3.2", "press Mouse0", "wait 1.1" };
 
@@ -315,19 +327,16 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				player.Run("screen");
 				// Chapter 9, the first in the hangar, opens once chapters 1 to 8 (the fight's) are done.
-				Application.persistentDataPath = player.DataPath;
-				Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
-				TutorialProgress progress = new TutorialProgress();
-				progress.tutorialFinish.AddRange(Enumerable.Range(0, 8));
-				Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
-				new GameObject("SaveWriter").AddComponent<SaveManager>().Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+				FinishChapters(player, 8);
 
 				// Each chapter's typed input, step by step: a dialog line where the step has one, then what the step
 				// waits for (a hover, a click, a drag) or its time; the steps that only show something run on their own.
 				string[][] chapters =
 				{
+					// 9: the panel; a second's hover on the fitted gun; its cell shown; a gun dragged onto a ship cell; a
+					// hover on the universal cell's highlight; its item shown; another item put there, then a shield;
+					// the fighters shown; another fighter fitted (a double click).
 					Say("wait 6.2")
 						.Concat(Say()).Concat(Each<GunNames>(gun => new[] { "hover Cell" + gun + "/" + gun, "wait 1.1" }))
 						.Concat(new[] { "wait 5.2" })
@@ -338,6 +347,9 @@ namespace Ships.Tests
 						.Concat(new[] { "wait 5.2" })
 						.Concat(Say()).Concat(Each<FighterNames>(fighter => new[] { "click Cell" + fighter + "/" + fighter, "click Cell" + fighter + "/" + fighter, "wait 0.5" }))
 						.ToArray(),
+					// 10: a hover on the guns icon; a click on a gun; the description's parts shown; a click on the
+					// highlighted gun; the stats, a hover on one; the preview, a click on an item; the wave's parts shown;
+					// a click on Start.
 					Say("hover GunIcon")
 						.Concat(Say()).Concat(Each<GunNames>(gun => new[] { "click Cell" + gun + "/" + gun, "wait 0.6" }))
 						.Concat(new[] { "wait 12.3" })
@@ -346,13 +358,16 @@ namespace Ships.Tests
 						.Concat(Say("click CellPontiff/Pontiff", "wait 8.2", "wait 24.3"))
 						.Concat(Say("click StartCombat"))
 						.ToArray(),
+					// 11: six items, each fitted in its main cell.
 					FitMain("Purgatory", "GunSlot").Concat(FitMain("Longinus", "GunSlot")).Concat(FitMain("Gehenna", "GunSlot"))
 						.Concat(FitMain("Sacrament", "ShieldSlot")).Concat(FitMain("Eternal", "TacticSlot")).Concat(FitMain("TotalTerror", "TacticSlot"))
 						.ToArray(),
+					// 12 to 15: items shown, one line each chapter.
 					Say("wait 4.2", "wait 20.3"),
 					Say("wait 2", "screen", "wait 2.2", "wait 12.3"),
 					Say("wait 4.2", "wait 24.6"),
 					Say("wait 4.2", "wait 24.3"),
+					// 16: the art, closed by a click.
 					Say("wait 1", "press Mouse0"),
 				};
 				List<string> commands = new List<string> { "click Tutorial", "wait 0.5" };
@@ -383,11 +398,27 @@ namespace Ships.Tests
 					int chapter = 9 + i;
 					Assert.Contains(" (MainMenu)", screens[i]);
 					Assert.Contains("image    Common/Menus/TutorialScreen/Chapters/Chapter" + chapter + "/Checkmark Checkmark", screens[i]);
+					// One chapter list however often the main menu was loaded again.
+					Assert.Single(Regex.Matches(screens[i], "button   Common/Menus/TutorialScreen/Chapters/Chapter9 "));
 					if (chapter < 16)
 						Assert.Contains("button   Common/Menus/TutorialScreen/Chapters/Chapter" + (chapter + 1) + " \"Глава " + (chapter + 1) + "\"\n", screens[i]);
 				}
 				Assert.Equal(8, Regex.Matches(output, "LoadTutorialConstructorSceneCommand: Execute").Count);
 				Assert.Equal(Enumerable.Range(0, 16), Saved<TutorialProgress>(player, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish.OrderBy(i => i));
+			}
+		}
+
+		[Fact]
+		public void ReplayingAFinishedChapterKeepsItMarkedOnce()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FinishChapters(player, 16);
+
+				string output = player.Run(new[] { "click Tutorial", "wait 0.5", "click Chapter16", "wait 2" }.Concat(Say("wait 1", "press Mouse0", "wait 3", "screen")).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				Assert.Contains("image    Common/Menus/TutorialScreen/Chapters/Chapter16/Checkmark Checkmark", PlayerRun.LastScreen(output));
+				Assert.Equal(Enumerable.Range(0, 16), Saved<TutorialProgress>(player, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
 			}
 		}
 	}
