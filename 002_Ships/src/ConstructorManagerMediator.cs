@@ -1009,7 +1009,6 @@ public class ConstructorManagerMediator : BasePopupMediator
         // double-click clear path rely on it to tell the main slot from the second slot.
         button.isMainBtnActive = isMainButton;
         button.activeBtn = true;
-        button.ActivateSignal.Dispatch();
         switch (button.group)
         {
             case UIGroups.Gun:
