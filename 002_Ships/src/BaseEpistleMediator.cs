@@ -24,8 +24,8 @@ public class BaseEpistleMediator : BaseSoulMediator
     protected virtual void DamageEnemy(Collider2D col, SpellProjectile proj)
     {
         // Non-boss enemies of the projectile colour, and any purple enemy, are moved to a random
-        // point. A collider without an Enemy component makes the purple check fail.
-        if (((!col.GetComponent<BossView>() && col.GetComponent<Enemy>() && col.GetComponent<Enemy>().shipColor == proj.color) || col.GetComponent<Enemy>().shipColor == EnemyColor.purple))
+        // point. A collider without an Enemy component (the screen border) is left alone.
+        if (((!col.GetComponent<BossView>() && col.GetComponent<Enemy>() && col.GetComponent<Enemy>().shipColor == proj.color) || (col.GetComponent<Enemy>() && col.GetComponent<Enemy>().shipColor == EnemyColor.purple)))
         {
             col.transform.position = RandomPosition();
 
