@@ -71,8 +71,9 @@ public class BaseDiscipleMediator : BaseSoulMediator
         {
             var random = Random.Range(0, hitList.Count);
 
-            // Entries whose collider has since been destroyed are skipped but still count.
-            if (hitList[random].collider)
+            // Entries whose enemy has since died (destroyed, or back in the pool inactive) are
+            // skipped but still count.
+            if (hitList[random].collider && hitList[random].collider.gameObject.activeInHierarchy)
             {
                 view.enemyFormation.ApplyAction(hitList[random].collider.gameObject, 
                     (en) => en.StartCoroutine(Hit(en, view.damageDelay, color)));
