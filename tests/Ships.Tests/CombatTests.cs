@@ -308,5 +308,48 @@ namespace Ships.Tests
 				Assert.StartsWith(" (MainMenu)", screens[4]);
 			}
 		}
+
+		// The Picket Flagship wave: two Chariots (x = -6, 6) and the Devil, their boss, at the centre.
+		static readonly string[] ToPicketFlagship = { "click Continue", "click Схватка", "wait 2", "click \"Picket Flagship\"", "wait 3" };
+
+		[Fact]
+		public void ThePicketFlagshipTestWaveBringsTheChariotsWhoShootAndTheDevilWhoBreathesFlame()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				// Half-second looks over the first eight seconds of the battle, then the labels (R).
+				string[] looks = Enumerable.Repeat(new[] { "wait 0.5", "screen" }, 16).SelectMany(c => c).ToArray();
+				string output = player.Run(Commands(ToPicketFlagship, new[] { "screen", "press Space" }, looks, new[] { "press R", "screen" }));
+				string[] screens = PlayerRun.Screens(output);
+				Assert.Contains("sprite   EnemyFormation/Devil(Clone) Devil", screens[0]);
+				Assert.Equal(2, screens[0].Split('\n').Count(l => l.StartsWith("sprite   EnemyFormation/Chariot(Clone) Chariot")));
+				Assert.Contains(screens, screen => screen.Contains("sprite   EnemyProjectiles/ChariotProjectile(Clone)"));
+				// The flame fan: three flames on the Devil.
+				Assert.Contains(screens, screen => screen.Split('\n').Count(l => l.StartsWith("sprite   EnemyFormation/Devil(Clone)/DevilProjectile(Clone)")) == 3);
+				Assert.Contains("Chariot(Clone)/Description/Label/Name \"Колесница\"", screens[17]);
+				Assert.Contains("Devil(Clone)/Description/Label/Name \"Дьявол\"", screens[17]);
+				Assert.DoesNotContain("Exception", output);
+			}
+		}
+
+		[Fact]
+		public void TheDevilIsImmuneUntilOneOfItsServantsDies()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player);
+				// Fire on the Devil, then on the left Chariot, then on the Devil again while its immunity is lifted.
+				string[] screens = PlayerRun.Screens(player.Run(Commands(ToPicketFlagship, new[] { "press Space", "hold J", "wait 3", "screen",
+					"hold A", "wait 1", "release A", "wait 0.5", "screen", "hold D", "wait 1", "release D", "wait 1.5", "screen" })));
+				Assert.Contains("sprite   EnemyFormation/Devil(Clone)/ImmuneEffect DevilImmune", screens[0]);
+				Assert.Contains("sprite   EnemyFormation/Chariot(Clone) Chariot at 312,", screens[0]);
+				Assert.DoesNotContain("Chariot at 312,", screens[1]);
+				Assert.Contains("sprite   EnemyFormation/Devil(Clone) Devil", screens[1]);
+				Assert.DoesNotContain("ImmuneEffect", screens[1]);
+				Assert.DoesNotContain("EnemyFormation/Devil(Clone)", screens[2]);
+				Assert.Contains("sprite   EnemyFormation/Chariot(Clone) Chariot at 1608,", screens[2]);
+			}
+		}
 	}
 }
