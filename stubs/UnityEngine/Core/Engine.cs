@@ -48,6 +48,8 @@ namespace UnityEngine
 			SendToStarted("Update");
 			ResumeCoroutines(Wait.Frame);
 			SendToStarted("LateUpdate");
+			// What this frame awoke starts before its end (a coroutine waiting for the end of the frame finds it started).
+			RunStarts();
 			ResumeCoroutines(Wait.EndOfFrame);
 			ProcessDestroys();
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
