@@ -33,7 +33,8 @@ public abstract class Menu<T> : Menu where T : Menu<T>
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        Instance = null;
+        if (Instance == this)
+            Instance = null;
     }
 
     /// <summary>

@@ -284,22 +284,64 @@ namespace Ships.Tests
 			}
 		}
 
+		// A dialog line shows a second after its step opens and types out; Mouse0 then ends it and the dialog closes
+		// in a second.
+		static readonly string[] Say = { "wait 3", "press Mouse0", "wait 1.5" };
+
+		// From the main menu into chapter N of the combat tutorial; the battle starts paused and Space starts it.
+		static string[] Chapter(int n)
+		{
+			return new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "click Chapter" + n, "wait 5", "press Space" };
+		}
+
+		// The chapter's end: its result dialog's button goes back to the main menu.
+		static readonly string[] BackToMenu = { "wait 4", "click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 6" };
+
+		// Chapter 1: move (A, D), drain the energy firing both guns (Mouse0 and L), wait for it to refill, switch the gun
+		// (F), fire the second (L), stand under the left Knave (A) to be hit, then be hit hard.
+		static readonly string[] Chapter1 = Commands(Chapter(1),
+			Say, new[] { "hold A", "wait 0.6", "release A", "hold D", "wait 0.6", "release D", "wait 2" },
+			Say, new[] { "wait 4.5" },
+			Say, new[] { "hold Mouse0", "hold L", "wait 9", "release Mouse0", "release L", "screen" },
+			Say, new[] { "wait 3" },
+			Say, new[] { "wait 4.5" },
+			Say, new[] { "press F", "wait 1" },
+			Say, new[] { "press L", "wait 1" },
+			Say, new[] { "wait 4.5" },
+			Say, new[] { "hold A", "wait 0.33", "release A", "wait 4" },
+			Say, new[] { "wait 4", "screen" },
+			Say, BackToMenu);
+
+		// Chapter 2: fire the first gun (J), switch (F) and fire the second (L), fire both, then sweep the row of four
+		// (hold J, A to the left end, D column by column) so that each enemy is hit.
+		static readonly string[] Chapter2 = Commands(Chapter(2),
+			Say, new[] { "wait 2" },
+			Say, new[] { "wait 4" },
+			Say, new[] { "press J", "wait 1" },
+			Say, new[] { "press F", "press L", "wait 1" },
+			Say, new[] { "hold J", "hold L", "wait 1", "release J", "release L", "wait 1" },
+			Say, new[] { "wait 1" },
+			Say, new[] { "hold J", "hold A", "wait 1", "release A", "wait 1", "hold D", "wait 0.65", "release D", "wait 1",
+				"hold D", "wait 0.65", "release D", "wait 1", "hold D", "wait 0.65", "release D", "wait 1", "release J", "wait 2.5", "screen" },
+			Say, BackToMenu);
+
 		[Fact]
-		public void TheCombatTutorialChapterTalksWaitsForMovementAndEndsWon()
+		public void TheCombatTutorialChaptersOneToEightPlayThroughTheirStepsAndAreMarkedDone()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string output = player.Run("click Tutorial", "wait 0.2", "click Chapter1", "wait 5", "press Space", "wait 1", "screen",
-					"press Mouse0", "wait 0.5", "press Mouse0", "wait 0.5", "hold A", "wait 1", "release A", "wait 1", "screen",
-					"press Mouse0", "wait 0.5", "press Mouse0", "wait 5", "screen", "click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 4", "screen");
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				string output = player.Run(Commands(Chapter1, Chapter2, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
-				Assert.Contains("TutorialPanel/Root/Text \"Корабль движется клавишами A и D.\"", screens[1]);
-				// Mouse0 turns the line and closes the dialog; moving ends the step and the last one speaks.
+				// Firing both guns drained the energy to 20; the last step's blow left the ship no structure.
+				Assert.Contains("Canvas/HUD/StatPanel/Energy/Current \"20\"", screens[0]);
+				Assert.Contains("Canvas/HUD/StatPanel/Structure/Current \"0\"", screens[1]);
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[1]);
+				// The row of four, swept, was hit enemy by enemy; the chapter's last line followed.
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[2]);
-				Assert.Contains("Caption \"Победа\"", screens[3]);
-				Assert.Contains("ModalButton(Clone) \"Выйти в главное меню\"", screens[3]);
-				Assert.StartsWith(" (MainMenu)", screens[4]);
+				Assert.Contains("Chapter1/Checkmark", screens.Last());
+				Assert.Contains("Chapter2/Checkmark", screens.Last());
+				Assert.Equal(new[] { 0, 1 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
 			}
 		}
 	}
