@@ -325,12 +325,27 @@ namespace Ships.Tests
 				"hold D", "wait 0.65", "release D", "wait 1", "hold D", "wait 0.65", "release D", "wait 1", "release J", "wait 2.5", "screen" },
 			Say, BackToMenu);
 
+		// Chapter 3: from x = -0.8 only the column at x = -1.2 is in the line of fire: hold J to destroy the red one
+		// there, then the blue one come behind it; the purple one takes its place: three hits (a short hold), then,
+		// with new enemies around it, hold J until it is destroyed.
+		static readonly string[] Chapter3 = Commands(Chapter(3),
+			Say, new[] { "wait 2" },
+			Say, new[] { "hold A", "wait 0.13", "release A", "hold J", "wait 30", "release J" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 40", "release J" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 1", "release J", "wait 1" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 40", "release J", "screen" },
+			Say, BackToMenu);
+
 		[Fact]
 		public void TheCombatTutorialChaptersOneToEightPlayThroughTheirStepsAndAreMarkedDone()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string output = player.Run(Commands(Chapter1, Chapter2, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
+				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
 				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
 				// Firing both guns drained the energy to 20; the last step's blow left the ship no structure.
@@ -341,7 +356,10 @@ namespace Ships.Tests
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[2]);
 				Assert.Contains("Chapter1/Checkmark", screens.Last());
 				Assert.Contains("Chapter2/Checkmark", screens.Last());
-				Assert.Equal(new[] { 0, 1 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
+				// The purple enemy, destroyed, ends chapter 3.
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[3]);
+				Assert.Contains("Chapter3/Checkmark", screens.Last());
+				Assert.Equal(new[] { 0, 1, 2 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
 			}
 		}
 	}
