@@ -340,12 +340,29 @@ namespace Ships.Tests
 			Say, new[] { "hold J", "wait 40", "release J", "screen" },
 			Say, BackToMenu);
 
+		// Chapter 4: the ship (y = -5) rams the enemy beside it on the left (A); E and Q cast the spells; the second gun
+		// (L) recolours the three enemies it can reach, at x = -1.2, -3.1 and 2 (the last move rams the enemy on the
+		// right); then hold J under each of the three left, from the right.
+		static readonly string[] Chapter4 = Commands(Chapter(4),
+			Say, new[] { "wait 2" },
+			Say, new[] { "hold A", "wait 0.49", "release A", "wait 2" },
+			Say, new[] { "wait 4.5" },
+			Say, new[] { "press E", "wait 2" },
+			Say, new[] { "press Q", "wait 6" },
+			Say, new[] { "hold L", "wait 0.3", "release L", "wait 1", "hold A", "wait 0.35", "release A", "hold L", "wait 0.3", "release L", "wait 1",
+				"hold D", "wait 0.95", "release D", "wait 1", "hold L", "wait 0.3", "release L", "wait 1" },
+			Say, new[] { "hold J", "wait 2.5", "release J", "hold A", "wait 0.35", "release A", "hold J", "wait 2.5", "release J",
+				"hold A", "wait 0.53", "release A", "hold J", "wait 2.5", "release J", "wait 2.5", "screen" },
+			Say, BackToMenu);
+
 		[Fact]
 		public void TheCombatTutorialChaptersOneToEightPlayThroughTheirStepsAndAreMarkedDone()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
+				// Chapters follow each other from the main menu; the save keeps them between the two runs.
+				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3));
+				output += player.Run(Commands(Chapter4, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
 				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
 				// Firing both guns drained the energy to 20; the last step's blow left the ship no structure.
@@ -359,7 +376,10 @@ namespace Ships.Tests
 				// The purple enemy, destroyed, ends chapter 3.
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[3]);
 				Assert.Contains("Chapter3/Checkmark", screens.Last());
-				Assert.Equal(new[] { 0, 1, 2 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
+				// With all enemies destroyed, chapter 4 speaks its last line.
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[4]);
+				Assert.Contains("Chapter4/Checkmark", screens.Last());
+				Assert.Equal(new[] { 0, 1, 2, 3 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
 			}
 		}
 	}
