@@ -355,6 +355,19 @@ namespace Ships.Tests
 				"hold A", "wait 0.53", "release A", "hold J", "wait 2.5", "release J", "wait 2.5", "screen" },
 			Say, BackToMenu);
 
+		// Chapter 5: one shot of the second gun (L) paints the enemy ahead the other's colour; J destroys it; J held
+		// with nothing ahead, then K; a Knave arrives ahead; J destroys it, then, from x = 2, the one left.
+		static readonly string[] Chapter5 = Commands(Chapter(5),
+			Say, new[] { "wait 2" },
+			Say, new[] { "press L", "wait 2" },
+			Say, new[] { "hold J", "wait 2", "release J", "wait 1" },
+			Say, new[] { "hold J", "wait 1.5", "release J", "wait 1" },
+			Say, new[] { "press K", "wait 2" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 3", "release J", "hold D", "wait 0.35", "release D", "hold J", "wait 12", "release J", "screen" },
+			Say, BackToMenu);
+
 		[Fact]
 		public void TheCombatTutorialChaptersOneToEightPlayThroughTheirStepsAndAreMarkedDone()
 		{
@@ -362,7 +375,7 @@ namespace Ships.Tests
 			{
 				// Chapters follow each other from the main menu; the save keeps them between the two runs.
 				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3));
-				output += player.Run(Commands(Chapter4, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
+				output += player.Run(Commands(Chapter4, Chapter5, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
 				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
 				// Firing both guns drained the energy to 20; the last step's blow left the ship no structure.
@@ -379,7 +392,9 @@ namespace Ships.Tests
 				// With all enemies destroyed, chapter 4 speaks its last line.
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[4]);
 				Assert.Contains("Chapter4/Checkmark", screens.Last());
-				Assert.Equal(new[] { 0, 1, 2, 3 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[5]);
+				Assert.Contains("Chapter5/Checkmark", screens.Last());
+				Assert.Equal(new[] { 0, 1, 2, 3, 4 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
 			}
 		}
 	}
