@@ -368,6 +368,16 @@ namespace Ships.Tests
 			Say, new[] { "hold J", "wait 3", "release J", "hold D", "wait 0.35", "release D", "hold J", "wait 12", "release J", "screen" },
 			Say, BackToMenu);
 
+		// Chapter 6: new enemies come down and stop, move for a while, stop again; blue ones stand at x = -1.2 and
+		// yellow ones at x = 1.2, firing fast: stand under each in turn (A, then D) to be hit three times by each.
+		static readonly string[] Chapter6 = Commands(Chapter(6),
+			Say, new[] { "wait 2" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "wait 15" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold A", "wait 0.21", "release A", "wait 4", "hold D", "wait 0.42", "release D", "wait 4", "screen" },
+			Say, BackToMenu);
+
 		[Fact]
 		public void TheCombatTutorialChaptersOneToEightPlayThroughTheirStepsAndAreMarkedDone()
 		{
@@ -375,7 +385,7 @@ namespace Ships.Tests
 			{
 				// Chapters follow each other from the main menu; the save keeps them between the two runs.
 				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3));
-				output += player.Run(Commands(Chapter4, Chapter5, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
+				output += player.Run(Commands(Chapter4, Chapter5, Chapter6, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
 				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
 				// Firing both guns drained the energy to 20; the last step's blow left the ship no structure.
@@ -394,7 +404,9 @@ namespace Ships.Tests
 				Assert.Contains("Chapter4/Checkmark", screens.Last());
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[5]);
 				Assert.Contains("Chapter5/Checkmark", screens.Last());
-				Assert.Equal(new[] { 0, 1, 2, 3, 4 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[6]);
+				Assert.Contains("Chapter6/Checkmark", screens.Last());
+				Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
 			}
 		}
 	}
