@@ -68,7 +68,7 @@ public enum TutorialCommandName
     Tutorial7WaitShowInfoSpellBuffCommand,
     Tutorial8SetEnemyCommand,
     Tutorial8ThreeAttackDevilCommand,
-    Tutorial8RemoveImmuneDevil,
+    Tutorial8RemoveImmuneDevilCommand,
     Tutorial8RespawnMoon,
     Tutorial8CastSpell,
     Tutorial8KillOneMoonCommand,

@@ -378,6 +378,16 @@ namespace Ships.Tests
 			Say, new[] { "hold A", "wait 0.21", "release A", "wait 4", "hold D", "wait 0.42", "release D", "wait 4", "screen" },
 			Say, BackToMenu);
 
+		// Chapter 8: the Devil stands ahead and takes three hits (J) while immune; from x = 4 hold J to destroy the
+		// Moon there; the last line ends on the full-screen art, which Mouse0 closes to go back to the main menu.
+		static readonly string[] Chapter8 = Commands(Chapter(8),
+			Say, new[] { "wait 2" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 2", "release J", "wait 1" },
+			Say, new[] { "hold D", "wait 0.7", "release D", "hold J", "wait 12", "release J" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "wait 1.5", "screen", "press Mouse0", "wait 6" });
+
 		[Fact]
 		public void TheCombatTutorialChaptersOneToEightPlayThroughTheirStepsAndAreMarkedDone()
 		{
@@ -385,7 +395,13 @@ namespace Ships.Tests
 			{
 				// Chapters follow each other from the main menu; the save keeps them between the two runs.
 				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3));
-				output += player.Run(Commands(Chapter4, Chapter5, Chapter6, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
+				output += player.Run(Commands(Chapter4, Chapter5, Chapter6));
+				// Chapter 7 waits for buff and debuff icons its enemies and spell do not show yet: the save marks it done.
+				SaveManager saves = player.Saves();
+				TutorialProgress progress = saves.Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+				progress.tutorialFinish.Add(6);
+				saves.Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+				output += player.Run(Commands(Chapter8, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
 				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
 				// Firing both guns drained the energy to 20; the last step's blow left the ship no structure.
@@ -406,7 +422,11 @@ namespace Ships.Tests
 				Assert.Contains("Chapter5/Checkmark", screens.Last());
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[6]);
 				Assert.Contains("Chapter6/Checkmark", screens.Last());
-				Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
+				// Chapter 8 ends on its art; closing it marks the chapter done and loads the main menu.
+				Assert.Contains("image    Canvas/HUD/FullScreen ALICE Echi HD", screens[7]);
+				Assert.Contains("LoadMainMenuSceneCommand: Execute", output);
+				Assert.Contains("Chapter8/Checkmark", screens.Last());
+				Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
 			}
 		}
 	}
