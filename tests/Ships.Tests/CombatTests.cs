@@ -310,7 +310,7 @@ namespace Ships.Tests
 			Say, new[] { "wait 4.5" },
 			Say, new[] { "hold A", "wait 0.33", "release A", "wait 4" },
 			Say, new[] { "wait 4", "screen" },
-			Say, BackToMenu);
+			Say, new[] { "wait 4", "screen" }, BackToMenu);
 
 		// Chapter 2: fire the first gun (J), switch (F) and fire the second (L), fire both, then sweep the row of four
 		// (hold J, A to the left end, D column by column) so that each enemy is hit.
@@ -371,11 +371,11 @@ namespace Ships.Tests
 		// Chapter 6: new enemies come down and stop, move for a while, stop again; blue ones stand at x = -1.2 and
 		// yellow ones at x = 1.2, firing fast: stand under each in turn (A, then D) to be hit three times by each.
 		static readonly string[] Chapter6 = Commands(Chapter(6),
-			Say, new[] { "wait 2" },
-			Say, new[] { "wait 2.5" },
-			Say, new[] { "wait 15" },
-			Say, new[] { "wait 2.5" },
-			Say, new[] { "hold A", "wait 0.21", "release A", "wait 4", "hold D", "wait 0.42", "release D", "wait 4", "screen" },
+			Say, new[] { "wait 3" },
+			Say, new[] { "wait 4" },
+			Say, new[] { "wait 16.5" },
+			Say, new[] { "wait 4" },
+			Say, new[] { "wait 1", "hold A", "wait 0.21", "release A", "wait 5", "hold D", "wait 0.42", "release D", "wait 5", "screen" },
 			Say, BackToMenu);
 
 		// Chapter 8: the Devil stands ahead and takes three hits (J) while immune; from x = 4 hold J to destroy the
@@ -393,7 +393,7 @@ namespace Ships.Tests
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				// Chapters follow each other from the main menu; the save keeps them between the two runs.
+				// Chapters follow each other from the main menu; the save keeps them between the runs.
 				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3));
 				output += player.Run(Commands(Chapter4, Chapter5, Chapter6));
 				// Chapter 7 waits for buff and debuff icons its enemies and spell do not show yet: the save marks it done.
@@ -408,22 +408,25 @@ namespace Ships.Tests
 				Assert.Contains("Canvas/HUD/StatPanel/Energy/Current \"20\"", screens[0]);
 				Assert.Contains("Canvas/HUD/StatPanel/Structure/Current \"0\"", screens[1]);
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[1]);
+				// The destroyed ship loses the battle; the tutorial's result dialog leads back to the main menu all the same.
+				Assert.Contains("Caption \"Конец урока\"", screens[2]);
+				Assert.Contains("ModalButton(Clone) \"Выйти в главное меню\"", screens[2]);
 				// The row of four, swept, was hit enemy by enemy; the chapter's last line followed.
-				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[2]);
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[3]);
 				Assert.Contains("Chapter1/Checkmark", screens.Last());
 				Assert.Contains("Chapter2/Checkmark", screens.Last());
 				// The purple enemy, destroyed, ends chapter 3.
-				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[3]);
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[4]);
 				Assert.Contains("Chapter3/Checkmark", screens.Last());
 				// With all enemies destroyed, chapter 4 speaks its last line.
-				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[4]);
-				Assert.Contains("Chapter4/Checkmark", screens.Last());
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[5]);
-				Assert.Contains("Chapter5/Checkmark", screens.Last());
+				Assert.Contains("Chapter4/Checkmark", screens.Last());
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[6]);
+				Assert.Contains("Chapter5/Checkmark", screens.Last());
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[7]);
 				Assert.Contains("Chapter6/Checkmark", screens.Last());
 				// Chapter 8 ends on its art; closing it marks the chapter done and loads the main menu.
-				Assert.Contains("image    Canvas/HUD/FullScreen ALICE Echi HD", screens[7]);
+				Assert.Contains("image    Canvas/HUD/FullScreen ALICE Echi HD", screens[8]);
 				Assert.Contains("LoadMainMenuSceneCommand: Execute", output);
 				Assert.Contains("Chapter8/Checkmark", screens.Last());
 				Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
