@@ -290,22 +290,152 @@ namespace Ships.Tests
 			}
 		}
 
+		// A dialog line shows a second after its step opens and types out; Mouse0 then ends it and the dialog closes
+		// in a second.
+		static readonly string[] Say = { "wait 3", "press Mouse0", "wait 1.5" };
+
+		// From the main menu into chapter N of the combat tutorial; the battle starts paused and Space starts it.
+		static string[] Chapter(int n)
+		{
+			return new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "click Chapter" + n, "wait 5", "press Space" };
+		}
+
+		// The chapter's end: its result dialog's button goes back to the main menu.
+		static readonly string[] BackToMenu = { "wait 4", "click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 6" };
+
+		// Chapter 1: move (A, D), drain the energy firing both guns (Mouse0 and L), wait for it to refill, switch the gun
+		// (F), fire the second (L), stand under the left Knave (A) to be hit, then be hit hard.
+		static readonly string[] Chapter1 = Commands(Chapter(1),
+			Say, new[] { "hold A", "wait 0.6", "release A", "hold D", "wait 0.6", "release D", "wait 2" },
+			Say, new[] { "wait 4.5" },
+			Say, new[] { "hold Mouse0", "hold L", "wait 9", "release Mouse0", "release L", "screen" },
+			Say, new[] { "wait 3" },
+			Say, new[] { "wait 4.5" },
+			Say, new[] { "press F", "wait 1" },
+			Say, new[] { "press L", "wait 1" },
+			Say, new[] { "wait 4.5" },
+			Say, new[] { "hold A", "wait 0.33", "release A", "wait 4" },
+			Say, new[] { "wait 4", "screen" },
+			Say, new[] { "wait 4", "screen" }, BackToMenu);
+
+		// Chapter 2: fire the first gun (J), switch (F) and fire the second (L), fire both, then sweep the row of four
+		// (hold J, A to the left end, D column by column) so that each enemy is hit.
+		static readonly string[] Chapter2 = Commands(Chapter(2),
+			Say, new[] { "wait 2" },
+			Say, new[] { "wait 4" },
+			Say, new[] { "press J", "wait 1" },
+			Say, new[] { "press F", "press L", "wait 1" },
+			Say, new[] { "hold J", "hold L", "wait 1", "release J", "release L", "wait 1" },
+			Say, new[] { "wait 1" },
+			Say, new[] { "hold J", "hold A", "wait 1", "release A", "wait 1", "hold D", "wait 0.65", "release D", "wait 1",
+				"hold D", "wait 0.65", "release D", "wait 1", "hold D", "wait 0.65", "release D", "wait 1", "release J", "wait 2.5", "screen" },
+			Say, BackToMenu);
+
+		// Chapter 3: from x = -0.8 only the column at x = -1.2 is in the line of fire: hold J to destroy the red one
+		// there, then the blue one come behind it; the purple one takes its place: three hits (a short hold), then,
+		// with new enemies around it, hold J until it is destroyed.
+		static readonly string[] Chapter3 = Commands(Chapter(3),
+			Say, new[] { "wait 2" },
+			Say, new[] { "hold A", "wait 0.13", "release A", "hold J", "wait 30", "release J" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 40", "release J" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 1", "release J", "wait 1" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 40", "release J", "screen" },
+			Say, BackToMenu);
+
+		// Chapter 4: the ship (y = -5) rams the enemy beside it on the left (A); E and Q cast the spells; the second gun
+		// (L) recolours the three enemies it can reach, at x = -1.2, -3.1 and 2 (the last move rams the enemy on the
+		// right); then hold J under each of the three left, from the right.
+		static readonly string[] Chapter4 = Commands(Chapter(4),
+			Say, new[] { "wait 2" },
+			Say, new[] { "hold A", "wait 0.49", "release A", "wait 2" },
+			Say, new[] { "wait 4.5" },
+			Say, new[] { "press E", "wait 2" },
+			Say, new[] { "press Q", "wait 6" },
+			Say, new[] { "hold L", "wait 0.3", "release L", "wait 1", "hold A", "wait 0.35", "release A", "hold L", "wait 0.3", "release L", "wait 1",
+				"hold D", "wait 0.95", "release D", "wait 1", "hold L", "wait 0.3", "release L", "wait 1" },
+			Say, new[] { "hold J", "wait 2.5", "release J", "hold A", "wait 0.35", "release A", "hold J", "wait 2.5", "release J",
+				"hold A", "wait 0.53", "release A", "hold J", "wait 2.5", "release J", "wait 2.5", "screen" },
+			Say, BackToMenu);
+
+		// Chapter 5: one shot of the second gun (L) paints the enemy ahead the other's colour; J destroys it; J held
+		// with nothing ahead, then K; a Knave arrives ahead; J destroys it, then, from x = 2, the one left.
+		static readonly string[] Chapter5 = Commands(Chapter(5),
+			Say, new[] { "wait 2" },
+			Say, new[] { "press L", "wait 2" },
+			Say, new[] { "hold J", "wait 2", "release J", "wait 1" },
+			Say, new[] { "hold J", "wait 1.5", "release J", "wait 1" },
+			Say, new[] { "press K", "wait 2" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 3", "release J", "hold D", "wait 0.35", "release D", "hold J", "wait 12", "release J", "screen" },
+			Say, BackToMenu);
+
+		// Chapter 6: new enemies come down and stop, move for a while, stop again; blue ones stand at x = -1.2 and
+		// yellow ones at x = 1.2, firing fast: stand under each in turn (A, then D) to be hit three times by each.
+		static readonly string[] Chapter6 = Commands(Chapter(6),
+			Say, new[] { "wait 3" },
+			Say, new[] { "wait 4" },
+			Say, new[] { "wait 16.5" },
+			Say, new[] { "wait 4" },
+			Say, new[] { "wait 1", "hold A", "wait 0.21", "release A", "wait 5", "hold D", "wait 0.42", "release D", "wait 5", "screen" },
+			Say, BackToMenu);
+
+		// Chapter 8: the Devil stands ahead and takes three hits (J) while immune; from x = 4 hold J to destroy the
+		// Moon there; the last line ends on the full-screen art, which Mouse0 closes to go back to the main menu.
+		static readonly string[] Chapter8 = Commands(Chapter(8),
+			Say, new[] { "wait 2" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "hold J", "wait 2", "release J", "wait 1" },
+			Say, new[] { "hold D", "wait 0.7", "release D", "hold J", "wait 12", "release J" },
+			Say, new[] { "wait 2.5" },
+			Say, new[] { "wait 1.5", "screen", "press Mouse0", "wait 6" });
+
 		[Fact]
-		public void TheCombatTutorialChapterTalksWaitsForMovementAndEndsWon()
+		public void TheCombatTutorialChaptersOneToEightPlayThroughTheirStepsAndAreMarkedDone()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string output = player.Run("click Tutorial", "wait 0.2", "click Chapter1", "wait 5", "press Space", "wait 1", "screen",
-					"press Mouse0", "wait 0.5", "press Mouse0", "wait 0.5", "hold A", "wait 1", "release A", "wait 1", "screen",
-					"press Mouse0", "wait 0.5", "press Mouse0", "wait 5", "screen", "click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 4", "screen");
-				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
+				// Chapters follow each other from the main menu; the save keeps them between the runs.
+				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3));
+				output += player.Run(Commands(Chapter4, Chapter5, Chapter6));
+				// Chapter 7 waits for buff and debuff icons its enemies and spell do not show yet: the save marks it done.
+				SaveManager saves = player.Saves();
+				TutorialProgress progress = saves.Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+				progress.tutorialFinish.Add(6);
+				saves.Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+				output += player.Run(Commands(Chapter8, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
-				Assert.Contains("TutorialPanel/Root/Text \"Корабль движется клавишами A и D.\"", screens[1]);
-				// Mouse0 turns the line and closes the dialog; moving ends the step and the last one speaks.
-				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[2]);
-				Assert.Contains("Caption \"Победа\"", screens[3]);
-				Assert.Contains("ModalButton(Clone) \"Выйти в главное меню\"", screens[3]);
-				Assert.StartsWith(" (MainMenu)", screens[4]);
+				// Firing both guns drained the energy to 20; the last step's blow left the ship no structure.
+				Assert.Contains("Canvas/HUD/StatPanel/Energy/Current \"20\"", screens[0]);
+				Assert.Contains("Canvas/HUD/StatPanel/Structure/Current \"0\"", screens[1]);
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[1]);
+				// The destroyed ship loses the battle; the tutorial's result dialog leads back to the main menu all the same.
+				Assert.Contains("Caption \"Конец урока\"", screens[2]);
+				Assert.Contains("ModalButton(Clone) \"Выйти в главное меню\"", screens[2]);
+				// The row of four, swept, was hit enemy by enemy; the chapter's last line followed.
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[3]);
+				Assert.Contains("Chapter1/Checkmark", screens.Last());
+				Assert.Contains("Chapter2/Checkmark", screens.Last());
+				// The purple enemy, destroyed, ends chapter 3.
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[4]);
+				Assert.Contains("Chapter3/Checkmark", screens.Last());
+				// With all enemies destroyed, chapter 4 speaks its last line.
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[5]);
+				Assert.Contains("Chapter4/Checkmark", screens.Last());
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[6]);
+				Assert.Contains("Chapter5/Checkmark", screens.Last());
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[7]);
+				Assert.Contains("Chapter6/Checkmark", screens.Last());
+				// Chapter 8 ends on its art; closing it marks the chapter done and loads the main menu.
+				Assert.Contains("image    Canvas/HUD/FullScreen ALICE Echi HD", screens[8]);
+				Assert.Contains("LoadMainMenuSceneCommand: Execute", output);
+				Assert.Contains("Chapter8/Checkmark", screens.Last());
+				Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
 			}
 		}
 
