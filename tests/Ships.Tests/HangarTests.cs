@@ -216,6 +216,8 @@ namespace Ships.Tests
 				Assert.Contains("button   Common/Menus/EscMenuScreen/Buttons/Settings", screens[0]);
 				Assert.StartsWith(" (MainMenu)", screens[1]);
 				Assert.Contains("Common/Menus/MainMenuScreen/Buttons/NewGame", screens[1]);
+				// The reloaded main menu's copy of the kept menus goes with its own buttons.
+				Assert.Single(screens[1].Split('\n'), line => line.StartsWith("button   Common/Menus/MainMenuScreen/Help "));
 			}
 		}
 
