@@ -384,6 +384,24 @@ namespace Ships.Tests
 			Say, new[] { "wait 1", "hold A", "wait 0.21", "release A", "wait 5", "hold D", "wait 0.42", "release D", "wait 5", "screen" },
 			Say, BackToMenu);
 
+		// Chapter 7: two Deaths join the two enemies and their debuff shows in the HUD; each show-info step counts the
+		// frames the combat popup is shown: paused (Space), the pointer on an enemy or a HUD icon, then moved off; E casts
+		// Maranatha, whose immunity icon lasts 5 s, hidden by the last look.
+		static string[] Look(string target, params string[] then)
+		{
+			return Commands(new[] { "press Space", "hover " + target, "wait 4" }, then, new[] { "hover Canvas/HUD/Speed" });
+		}
+
+		static readonly string[] Chapter7 = Commands(Chapter(7),
+			Say, new[] { "wait 2" },
+			Say, Look("EnemyFormation/Strength(Clone)", "screen"),
+			Say, new[] { "press E", "wait 1", "screen" },
+			Say, Look("Canvas/HUD/Buffs/BeholderCount", "screen"),
+			Say, new[] { "wait 3" },
+			Say, Look("Canvas/HUD/Buffs/BeholderCount"),
+			Say, Look("EnemyFormation/Strength(Clone)"), new[] { "wait 3", "screen" },
+			Say, BackToMenu);
+
 		// Chapter 8: the Devil stands ahead and takes three hits (J) while immune; from x = 4 hold J to destroy the
 		// Moon there; the last line ends on the full-screen art, which Mouse0 closes to go back to the main menu.
 		static readonly string[] Chapter8 = Commands(Chapter(8),
@@ -402,12 +420,7 @@ namespace Ships.Tests
 				// Chapters follow each other from the main menu; the save keeps them between the runs.
 				string output = player.Run(Commands(Chapter1, Chapter2, Chapter3));
 				output += player.Run(Commands(Chapter4, Chapter5, Chapter6));
-				// Chapter 7 waits for buff and debuff icons its enemies and spell do not show yet: the save marks it done.
-				SaveManager saves = player.Saves();
-				TutorialProgress progress = saves.Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
-				progress.tutorialFinish.Add(6);
-				saves.Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
-				output += player.Run(Commands(Chapter8, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
+				output += player.Run(Commands(Chapter7, Chapter8, new[] { "click Common/Menus/MainMenuScreen/Buttons/Tutorial", "wait 0.5", "screen" }));
 				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("LoadTutorialCombatSceneCommand: Execute", output);
 				// Firing both guns drained the energy to 20; the last step's blow left the ship no structure.
@@ -431,8 +444,16 @@ namespace Ships.Tests
 				Assert.Contains("Chapter5/Checkmark", screens.Last());
 				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[7]);
 				Assert.Contains("Chapter6/Checkmark", screens.Last());
+				// Chapter 7: three seconds of the popup on an enemy lead to the spell's step; the Deaths' debuff and the
+				// spell's immunity show in the HUD's buff bar; the popup shows on the debuff's icon.
+				Assert.Contains("TutorialPanel/Root/Text \"Заклинание: E.\"", screens[8]);
+				Assert.Contains("image    Canvas/HUD/Buffs/BeholderCount BeholderCount", screens[9]);
+				Assert.Contains("Canvas/HUD/Buffs/ImmuneDamage/Count \"1\"", screens[9]);
+				Assert.Contains("Canvas/PopupDescription/name/textUI \"BeholderCount\"", screens[10]);
+				Assert.Contains("TutorialPanel/Root/Text \"Урок пройден.\"", screens[11]);
+				Assert.Contains("Chapter7/Checkmark", screens.Last());
 				// Chapter 8 ends on its art; closing it marks the chapter done and loads the main menu.
-				Assert.Contains("image    Canvas/HUD/FullScreen ALICE Echi HD", screens[8]);
+				Assert.Contains("image    Canvas/HUD/FullScreen ALICE Echi HD", screens[12]);
 				Assert.Contains("LoadMainMenuSceneCommand: Execute", output);
 				Assert.Contains("Chapter8/Checkmark", screens.Last());
 				Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, player.Saves().Load<TutorialProgress>(player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG).tutorialFinish);
