@@ -48,7 +48,7 @@ public class HPBarEnemy : MonoBehaviour
             // gives 50.
             float a = (leftLine.fillAmount * 2f - 1f) * maxHP;
 
-            if (gameObject.activeSelf)
+            if (gameObject.activeInHierarchy)
             {
                 // Changes within one physics step add up in spendedHPThisFrame and appear as a
                 // single label.
