@@ -152,8 +152,6 @@ public abstract class BasePowerMediator : MonoBehaviour
 
     private void AddListenerPower()
     {
-        view.MainShootSignal.AddListener(MainShoot);
-        view.AlternativeShootSignal.AddListener(AlterShoot);
 
         if (view.IsRight == true)
         {
