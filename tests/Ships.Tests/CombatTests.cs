@@ -206,6 +206,53 @@ namespace Ships.Tests
 			}
 		}
 
+		/// <summary>Warp Nine fits items drawn from the whole of each list, and the hangar offers them all. The hangar keeps
+		/// one second item: ten ships, each with one of every kind and one second item, hold every item between them, and
+		/// each is built, fights, fires both guns and casts both spells.</summary>
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		[InlineData(2)]
+		[InlineData(3)]
+		[InlineData(4)]
+		[InlineData(5)]
+		[InlineData(6)]
+		[InlineData(7)]
+		[InlineData(8)]
+		[InlineData(9)]
+		public void EveryItemIsBuiltIntoTheShipAndFights(int loadout)
+		{
+			T Pick<T>(int index) where T : struct, Enum
+			{
+				T[] items = Enum.GetValues(typeof(T)).Cast<T>().Where(item => Convert.ToInt32(item) != 0).ToArray();
+				return items[index % items.Length];
+			}
+			using (PlayerRun player = new PlayerRun())
+			{
+				// Ten of each kind are first items; the last two guns, spells and tactics come in as second items.
+				int second = 10 + loadout % 2;
+				FitShip(player, loadout < 2 ? Pick<GunNames>(second) : GunNames.Null, Pick<ShieldNames>(loadout), Pick<SpellNames>(loadout), Pick<TacticNames>(loadout));
+				SaveManager saves = player.Saves();
+				ShipData ship = saves.Load<ShipData>(player.SavePath, SaveManager.SKIRMISH_SHIP_TAG);
+				ship.fighter = Pick<FighterNames>(loadout);
+				ship.firstGun = Pick<GunNames>(loadout);
+				ship.secondSpell = loadout / 2 == 1 ? Pick<SpellNames>(second) : SpellNames.Null;
+				ship.secondTactic = loadout / 2 == 2 ? Pick<TacticNames>(second) : TacticNames.Null;
+				ship.secondShield = loadout >= 6 ? Pick<ShieldNames>(loadout + 1) : ShieldNames.Null;
+				saves.Save(ship, player.SavePath, SaveManager.SKIRMISH_SHIP_TAG);
+				string output = player.Run(Commands(ToCombat, new[] { "press Space", "hold J", "press E", "press Q", "wait 1", "press F", "wait 1", "release J", "wait 2", "screen" }));
+				Assert.Contains("Add fighter: " + ship.fighter, output);
+				Assert.Contains("Add first gun: " + ship.firstGun + "\n", output);
+				Assert.Contains("Add second gun: " + ship.secondGun + "\n", output);
+				Assert.Contains("Add second spell: " + ship.secondSpell + "\n", output);
+				Assert.Contains("Add second tactic: " + ship.secondTactic + "\n", output);
+				Assert.Contains("Add second shield: " + ship.secondShield + "\n", output);
+				Assert.Contains("--- screen (Combat)", output);
+				Assert.DoesNotContain("Exception", output);
+				Assert.DoesNotContain("Error:", output);
+			}
+		}
+
 		[Fact]
 		public void FSwitchesTheActiveGunAndTheFireKeyThenFiresTheSecond()
 		{
