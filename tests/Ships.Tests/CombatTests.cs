@@ -408,17 +408,17 @@ namespace Ships.Tests
 				"hold A", "wait 0.53", "release A", "hold J", "wait 2.5", "release J", "wait 2.5", "screen" },
 			Say, BackToMenu);
 
-		// Chapter 5: one shot of the second gun (L) paints the enemy ahead the other's colour; J destroys it; J held
+		// Chapter 5: two shots of the second gun (L: red, then green) paint the enemy ahead the other's colour; J destroys it; J held
 		// with nothing ahead, then K; a Knave arrives ahead; J destroys it, then, from x = 2, the one left.
 		static readonly string[] Chapter5 = Commands(Chapter(5),
 			Say, new[] { "wait 2" },
-			Say, new[] { "press L", "wait 2" },
+			Say, new[] { "press L", "wait 0.5", "press L", "wait 2" },
 			Say, new[] { "hold J", "wait 2", "release J", "wait 1" },
 			Say, new[] { "hold J", "wait 1.5", "release J", "wait 1" },
 			Say, new[] { "press K", "wait 2" },
 			Say, new[] { "wait 2.5" },
 			Say, new[] { "wait 2.5" },
-			Say, new[] { "hold J", "wait 3", "release J", "hold D", "wait 0.35", "release D", "hold J", "wait 12", "release J", "screen" },
+			Say, new[] { "hold J", "wait 8", "release J", "hold D", "wait 0.35", "release D", "hold J", "wait 20", "release J", "screen" },
 			Say, BackToMenu);
 
 		// Chapter 6: new enemies come down and stop, move for a while, stop again; blue ones stand at x = -1.2 and
