@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 namespace Ships.Tests
@@ -163,7 +162,7 @@ namespace Ships.Tests
 				// Points come from won battles; here the saved combat data is given two.
 				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
 				combat.points = 2;
-				new GameObject("SaveWriter").AddComponent<SaveManager>().Save(combat, player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
+				player.Saves().Save(combat, player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
 
 				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "screen", "click Pride/Add", "wait 1", "screen", "click Pride/Add", "wait 1", "screen", "click Reset", "wait 1" }).ToArray());
 				Assert.DoesNotContain("Exception", output);
@@ -293,12 +292,9 @@ namespace Ships.Tests
 		static void FinishChapters(PlayerRun player, int count)
 		{
 			player.Run("screen");
-			Application.persistentDataPath = player.DataPath;
-			Resources.RootFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
 			TutorialProgress progress = new TutorialProgress();
 			progress.tutorialFinish.AddRange(Enumerable.Range(0, count));
-			Directory.CreateDirectory(Path.GetDirectoryName(player.SavePath));
-			new GameObject("SaveWriter").AddComponent<SaveManager>().Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
+			player.Saves().Save(progress, player.SavePath, SaveManager.TUTORIAL_PROGRESS_TAG);
 		}
 
 		/// <summary>One dialog line of a tutorial step: it types out, a click ends it, the dialog closes.</summary>
