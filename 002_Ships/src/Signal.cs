@@ -9,7 +9,6 @@ using System.Collections.Generic;
 public abstract class BaseSignal<TListener> where TListener : Delegate
 {
     private readonly List<TListener> listeners = new List<TListener>();
-    private readonly List<TListener> onceListeners = new List<TListener>();
 
     public void AddListener(TListener listener)
     {
@@ -27,23 +26,14 @@ public abstract class BaseSignal<TListener> where TListener : Delegate
         AddListenerTop(listener);
     }
 
-    /// <summary>Called at the next Dispatch only.</summary>
-    public void AddOnce(TListener listener)
-    {
-        listeners.Add(listener);
-        onceListeners.Add(listener);
-    }
-
     public void RemoveListener(TListener listener)
     {
         listeners.Remove(listener);
-        onceListeners.Remove(listener);
     }
 
     public void RemoveAllListeners()
     {
         listeners.Clear();
-        onceListeners.Clear();
     }
 
     public bool Contais(TListener listener)
@@ -54,9 +44,6 @@ public abstract class BaseSignal<TListener> where TListener : Delegate
     protected void Call(Action<TListener> invoke)
     {
         TListener[] current = listeners.ToArray();
-        foreach (TListener once in onceListeners)
-            listeners.Remove(once);
-        onceListeners.Clear();
         foreach (TListener listener in current)
             invoke(listener);
     }

@@ -34,6 +34,9 @@ namespace Ships.Tests
 
 		public string SavePath { get { return Path.Combine(DataPath, "save", "PlayerData.svf"); } }
 
+		/// <summary>The seed of the engine's Random for every run, so that a run that fails fails every time.</summary>
+		public const int Seed = 1;
+
 		public int ExitCode { get; private set; }
 
 		/// <summary>The game's SaveManager, for its Save and Load on this run's save file, as the Player's next start
@@ -51,7 +54,7 @@ namespace Ships.Tests
 		/// <summary>The output of one run of the Player, given these command lines.</summary>
 		public string Run(params string[] commands)
 		{
-			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\" --data \"" + DataPath + "\"")
+			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\" --seed " + Seed + " --data \"" + DataPath + "\"")
 			{
 				UseShellExecute = false,
 				RedirectStandardInput = true,
