@@ -36,7 +36,7 @@ public class GalleryMediator : BasePopupMediator {
 			// Reacts on release, not on press as the credits and help popups do.
 			if (Common.manager.controls.controlActions.menu.WasReleased)
 			{
-				Return();
+				Menu<GalleryScreen>.Instance.OnBackPressed();
 			}
 		}
 	}

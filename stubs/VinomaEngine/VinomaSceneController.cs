@@ -3,7 +3,8 @@
 // Update runs its actions in order until one waits for the player (a line or choices, shown by the
 // dialogue controller beside it). It keeps the novel's switches and variables, which the game saves and
 // restores as text: one "name=value" entry a line, a switch's value 1 or 0. The dialogue controller and
-// the input manager it works with are on its own object.
+// the input manager it works with are on its own object. That object outlives scene loads
+// (DontDestroyOnLoad), with what is on it and under it: the game destroys the novel itself once done.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +42,7 @@ namespace VinomaEngine
 		void Awake()
 		{
 			s_Instance = this;
+			DontDestroyOnLoad(gameObject);
 		}
 
 		void OnDestroy()

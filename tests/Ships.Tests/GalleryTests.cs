@@ -93,6 +93,35 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void AnIllustrationSeenInTheStoryOpensInTheGalleryAndTheOthersStayLocked()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("load MainScene", "press F1", "wait 1", "click AliceRoom", "wait 1", "press Mouse0", "wait 1",
+					"click Options", "click \"Main menu\"", "wait 1", "click Gallery", "screen");
+				string[] thumbnails = Thumbnails(PlayerRun.Screens(output).Single());
+				Assert.True(thumbnails.Length >= 19);
+				Assert.Equal(new[] { "Alice Illustration 1" }, thumbnails.Where(t => t != "NotAvailable"));
+				Assert.Equal(new[] { "Alice Illustration 1" }, player.Saves().Load<GlobalNovelData>(player.SavePath, SaveManager.GLOBAL_TAG).openedImages);
+			}
+		}
+
+		[Fact]
+		public void LeavingTheGalleryByReturnOrEscapeSaves()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = PlayerRun.Screens(player.Run("click Gallery", "screen", "click Return", "screen", "click Gallery", "press Escape", "wait 0.1", "screen"));
+				Assert.Equal(3, screens.Length);
+				// Opening the gallery the first time saves too; each chunk holds what came after its screen.
+				Assert.Equal(1, Count(screens[0], "Save"));
+				Assert.Contains(MainMenu, screens[1]);
+				Assert.Equal(1, Count(screens[1], "Save"));
+				Assert.Contains(MainMenu, screens[2]);
+			}
+		}
+
+		[Fact]
 		public void CreditsOpenAndReturnCloses()
 		{
 			using (PlayerRun player = new PlayerRun())

@@ -34,6 +34,44 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void EachRoomPlaysItsOwnNovelAndEveryChoiceEndsInTheHangar()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("load VNovel", "click Cantina", "wait 1",
+					"press Mouse0", "wait 0.5", "press Mouse0", "wait 1", "press Mouse0", "wait 0.5",
+					"click \"Остаёмся в порту\"", "wait 1", "press Mouse0", "wait 0.5", "screen", "press Mouse0", "wait 1", "screen",
+					"load VNovel", "click AliceRoom", "wait 1", "press Mouse0", "wait 0.5", "screen", "press Mouse0", "wait 1", "screen");
+				string[] screens = PlayerRun.Screens(output);
+				Assert.Equal(4, screens.Length);
+				Assert.Contains("text     VNovel/TextPanel/Dialog \"Сегодня остаёмся в порту.\"", screens[0]);
+				Assert.Contains("LoadConstructorSceneCommand: Execute", screens[0]);
+				Assert.StartsWith(" (Constructor)", screens[1]);
+
+				Assert.Contains("image    VNovel/Background Story Hangar", screens[2]);
+				Assert.Contains("text     VNovel/TextPanel/Dialog \"Заходи, капитан. В ангаре сегодня тихо.\"", screens[2]);
+				Assert.Contains("LoadConstructorSceneCommand: Execute", screens[2]);
+				Assert.StartsWith(" (Constructor)", screens[3]);
+			}
+		}
+
+		[Fact]
+		public void LeavingTheStorySceneForTheMainMenuTakesTheNovelAlong()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run("load MainScene", "press F1", "wait 1", "click Cantina", "wait 1", "screen",
+					"click Options", "click \"Main menu\"", "wait 1", "screen");
+				string[] screens = PlayerRun.Screens(output);
+				Assert.Contains("text     Vinoma/GUI/Dialogue \"Добро пожаловать в кантину, капитан.\"", screens[0]);
+				Assert.StartsWith(" (MainMenu)", screens[1]);
+				Assert.Contains("button   Common/Menus/MainMenuScreen/Buttons/NewGame ", screens[1]);
+				Assert.DoesNotContain("Vinoma/", screens[1]);
+				Assert.DoesNotContain("Exception", output);
+			}
+		}
+
+		[Fact]
 		public void StoryScenesRunFromTheIntroThroughTheRoomsToTheEndOfThePart()
 		{
 			using (PlayerRun player = new PlayerRun())
@@ -42,7 +80,7 @@ namespace Ships.Tests
 					"press Mouse0", "wait 1", "press Mouse0", "wait 1", "press Mouse0", "wait 1", "screen",
 					"click Cantina", "wait 1", "press Mouse0", "wait 0.2", "screen",
 					"press Alpha1", "wait 1", "press Mouse0", "wait 0.5", "screen",
-					"click AliceRoom", "wait 1", "screen", "press Mouse0", "wait 1.5", "screen",
+					"click AliceRoom", "wait 1", "screen", "press Mouse0", "wait 1", "press Mouse0", "wait 1.5", "screen",
 					"load MainScene", "wait 1", "screen");
 				string[] screens = output.Split(new[] { "--- screen" }, StringSplitOptions.None);
 				Assert.Equal(8, screens.Length);
@@ -142,8 +180,10 @@ namespace Ships.Tests
 			VNovelSettings parsed = ScriptableObject.CreateInstance<VNovelSettings>();
 			parsed.novel.Add(new NovelData());
 			parsed.Parse();
-			// Parse makes a new, unnamed novel: the name is given in the asset.
+			// Parse makes a new, unnamed novel: the name is given in the asset. The text is the first novel's; the
+			// other rooms' novels are written in the asset.
 			parsed.novel[0].name = shipped.novel[0].name;
+			parsed.novel.AddRange(shipped.novel.GetRange(1, shipped.novel.Count - 1));
 			Assert.Equal(JsonUtility.ToJson(parsed), JsonUtility.ToJson(shipped));
 		}
 	}

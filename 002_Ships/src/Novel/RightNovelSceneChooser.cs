@@ -68,6 +68,12 @@ namespace Novel
                     page += i.Value;
             }
 
+            // The gallery shows the illustrations named in the save's global entry.
+            var global = Common.manager.SaveManager.Load<GlobalNovelData>(SaveManager.CloudFileName, SaveManager.GLOBAL_TAG);
+            if (!global.openedImages.Contains(illustration))
+                global.openedImages.Add(illustration);
+            Common.manager.SaveManager.Save(global, SaveManager.CloudFileName, SaveManager.GLOBAL_TAG);
+
             GlobalSaveAction.save(Screens.Novel);
         }
 
