@@ -53,6 +53,12 @@ namespace UnityEngine
 		{
 			if (newParent == m_Parent)
 				return;
+			// A parent under the object itself would close a loop in the hierarchy: refused, the object stays where it is.
+			if (newParent != null && newParent.IsChildOf(this))
+			{
+				Debug.LogError("Can't make '" + name + "' a child of '" + newParent.name + "', which is itself or under it.");
+				return;
+			}
 			Vector3 worldPosition = position;
 			Quaternion worldRotation = rotation;
 			Vector3 worldScale = lossyScale;
