@@ -31,6 +31,7 @@ public class ActivateBattlePointCommand
         Roguelite.Manager.waveInfoPanelView.SetWave(waveName, point.waveOrEventNumber, point.exp, point.starCount, point.weatherCondition);
         Roguelite.Manager.waveInfoPanelView.SetPoint(point.id);
         Roguelite.Manager.waveInfoPanelView.startBtn.idPoint = point.id;
+        Roguelite.Manager.waveInfoPanelView.startBtn.gameObject.SetActive(false);
 
         // The player is already on this point, so the wave can start with no further checks.
         if (currentPoint.id == point.id)
