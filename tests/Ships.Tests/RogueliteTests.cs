@@ -185,6 +185,21 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void TheRewardTextGoesBackToThePoolAndTheMapPlaysOn()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				// The texts show once the ship stops (2 s), one a second, each for 3 s.
+				string output = player.Run(Commands(ContinueRun, CloseHelp, Resources, Click, "wait 7", "screen"));
+				Assert.Equal(0, player.ExitCode);
+				string screen = PlayerRun.LastScreen(output);
+				Assert.DoesNotContain("ResourcesText", screen);
+				Assert.Equal(SavedMap(player).fuel.ToString(), Text(screen, "Top/Fuel"));
+			}
+		}
+
+		[Fact]
 		public void AnEventOffersChoicesAndTheChoiceIsApplied()
 		{
 			using (PlayerRun player = new PlayerRun())
@@ -240,6 +255,19 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void AfterAChoiceCloseHidesTheEvent()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				const string Close = "click Roguelite/Canvas/EventPanel/Close";
+				string output = player.Run(Commands(ContinueRun, CloseHelp, Event, Click, "wait 0.1",
+					"click Roguelite/Canvas/EventPanel/Choices/EventButton(Clone)", "wait 0.1", Close, "wait 0.1", "screen"));
+				Assert.DoesNotContain("EventPanel", PlayerRun.LastScreen(output));
+			}
+		}
+
+		[Fact]
 		public void APortalCarriesTheShipToItsPair()
 		{
 			using (PlayerRun player = new PlayerRun())
@@ -283,6 +311,23 @@ namespace Ships.Tests
 				Assert.Equal(3, map.waveID);
 				// Start moves to the point again (2) and spends the fuel per battle (3).
 				Assert.Equal(18 - 2 - 3, map.fuel);
+			}
+		}
+
+		[Fact]
+		public void StartIsOfferedOnlyForABattlePointInReach()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				WriteSave(player, SmallMap());
+				// Zoomed out (see the wheel's test): the battle point next to the ship, then, the pointer across the
+				// panel (which holds the points while under it) and off, the far boss.
+				string output = player.Run(Commands(ContinueRun, CloseHelp, "scroll -1", "wait 0.5", "mouse 420 360", Click, "wait 0.1", "screen",
+					"hover Roguelite/Canvas/WaveInfo", "hover Roguelite/Map", "mouse 1680 540", Click, "wait 0.1", "screen"));
+				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				Assert.Contains("button   Roguelite/Canvas/WaveInfo/Start \"Начать бой\"", screens[0]);
+				Assert.Equal("0", Text(screens[1], "WaveInfo/Exp"));
+				Assert.DoesNotContain("WaveInfo/Start", screens[1]);
 			}
 		}
 
@@ -349,6 +394,21 @@ namespace Ships.Tests
 				string screen = PlayerRun.LastScreen(player.Run(Commands(ContinueRun, CloseHelp, "hover EquipmentButton(Clone)", "screen")));
 				Assert.Equal("Топливный насос", Text(screen, "Popup/Name"));
 				Assert.Equal("+1 топливо с каждой ресурсной точки.", Text(screen, "Popup/Scroll/Description"));
+			}
+		}
+
+		[Fact]
+		public void AResourceBuffHasItsIconNameAndText()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				RogueliteData map = SmallMap();
+				map.tempEffects.Add(new RogueliteData.TempEffect(RogueliteEquipmentName.BuffPoise, 3));
+				WriteSave(player, map);
+				string screen = PlayerRun.LastScreen(player.Run(Commands(ContinueRun, CloseHelp, "hover EquipmentButton(Clone)", "screen")));
+				Assert.Contains("EquipmentButton(Clone) BuffPoise", screen);
+				Assert.Equal("Выдержка", Text(screen, "Popup/Name"));
+				Assert.Equal("+1 к выдержке на несколько боёв.", Text(screen, "Popup/Scroll/Description"));
 			}
 		}
 
