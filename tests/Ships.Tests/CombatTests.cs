@@ -395,7 +395,8 @@ namespace Ships.Tests
 
 		// Chapter 4: the ship (y = -5) rams the enemy beside it on the left (A); E and Q cast the spells; the second gun
 		// (L) recolours the three enemies it can reach, at x = -1.2, -3.1 and 2 (the last move rams the enemy on the
-		// right); then hold J under each of the three left, from the right.
+		// right); an enemy's shot can take a recolouring shot, and the step then ends on its own some 10 s later, so
+		// the inputs wait that long; then hold J under each of the three left, from the right.
 		static readonly string[] Chapter4 = Commands(Chapter(4),
 			Say, new[] { "wait 2" },
 			Say, new[] { "hold A", "wait 0.49", "release A", "wait 2" },
@@ -403,7 +404,7 @@ namespace Ships.Tests
 			Say, new[] { "press E", "wait 2" },
 			Say, new[] { "press Q", "wait 6" },
 			Say, new[] { "hold L", "wait 0.3", "release L", "wait 1", "hold A", "wait 0.35", "release A", "hold L", "wait 0.3", "release L", "wait 1",
-				"hold D", "wait 0.95", "release D", "wait 1", "hold L", "wait 0.3", "release L", "wait 1" },
+				"hold D", "wait 0.95", "release D", "wait 1", "hold L", "wait 0.3", "release L", "wait 1", "wait 12" },
 			Say, new[] { "hold J", "wait 2.5", "release J", "hold A", "wait 0.35", "release A", "hold J", "wait 2.5", "release J",
 				"hold A", "wait 0.53", "release A", "hold J", "wait 2.5", "release J", "wait 2.5", "screen" },
 			Say, BackToMenu);
@@ -422,13 +423,14 @@ namespace Ships.Tests
 			Say, BackToMenu);
 
 		// Chapter 6: new enemies come down and stop, move for a while, stop again; blue ones stand at x = -1.2 and
-		// yellow ones at x = 1.2, firing fast: stand under each in turn (A, then D) to be hit three times by each.
+		// yellow ones at x = 1.2, firing fast: stand under each in turn (A, then D) to be hit three times by each; the
+		// first shot can come after an interval drawn at the normal rate, so each stand lasts 8 s.
 		static readonly string[] Chapter6 = Commands(Chapter(6),
 			Say, new[] { "wait 3" },
 			Say, new[] { "wait 4" },
 			Say, new[] { "wait 16.5" },
 			Say, new[] { "wait 4" },
-			Say, new[] { "wait 1", "hold A", "wait 0.21", "release A", "wait 5", "hold D", "wait 0.42", "release D", "wait 5", "screen" },
+			Say, new[] { "wait 1", "hold A", "wait 0.21", "release A", "wait 8", "hold D", "wait 0.42", "release D", "wait 8", "screen" },
 			Say, BackToMenu);
 
 		// Chapter 7: two Deaths join the two enemies and their debuff shows in the HUD; each show-info step counts the
