@@ -319,7 +319,8 @@ namespace ShipsPlayer
 			return " at " + Mathf.RoundToInt(p.x).ToString(CultureInfo.InvariantCulture) + "," + Mathf.RoundToInt(p.y).ToString(CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>What a player would see: the active texts, buttons, toggles, sliders, dropdowns, images and sprites.</summary>
+		/// <summary>What a player would see: the active texts, buttons, toggles, sliders, dropdowns, images and sprites; and
+		/// what they would hear: the sources playing a clip (the music), with the clip.</summary>
 		public static void PrintScreen(TextWriter output)
 		{
 			output.WriteLine("--- screen (" + SceneManager.GetActiveScene().name + ")");
@@ -355,6 +356,10 @@ namespace ShipsPlayer
 				SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
 				if (sprite != null && sprite.enabled && sprite.sprite != null)
 					output.WriteLine("sprite   " + path + " " + sprite.sprite.name + Where(go));
+				AudioSource[] sources = go.GetComponents<AudioSource>();
+				for (int i = 0; i < sources.Length; i++)
+					if (sources[i].enabled && sources[i].isPlaying && sources[i].clip != null)
+						output.WriteLine("sound    " + path + (sources.Length > 1 ? "[" + i + "]" : "") + " " + sources[i].clip.name);
 			}
 			output.WriteLine("---");
 		}

@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.AudioSource and AudioClip. No sound is played: a source keeps its settings and
 // tells its play position and whether it is playing from the game clock and the clip's length.
+using System;
+using System.Text;
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -16,6 +18,28 @@ namespace UnityEngine
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
 			return new AudioClip { name = name, m_Samples = lengthSamples, m_Frequency = frequency };
+		}
+
+		/// <summary>The clip of an audio file (stand-in only): a WAV file's clip has the length its header gives (its
+		/// data's frames at its rate; the samples are not read); another file's is blank.</summary>
+		internal static AudioClip FromFile(byte[] file)
+		{
+			AudioClip clip = new AudioClip();
+			if (file.Length < 12 || Encoding.ASCII.GetString(file, 0, 4) != "RIFF" || Encoding.ASCII.GetString(file, 8, 4) != "WAVE")
+				return clip;
+			int frameBytes = 0;
+			for (int at = 12, size; at + 8 <= file.Length && (size = BitConverter.ToInt32(file, at + 4)) >= 0; at += 8 + size + (size & 1))
+			{
+				string chunk = Encoding.ASCII.GetString(file, at, 4);
+				if (chunk == "fmt " && at + 24 <= file.Length)
+				{
+					clip.m_Frequency = BitConverter.ToInt32(file, at + 12);
+					frameBytes = BitConverter.ToInt16(file, at + 20);
+				}
+				else if (chunk == "data" && frameBytes > 0)
+					clip.m_Samples = size / frameBytes;
+			}
+			return clip;
 		}
 	}
 

@@ -5,7 +5,8 @@
 //   a prefab (GameObject, or one of its root's components) is "<path>.json" holding an object tree in
 //     the form TreeLoader.cs describes; it loads as a template outside the scenes (Instantiate copies it);
 //   a Texture2D or Sprite is "<path>.png"/".jpg"/".jpeg": a blank 100x100 image named after the file;
-//   another asset type (AudioClip, VideoClip, ...) is an audio or video file: a blank instance;
+//   an AudioClip is an audio file: a WAV file's clip has its length, another's is blank;
+//   another asset type (VideoClip, ...) is a video file: a blank instance;
 //   a TextAsset is "<path>.<any extension>".
 // Load(path) with no type takes the prefab, else the image (Texture2D), else the text. An asset is
 // named after its file. A path loads once; later loads return the same object, as in Unity.
@@ -178,6 +179,11 @@ namespace UnityEngine
 			{
 				string file = FindFile(path, (string[])null);
 				return file == null ? null : new TextAsset(File.ReadAllBytes(file));
+			}
+			if (type == typeof(AudioClip))
+			{
+				string file = FindFile(path, s_MediaExtensions);
+				return file == null ? null : AudioClip.FromFile(File.ReadAllBytes(file));
 			}
 			if (!type.IsAbstract && FindFile(path, s_MediaExtensions) != null)
 				return Engine.CreateBlank(type);
