@@ -1,5 +1,6 @@
 // Stand-in for SteamManager, the Steamworks.NET bootstrap script (global namespace): one instance kept
 // across scene loads, which starts Steam in Awake and runs Steam's callbacks every Update.
+using System;
 using Steamworks;
 using UnityEngine;
 
@@ -9,9 +10,10 @@ public class SteamManager : MonoBehaviour
 	bool m_Initialized;
 
 	// True once the first SteamManager's Awake ran (until it is destroyed). The Steam behind this
-	// stand-in is the in-memory one of SteamUserStats/SteamFriends, which cannot fail to start, so the
-	// game takes its Steam paths (achievements, leaderboards, the manual in the overlay) as on a Steam
-	// install; before the boot object wakes, or without one, they stay off as without Steam.
+	// stand-in is the in-memory one of SteamUserStats/SteamFriends, so the game takes its Steam paths
+	// (achievements, leaderboards, the manual in the overlay) as on a Steam install; before the boot
+	// object wakes, or without one, they stay off as without Steam. With the environment variable
+	// STEAM_CLIENT set to "off" Steam fails to start, as without the Steam client running.
 	public static bool Initialized
 	{
 		get { return s_Instance != null && s_Instance.m_Initialized; }
@@ -27,7 +29,9 @@ public class SteamManager : MonoBehaviour
 		}
 		s_Instance = this;
 		DontDestroyOnLoad(gameObject);
-		m_Initialized = true;
+		m_Initialized = Environment.GetEnvironmentVariable("STEAM_CLIENT") != "off";
+		if (!m_Initialized)
+			Debug.LogWarning("Steam: the Steam client is not running (STEAM_CLIENT=off)");
 	}
 
 	void OnDestroy()
