@@ -1,6 +1,6 @@
 // The game's start. In Unity the player loads the first scene and calls the game's scripts; here this
 // program does that part on the engine stand-in, and no more: it registers the scene table, loads
-// MainMenu, runs frames, and between frames reads typed commands (click, hover, drag, keys, mouse,
+// MainMenu, runs frames, and between frames reads typed commands (click, hover, drag, type, keys, mouse,
 // scroll, wait, load, screen, quit) from standard input.
 using System;
 using System.Collections.Generic;
@@ -130,6 +130,22 @@ namespace ShipsPlayer
 					RunFrames(1);
 					break;
 				}
+				case "type":
+				{
+					GameObject target = Target(argument, output);
+					if (target == null)
+						return;
+					InputField field = target.GetComponent<InputField>();
+					if (field == null || !field.interactable)
+					{
+						output.WriteLine("not an input field one can type into: " + argument);
+						return;
+					}
+					field.Select();
+					field.text = words.Count > 2 ? words[2] : "";
+					RunFrames(1);
+					break;
+				}
 				case "press":
 				case "hold":
 				case "release":
@@ -200,7 +216,7 @@ namespace ShipsPlayer
 					Application.Quit();
 					break;
 				default:
-					output.WriteLine("unknown command: " + words[0] + " (click, rightclick, hover, drag, press, hold, release, mouse, scroll, wait, load, screen, quit)");
+					output.WriteLine("unknown command: " + words[0] + " (click, rightclick, hover, drag, type, press, hold, release, mouse, scroll, wait, load, screen, quit)");
 					break;
 			}
 		}
@@ -319,7 +335,7 @@ namespace ShipsPlayer
 			return " at " + Mathf.RoundToInt(p.x).ToString(CultureInfo.InvariantCulture) + "," + Mathf.RoundToInt(p.y).ToString(CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>What a player would see: the active texts, buttons, toggles, sliders, dropdowns, images and sprites; and
+		/// <summary>What a player would see: the active texts, buttons, toggles, sliders, dropdowns, input fields, images and sprites; and
 		/// what they would hear: the sources playing a clip (the music), with the clip.</summary>
 		public static void PrintScreen(TextWriter output)
 		{
@@ -346,6 +362,8 @@ namespace ShipsPlayer
 						output.WriteLine("dropdown " + path + " \"" + (dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "") + "\" of " + string.Join(" | ", dropdown.options.Select(o => o.text)) + state);
 					else if (control is Button)
 						output.WriteLine("button   " + path + " \"" + Caption(t) + "\"" + state);
+					else if (control is InputField)
+						output.WriteLine("input    " + path + " \"" + ((InputField)control).text.Replace("\n", "\\n") + "\"" + state);
 				}
 				string label = Label(go);
 				if (!string.IsNullOrEmpty(label) && !captioned.Contains(t))

@@ -142,16 +142,71 @@ namespace Ships.Tests
 		}
 
 		[Fact]
-		public void BugReportButtonWritesTheReport()
+		public void BugReportFormSendsTheTypedSummaryOrCancelsBackToHelp()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
-				string output = player.Run("click Help", "click BugReport", "screen");
+				string output = player.Run("click Help", "click BugReport", "screen", "type Summary \"The map froze\"", "click Send", "screen",
+					"click BugReport", "click Cancel", "screen");
+				string[] screens = PlayerRun.Screens(output);
+				Assert.Contains("input    Common/BugReporting/Form/Summary \"\"", screens[0]);
+				Assert.Contains("button   Common/BugReporting/Form/Send \"Отправить\"", screens[0]);
+				Assert.DoesNotContain("Common/Menus/HelpScreen/", screens[0]);
 				Assert.Contains("Bug report saved: ", output);
-				Assert.DoesNotContain("Common/Menus/HelpScreen/", output.Substring(output.LastIndexOf("--- screen")));
+				foreach (string back in new[] { screens[1], screens[2] })
+				{
+					Assert.Contains("button   Common/Menus/HelpScreen/BugReport ", back);
+					Assert.DoesNotContain("BugReporting/Form", back);
+				}
 				string[] reports = Directory.GetFiles(Path.Combine(player.DataPath, "BugReports"));
 				Assert.Single(reports);
-				Assert.Contains("\"scene\": \"MainMenu\"", File.ReadAllText(reports[0]));
+				string report = File.ReadAllText(reports[0]);
+				Assert.Contains("\"scene\": \"MainMenu\"", report);
+				Assert.Contains("\"summary\": \"The map froze\"", report);
+			}
+		}
+
+		[Fact]
+		public void WithoutTheSteamClientTheManualSaysSteamIsNotRunning()
+		{
+			Environment.SetEnvironmentVariable("STEAM_CLIENT", "off");
+			try
+			{
+				using (PlayerRun player = new PlayerRun())
+				{
+					string[] screens = PlayerRun.Screens(player.Run("click Help", "click Manual", "screen", "click HorizontalModal/Close", "screen"));
+					Assert.Contains("text     MainMenu/Canvas/HorizontalModal/Question \"Steam не запущен", screens[0]);
+					Assert.DoesNotContain("HorizontalModal", screens[1]);
+					Assert.Contains("button   Common/Menus/HelpScreen/Manual ", screens[1]);
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("STEAM_CLIENT", null);
+			}
+		}
+
+		[Fact]
+		public void CloseHidesTheChoiceBox()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = PlayerRun.Screens(player.Run("click NewGame", "screen", "click VerticalModal/Close", "screen"));
+				Assert.Contains("button   " + VerticalModal + "Close \"Закрыть\"", screens[0]);
+				Assert.DoesNotContain("VerticalModal", screens[1]);
+				Assert.Contains("button   Common/Menus/MainMenuScreen/Buttons/NewGame ", screens[1]);
+			}
+		}
+
+		[Fact]
+		public void MusicOfTheMenuChangesTrackAndTheHangarPlaysItsOwn()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = PlayerRun.Screens(player.Run("screen", "wait 2.5", "screen", "click NewGame", "click Схватка", "click История", "wait 2", "screen"));
+				Assert.Contains("sound    MusicManager[0] Menu", screens[0]);
+				Assert.Contains("sound    MusicManager[1] Menu", screens[1]);
+				Assert.Matches(@"sound    MusicManager\[\d\] Constructor", screens[2]);
 			}
 		}
 
