@@ -16,7 +16,7 @@ using static EnemyFormationView;
 public class BaseEnemyFormationMediator : MonoBehaviour
 {
     protected EnemyFormationView view;
-    private bool winDispatched;
+    private bool endDispatched;
     public virtual void RegisterFormation()
     {
         view.ApplyToAllSignal.AddListener(ApplyToAll);
@@ -104,9 +104,11 @@ public class BaseEnemyFormationMediator : MonoBehaviour
 
     private void EnemyHit(Enemy enemy, GameObject obj)
     {
-        // An enemy touching the bottom "Down" camera border ends the combat as a loss.
-        if (obj.layer == LayerMask.NameToLayer("CameraBorder") && obj.name == "Down")
+        // An enemy touching the bottom "Down" camera border ends the combat as a loss, once: the
+        // next enemies to reach it send nothing.
+        if (obj.layer == LayerMask.NameToLayer("CameraBorder") && obj.name == "Down" && !endDispatched)
         {
+            endDispatched = true;
             Combat.LoseSignal.Dispatch();
         }
 
@@ -349,12 +351,12 @@ public class BaseEnemyFormationMediator : MonoBehaviour
         }
 
         // Win is declared once the formation has no children left, except in the tutorial. The
-        // signal is dispatched once.
-        if (transform.childCount == 0 && !winDispatched)
+        // signal is dispatched once, and not after a loss.
+        if (transform.childCount == 0 && !endDispatched)
         {
             if (Common.manager.gameManager.CurrentType != CombatType.TutorialCombat)
             {
-                winDispatched = true;
+                endDispatched = true;
                 Combat.WinSignal.Dispatch();
             }
         }

@@ -106,18 +106,21 @@ namespace Ships.Tests
 		}
 
 		[Fact]
-		public void AnEnemyReachingTheBottomBorderLosesAndOffersRestart()
+		public void AnEnemyReachingTheBottomBorderLosesOnceAndTheRestartReloadsTheBattle()
 		{
 			using (PlayerRun player = new PlayerRun())
 			{
 				FitShip(player);
-				string end = player.Run(Commands(ToCombat, new[] { "press Space", "wait 27", "screen" }));
-				end = end.Substring(end.LastIndexOf("--- screen"));
-				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Поражение\"", end);
-				Assert.Contains("ModalButton(Clone) \"В ангар\"", end);
-				Assert.Contains("ModalButton(Clone) \"Заново\"", end);
-				// Each enemy that reaches the border dispatches the loss, so two arriving within the dialog's delay count twice.
-				Assert.True(SavedSkirmish(player).loseCount >= 1);
+				string[] screens = PlayerRun.Screens(player.Run(Commands(ToCombat, new[] { "press Space", "wait 27", "screen", "click Заново", "wait 4", "screen" })));
+				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Поражение\"", screens[0]);
+				Assert.Contains("ModalButton(Clone) \"В ангар\"", screens[0]);
+				Assert.Contains("ModalButton(Clone) \"Заново\"", screens[0]);
+				// The enemies that reach the border after the first send no loss of their own: one is counted, and the
+				// restart, which no second loss stops, reloads the battle.
+				Assert.Equal(1, SavedSkirmish(player).loseCount);
+				Assert.StartsWith(" (Combat)", screens[1]);
+				Assert.DoesNotContain("HorizontalModal", screens[1]);
+				Assert.Contains("PauseCanvas/Hint", screens[1]);
 			}
 		}
 	
