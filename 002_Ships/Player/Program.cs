@@ -48,8 +48,8 @@ namespace ShipsPlayer
 			return 0;
 		}
 
-		/// <summary>Loads the game's and the plug-ins' assemblies (the scene trees name their types), sets the paths,
-		/// registers the scenes, loads the first one and runs the frames of its start.</summary>
+		/// <summary>Loads the game's and the plug-ins' assemblies (the scene trees name their types), sets the paths and the
+		/// physics settings, registers the scenes, loads the first one and runs the frames of its start.</summary>
 		public static void Start(string folder, string persistentDataPath)
 		{
 			foreach (string assembly in Directory.GetFiles(folder, "*.dll"))
@@ -57,6 +57,7 @@ namespace ShipsPlayer
 			Application.persistentDataPath = persistentDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "Ships");
 			Application.dataPath = Path.Combine(folder, "Data");
 			Resources.RootFolder = Path.Combine(folder, "Resources");
+			Physics2D.LoadSettings(Path.Combine(folder, "Scenes", "Physics2DSettings.json"));
 			foreach (string name in SceneTable)
 			{
 				string sceneFolder = Path.Combine(folder, "Scenes", name);

@@ -123,6 +123,19 @@ namespace Ships.Tests
 				Assert.Contains("PauseCanvas/Hint", screens[1]);
 			}
 		}
+
+		[Fact]
+		public void TheRosaryOrbsCircleTheShipPastTheBottomBorder()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				FitShip(player, shield: ShieldNames.Rosary);
+				// The ring turns a quarter a second: in 5 s each orb has passed under the ship, by the bottom border, and over it,
+				// through the gun's shots.
+				string screen = PlayerRun.LastScreen(player.Run(Commands(ToCombat, new[] { "press Space", "hold J", "wait 5", "screen" })));
+				Assert.Equal(4, screen.Split('\n').Count(l => l.StartsWith("sprite   Starfield/PlayerShip(Clone)/Rosary/RosaryBead(Clone)")));
+			}
+		}
 	
 		[Fact]
 		public void TheWinKeysOpenTheResultDialogWhoseButtonGoesToTheHangar()

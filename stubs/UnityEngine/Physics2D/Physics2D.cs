@@ -1,8 +1,10 @@
 // Stand-in for UnityEngine.Physics2D: the casts and overlap queries the game calls, computed over the
 // enabled colliders of active objects; Simulate moves the bodies one fixed step and sends the trigger
-// and collision messages; UpdateMouseMessages (stand-in only) sends the OnMouse messages.
+// and collision messages between layers that meet (the project's layer collision matrix, read by
+// LoadSettings, stand-in only); UpdateMouseMessages (stand-in only) sends the OnMouse messages.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -18,7 +20,23 @@ namespace UnityEngine
 			public bool trigger;
 		}
 
+		/// <summary>The settings file's form: each row a layer by name and the layers of the file it meets.</summary>
+		[Serializable]
+		class Settings
+		{
+			public LayerRow[] layerCollisionMatrix;
+		}
+
+		[Serializable]
+		class LayerRow
+		{
+			public string layer;
+			public string[] meets;
+		}
+
 		static Dictionary<long, Contact> s_Contacts = new Dictionary<long, Contact>();
+		/// <summary>Per layer, the mask of the layers it meets: every one, until the settings say otherwise.</summary>
+		static readonly int[] s_LayerCollisionMasks = Enumerable.Repeat(~0, 32).ToArray();
 		static GameObject s_MouseOver, s_MousePressed;
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -66,6 +84,26 @@ namespace UnityEngine
 			Shape2D box = Shape2D.Box(point, size, angle);
 			return LiveColliders().Where(c => InMask(c, layerMask) && box.Overlaps(c.WorldShape())).ToArray();
 		}
+
+		/// <summary>
+		/// Stand-in only: the layer collision matrix from a JSON file, {"layerCollisionMatrix": [{"layer": name,
+		/// "meets": [names]}]}. Two layers of the file meet when the row of each names the other; a layer the
+		/// file leaves out meets every layer, as in a new project.
+		/// </summary>
+		public static void LoadSettings(string path)
+		{
+			LayerRow[] rows = JsonUtility.FromJson<Settings>(File.ReadAllText(path)).layerCollisionMatrix;
+			foreach (LayerRow row in rows)
+				foreach (LayerRow other in rows)
+					if (Array.IndexOf(row.meets, other.layer) < 0)
+					{
+						int layer1 = LayerMask.NameToLayer(row.layer), layer2 = LayerMask.NameToLayer(other.layer);
+						s_LayerCollisionMasks[layer1] &= ~(1 << layer2);
+						s_LayerCollisionMasks[layer2] &= ~(1 << layer1);
+					}
+		}
+
+		static bool Meet(int layer1, int layer2) { return (s_LayerCollisionMasks[layer1] & (1 << layer2)) != 0; }
 
 		static RaycastHit2D First(RaycastHit2D[] hits) { return hits.Length > 0 ? hits[0] : default(RaycastHit2D); }
 
@@ -127,8 +165,9 @@ namespace UnityEngine
 		/// <summary>
 		/// One fixed step, which the frame loop runs after FixedUpdate: each body of an active object moves
 		/// by its velocity (or to its MovePosition target) and turns by its angular velocity; then every pair
-		/// of overlapping colliders where a body takes part gets OnTrigger*2D (either is a trigger) or, with a
-		/// dynamic body, OnCollision*2D: Enter when the contact is new, Stay while it lasts, Exit once it ends.
+		/// of overlapping colliders on layers that meet, where a body takes part, gets OnTrigger*2D (either is a
+		/// trigger) or, with a dynamic body, OnCollision*2D: Enter when the contact is new, Stay while it lasts,
+		/// Exit once it ends.
 		/// Nothing is pushed apart.
 		/// </summary>
 		public static bool Simulate(float step)
@@ -189,7 +228,7 @@ namespace UnityEngine
 		static bool Interacts(Collider2D a, Rigidbody2D bodyA, Collider2D b, Rigidbody2D bodyB, out bool trigger)
 		{
 			trigger = a.isTrigger || b.isTrigger;
-			if (bodyA == bodyB)
+			if (bodyA == bodyB || !Meet(a.gameObject.layer, b.gameObject.layer))
 				return false;
 			if (trigger)
 				return Moves(bodyA) || Moves(bodyB);
