@@ -905,7 +905,7 @@ public class ConstructorManagerMediator : BasePopupMediator
         view.primaryText.text = primaryText;
 
             // Only guns get a two-part localized description, covering the primary and alternative
-            // modes. Other groups show a lookup key string.
+            // modes. Other groups set their key, which the description's LocaledText translates.
             if (button.group == UIGroups.Gun)
         {
             view.description.text = "<size=30>" + I18n.Instance.__("primary_text") + "</size>\n";

@@ -199,6 +199,46 @@ namespace Ships.Tests
 			}
 		}
 
+		[Fact]
+		public void PreviewingAShieldShowsItsDescriptionAndItsOwnDemo()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string rolled = PlayerRun.LastScreen(Run(player, "screen"));
+				string gun = Listed(rolled, "Guns")[2], shield = Listed(rolled, "Shields")[1];
+				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "click Guns/Cell" + gun + "/" + gun, "wait 0.2", "screen",
+					"click Shields/Cell" + shield + "/" + shield, "wait 0.5", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string[] screens = PlayerRun.Screens(output);
+				Assert.Contains("text     " + Canvas + "Demo/Text \"Primary\"", screens[0]);
+				// The shield's text, not its key; its demo clip has no caption, so the gun's is gone.
+				Assert.Contains("text     " + Canvas + "Description/Header \"" + shield + "\"", screens[1]);
+				Assert.Matches("text     " + Canvas + "Description/Text \"[А-Я][^\"]+\"", screens[1]);
+				Assert.DoesNotContain("Demo/Text", screens[1]);
+			}
+		}
+
+		[Fact]
+		public void TheFirstWaveShowsItsRussianNameAndItsEnemiesIconsAndTexts()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Run(player);
+				AdditionalData combat = Saved<AdditionalData>(player, SaveManager.SKIRMISH_PROGRESS_TAG);
+				combat.generatedWave = 0;
+				player.Saves().Save(combat, player.SavePath, SaveManager.SKIRMISH_PROGRESS_TAG);
+
+				string output = player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "hover Wave/Enemies/Knave", "wait 1", "screen" }).ToArray());
+				Assert.DoesNotContain("Exception", output);
+				string screen = PlayerRun.LastScreen(output);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Патруль\"", screen);
+				Assert.Contains("image    " + Canvas + "Wave/Enemies/Knave/Icon Knave\n", screen);
+				Assert.Contains("image    " + Canvas + "Wave/Enemies/Strength/Icon Strength\n", screen);
+				Assert.Contains("text     " + Canvas + "Description/HeaderPrimary \"Enemy - Паж\\nОставляет Силу\"", screen);
+				Assert.Contains("text     " + Canvas + "Description/TextPrimary \"Стреляет вниз;", screen);
+			}
+		}
+
 		/// <summary>Holds the debug chord for one frame. LeftShift comes last and goes first: held, the "Shift" axis
 		/// presses Start, which a complete ship would answer by launching the battle.</summary>
 		static readonly string[] DebugChord = { "hold LeftControl", "hold LeftAlt", "hold W", "hold N", "hold LeftShift",
@@ -235,8 +275,8 @@ namespace Ships.Tests
 				Assert.Contains("CHEAT MODE ENABLED!", output);
 				Assert.Equal(12, Listed(screens[2], "Guns").Count);
 				Assert.Equal(5, Listed(screens[2], "Fighters").Count);
-				Assert.Contains("text     " + Canvas + "Wave/Name \"Patrol\"", screens[3]);
-				Assert.Contains("text     " + Canvas + "Wave/Name \"Escort\"", screens[4]);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Патруль\"", screens[3]);
+				Assert.Contains("text     " + Canvas + "Wave/Name \"Конвой\"", screens[4]);
 			}
 		}
 

@@ -59,11 +59,13 @@ namespace UnityEngine.Video
 			}
 		}
 
+		/// <summary>A clip that has played to its end is stopped: it is prepared again, as a new one is.</summary>
 		public void Prepare()
 		{
-			if (m_Preparing || m_Playing)
+			if (isPlaying || m_Preparing && !m_Playing)
 				return;
 			m_Preparing = true;
+			m_Playing = false;
 			m_PrepareStart = Time.time;
 		}
 
