@@ -97,11 +97,16 @@ namespace Ships.Tests
 			using (PlayerRun player = new PlayerRun())
 			{
 				FitShip(player);
-				// The enemy's own label shows after the publisher's delay.
-				string output = player.Run(Commands(ToCombat, new[] { "screen", "hover EnemyFormation/Knave(Clone)/Description", "wait 1", "screen" }));
+				// The enemy's own label shows after the publisher's delay; the pointer on the enemy shows the popup, in Russian.
+				string output = player.Run(Commands(ToCombat, new[] { "screen", "hover EnemyFormation/Knave(Clone)/Description", "wait 1", "screen",
+					"hover EnemyFormation/Knave(Clone)", "wait 0.5", "screen" }));
 				string[] screens = output.Split(new[] { "--- screen (Combat)" }, StringSplitOptions.None);
 				Assert.DoesNotContain("/Description/Label/Name", screens[1]);
-				Assert.Contains("Knave(Clone)/Description/Label/Name \"Knave\"", screens[2]);
+				Assert.Contains("Knave(Clone)/Description/Label/Name \"Паж\"", screens[2]);
+				Assert.Contains("Canvas/PopupDescription/name/textUI \"Паж\"", screens[3]);
+				Assert.Contains("Canvas/PopupDescription/description/textUI \"Оставляет Силу\"", screens[3]);
+				Assert.Matches("Canvas/PopupDescription/color/textUI \"[А-Яа-яё]+: на него", screens[3]);
+				Assert.Matches("Canvas/PopupDescription/info/textUI \"Здоровье: \\d+\\\\nУрон: [\\d.]+\"", screens[3]);
 			}
 		}
 
