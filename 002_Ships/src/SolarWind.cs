@@ -5,13 +5,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Raises enemy speed and damage and shows a countdown. When it ends, it explodes every enemy and
-/// dispatches a win.
+/// Raises enemy speed and damage and shows a countdown. When it ends, it explodes every enemy, and
+/// the emptied formation sends the win.
 /// </summary>
 public class SolarWind : WeatherCondition
 {
     public float TimeBeforeWin;
     public Text hudText;
+    private bool winCounted;
     
     public override void Activate()
     {
@@ -75,11 +76,11 @@ public class SolarWind : WeatherCondition
             Combat.Manager.enemyFormationView.exploseEnemy(enemy);
         }
 
-        // Checked after every explosion. The one that leaves no enemies triggers the win and the
-        // achievement stack.
-        if (Combat.Manager.enemyFormationView.enemyCount == 0)
+        // Checked after every explosion. The first that finds no enemies adds the achievement
+        // stack, once; the win is the emptied formation's, which sends it once.
+        if (Combat.Manager.enemyFormationView.enemyCount == 0 && !winCounted)
         {
-            Combat.WinSignal.Dispatch();
+            winCounted = true;
             Achievements.AchievementManager.Instance.AddStacksToAchievement("DISCOUNT_ACH", 1, false);
         }
     }

@@ -286,6 +286,67 @@ namespace Ships.Tests
 			}
 		}
 
+		/// <summary>The save the map's Start button leaves for a battle on the battle point (4): the point, its weather, and
+		/// the ship; Continue → Roguelite, then the combat scene is loaded as the hangar's Start loads it.</summary>
+		static string[] BattleUnder(PlayerRun player, WeatherConditions weather, RogueliteData map)
+		{
+			map.pointID = 4;
+			WriteSave(player, map, new AdditionalData { gameMode = GameMode.Story, weatherConditions = weather });
+			player.Saves().Save(new ShipData { fighter = FighterNames.Crusader, firstGun = GunNames.Condemnation }, player.SavePath, SaveManager.ROGUELITE_SHIP_TAG);
+			return Commands(ContinueRun, "load Combat", "wait 3", "press Space");
+		}
+
+		/// <summary>Each weather works on the battle (with item 29's wall) until the win keys end it; the win is sent once: the
+		/// point's exp is granted once and the dialog's button takes the ship back to the map.</summary>
+		[Theory]
+		[InlineData(WeatherConditions.SolarWind)]
+		[InlineData(WeatherConditions.NaniteSwarms)]
+		[InlineData(WeatherConditions.ConcentratedDarkMatter)]
+		[InlineData(WeatherConditions.AcceleratedTimeZone)]
+		[InlineData(WeatherConditions.DerelictFactory)]
+		[InlineData(WeatherConditions.WarpedReality)]
+		[InlineData(WeatherConditions.GravitationalPull)]
+		[InlineData(WeatherConditions.SoulVortex)]
+		[InlineData(WeatherConditions.ThickInterference)]
+		[InlineData(WeatherConditions.DustCloud)]
+		public void UnderEachWeatherTheBattleRunsAndEndsOnce(WeatherConditions weather)
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				RogueliteData map = SmallMap();
+				map.equipment.Add(RogueliteEquipmentName.TwentyNine);
+				string output = player.Run(Commands(BattleUnder(player, weather, map), "wait 3", "screen", "hold LeftShift", "hold W", "press N",
+					"release W", "release LeftShift", "wait 4", "click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 3", "screen"));
+				string[] screens = PlayerRun.Screens(output);
+				Assert.StartsWith(" (Combat)", screens[0]);
+				Assert.Contains("sprite   EnemyFormation/", screens[0]);
+				Assert.DoesNotContain("Exception", output);
+				Assert.DoesNotContain("Error", output);
+				Assert.Single(Regex.Matches(output, "RogueliteData: Add exp - 4").Cast<Match>());
+				Assert.StartsWith(" (Roguelite)", screens[1]);
+			}
+		}
+
+		[Fact]
+		public void TheSolarWindBlowsTheWaveAwayWhenItsCountdownEndsAndTheWinComesOnce()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string output = player.Run(Commands(BattleUnder(player, WeatherConditions.SolarWind, SmallMap()), "wait 3", "screen", "wait 20", "screen",
+					"click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 3", "screen"));
+				string[] screens = PlayerRun.Screens(output);
+				// 15 s of the battle's time (at its speed of 1.5) count down on the HUD, then the wind explodes the wave, which
+				// the ship never fires at.
+				Assert.Contains("text     Canvas/HUD/Buffs/SolarWindCounter/Count \"8\"", screens[0]);
+				Assert.Contains("sprite   EnemyFormation/", screens[0]);
+				Assert.Contains("text     Canvas/HUD/Buffs/SolarWindCounter/Count \"0\"", screens[1]);
+				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Победа\"", screens[1]);
+				Assert.Single(Regex.Matches(output, "RogueliteData: Add exp - 4").Cast<Match>());
+				Assert.StartsWith(" (Roguelite)", screens[2]);
+				Assert.Equal("4/20", Text(screens[2], "Top/Exp"));
+			}
+		}
+
 		[Fact]
 		public void TheFuelButtonCyclesTheFuelPerBattle()
 		{
