@@ -207,7 +207,7 @@ namespace Ships.Tests
 				WriteSave(player, SmallMap());
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Event, Click, "wait 0.1", "screen",
 					"click Roguelite/Canvas/EventPanel/Choices/EventButton(Clone)", "wait 0.1", "screen", "click ОК", "wait 3", "screen"));
-				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				string intro = Text(screens[0], "EventPanel/Text");
 				bool derelict = intro.StartsWith("Дрейфующий грузовик", StringComparison.Ordinal);
 				Assert.True(derelict || intro.StartsWith("Старый маяк", StringComparison.Ordinal), intro);
@@ -294,7 +294,7 @@ namespace Ships.Tests
 				WriteSave(player, SmallMap());
 				string output = player.Run(Commands(ContinueRun, CloseHelp, Battle, Click, "wait 0.1", "screen",
 					"click Roguelite/Canvas/WaveInfo/Move", "wait 2.5", "screen", "click Roguelite/Canvas/WaveInfo/Start", "wait 2", "screen"));
-				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Equal("Дозор", Text(screens[0], "WaveInfo/Name"));
 				Assert.Equal("4", Text(screens[0], "WaveInfo/Exp"));
 				Assert.Contains("image    Roguelite/Canvas/WaveInfo/Stars/Star(Clone) Star", screens[0]);
@@ -302,7 +302,7 @@ namespace Ships.Tests
 				Assert.Contains("button   Roguelite/Canvas/WaveInfo/Start \"Начать бой\"", screens[0]);
 				Assert.Equal("18", Text(screens[1], "Top/Fuel"));
 				Assert.DoesNotContain("WaveInfo/Move", screens[1]);
-				Assert.StartsWith("--- screen (Constructor)", screens[2]);
+				Assert.StartsWith(" (Constructor)", screens[2]);
 				// The hangar rolls its gear for the battle point's wave.
 				Assert.Contains("text     Constructor/Canvas/Wave/Name \"Дозор\"", screens[2]);
 
@@ -385,7 +385,7 @@ namespace Ships.Tests
 				// panel (which holds the points while under it) and off, the far boss.
 				string output = player.Run(Commands(ContinueRun, CloseHelp, "scroll -1", "wait 0.5", "mouse 420 360", Click, "wait 0.1", "screen",
 					"hover Roguelite/Canvas/WaveInfo", "hover Roguelite/Map", "mouse 1680 540", Click, "wait 0.1", "screen"));
-				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("button   Roguelite/Canvas/WaveInfo/Start \"Начать бой\"", screens[0]);
 				Assert.Equal("0", Text(screens[1], "WaveInfo/Exp"));
 				Assert.DoesNotContain("WaveInfo/Start", screens[1]);
@@ -400,7 +400,7 @@ namespace Ships.Tests
 				WriteSave(player, SmallMap());
 				const string FuelButton = "click Roguelite/Canvas/Top/FuelPerJump";
 				string output = player.Run(Commands(ContinueRun, CloseHelp, FuelButton, "screen", FuelButton, "screen", FuelButton, "screen", FuelButton, "wait 0.5"));
-				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Equal(new[] { "4", "1", "3" }, screens.Select(s => Text(s, "Top/FuelPerJump")).ToArray());
 				Assert.Equal(4, SavedMap(player).consumptionFuel);
 			}
@@ -415,7 +415,7 @@ namespace Ships.Tests
 				map.fuel = 2;
 				WriteSave(player, map);
 				string output = player.Run(Commands(ContinueRun, CloseHelp, "screen", "click Roguelite/Canvas/Top/FuelPerJump", "screen"));
-				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Equal("2", Text(screens[0], "Top/FuelPerJump"));
 				// With no more fuel than the spend, the button goes back to 1.
 				Assert.Equal("1", Text(screens[1], "Top/FuelPerJump"));
@@ -431,7 +431,7 @@ namespace Ships.Tests
 				const string Recentre = "click Roguelite/Canvas/Top/Recentre";
 				string output = player.Run(Commands(ContinueRun, CloseHelp, "scroll -1", "wait 0.5", "screen", "scroll 1", "wait 0.5", Recentre, "screen",
 					"hover Roguelite/Map", "mouse 960 540", "hold Mouse0", "mouse 1020 540", "release Mouse0", "wait 1", "screen", Recentre, "screen"));
-				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				// Zoomed out (orthographic size 12: 45 pixels a unit) over the middle of the map (x from -10 to 22),
 				// the far boss is in sight.
 				Assert.Contains("Point(Clone) Start at 240,540", screens[0]);
@@ -482,10 +482,10 @@ namespace Ships.Tests
 				map.fuel = 0;
 				WriteSave(player, map);
 				string output = player.Run(Commands(ContinueRun, CloseHelp, "screen", "click Roguelite/Canvas/EndGame/ToMainMenu", "wait 2", "screen"));
-				string[] screens = Regex.Split(output, "(?=--- screen)").Where(s => s.StartsWith("--- screen")).ToArray();
+				string[] screens = PlayerRun.Screens(output);
 				Assert.Contains("image    Roguelite/Canvas/EndGame Jessy Illustration 3", screens[0]);
 				Assert.DoesNotContain("EndGame/Score", screens[0]);
-				Assert.StartsWith("--- screen (MainMenu)", screens[1]);
+				Assert.StartsWith(" (MainMenu)", screens[1]);
 			}
 		}
 
