@@ -36,7 +36,8 @@ public class GalleryMediator : BasePopupMediator {
 			// Reacts on release, not on press as the credits and help popups do.
 			if (Common.manager.controls.controlActions.menu.WasReleased)
 			{
-				Menu<GalleryScreen>.Instance.OnBackPressed();
+				GlobalSaveAction.save.Invoke(Screens.Gallery);
+				Return();
 			}
 		}
 	}

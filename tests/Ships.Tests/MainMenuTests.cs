@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -247,6 +248,26 @@ namespace Ships.Tests
 				Assert.DoesNotContain("ShowNewVersionGameCommand", player.Run("screen"));
 				File.WriteAllText(remote, "{\"VersionGame\": \"1.0\"}");
 				Assert.DoesNotContain("ShowNewVersionGameCommand", player.Run("screen"));
+			}
+		}
+	
+
+		/// <summary>The main menu scene loaded again brings a second copy of the kept menus, which goes before its Start:
+		/// none of its screens may answer Escape.</summary>
+		[Fact]
+		public void AfterAGameEscapeOnTheMainMenuScreensDoesWhatItDoesOnAFreshStart()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = PlayerRun.Screens(player.Run(PlayerRun.EnterSkirmish.Concat(new[] { "click Constructor/Canvas/Menu", "wait 0.5",
+					"click Common/Menus/EscMenuScreen/Buttons/MainMenu", "wait 2", "press Escape", "wait 0.1", "screen", "click Gallery", "screen", "press Escape",
+					"wait 0.1", "screen", "click Help", "click Controls", "press Escape", "wait 0.1", "screen" }).ToArray()));
+				Assert.Contains("Common/Menus/MainMenuScreen/Buttons/NewGame", screens[0]);
+				// The gallery's Escape saves (the lines after a screen belong to its chunk) and brings the main menu back, once.
+				Assert.Equal(1, screens[1].Split('\n').Count(line => line == "Save"));
+				Assert.Single(screens[2].Split('\n'), line => line.StartsWith("button   Common/Menus/MainMenuScreen/Buttons/NewGame "));
+				Assert.Contains("Common/Menus/ControlsScreen/Return", screens[3]);
+				Assert.DoesNotContain("EscMenuScreen", screens[3]);
 			}
 		}
 	}

@@ -56,17 +56,23 @@ namespace UnityEngine
 			s_Coroutines.RemoveAll(c => c.finished || c.owner.m_Destroyed);
 		}
 
-		/// <summary>Start for each behaviour awoken before this frame, once it is enabled on an active object.</summary>
+		/// <summary>Start for each behaviour awoken before this frame, once it is enabled on an active object;
+		/// none for one that Destroy (with no delay) takes before it started, itself or with its object.</summary>
 		static void RunStarts()
 		{
 			foreach (MonoBehaviour b in s_PendingStart.ToArray())
 			{
-				if (b.m_Destroyed || b.m_Started || !b.isActiveAndEnabled)
+				if (b.m_Destroyed || b.m_Started || !b.isActiveAndEnabled || DestroyIsDue(b))
 					continue;
 				b.m_Started = true;
 				SendMessage(b, "Start");
 			}
 			s_PendingStart.RemoveAll(b => b.m_Destroyed || b.m_Started);
+		}
+
+		static bool DestroyIsDue(MonoBehaviour b)
+		{
+			return s_PendingDestroys.Exists(p => p.time <= Time.time && (p.target == b || p.target is GameObject go && b.transform.IsChildOf(go.transform)));
 		}
 
 		static void SendToStarted(string message)
