@@ -11,6 +11,7 @@ using UnityEngine.UI;
 public class BaseRemorseMediator : BaseDominionMediator
 {
     protected Dominions.Remorse remorse;
+    private bool winCounted;
     protected override void StartRegister()
     {
         base.StartRegister();
@@ -94,11 +95,11 @@ public class BaseRemorseMediator : BaseDominionMediator
         {
             Combat.Manager.enemyFormationView.exploseEnemy(enemy);
         }
-        // Win fires from whichever explosion brings the count to zero; it can fire again if a
-        // later call also sees zero.
-        if (Combat.Manager.enemyFormationView.enemyCount == 0)
+        // The first explosion that finds no enemies adds the achievement, once; the win is the
+        // emptied formation's, which sends it once.
+        if (Combat.Manager.enemyFormationView.enemyCount == 0 && !winCounted)
         {
-            Combat.WinSignal.Dispatch();
+            winCounted = true;
             Achievements.AchievementManager.Instance.AddStacksToAchievement("PASSIVE_AGRESSIVE_ACH");
         }
     }

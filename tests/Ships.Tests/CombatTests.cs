@@ -111,6 +111,22 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void RemorseExplodesTheWaveAfterItsHitsAndTheBattleIsWonOnce()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				string[] screens = PlayerRun.Screens(player.Run("click NewGame", "click Схватка", "click Приключение", "wait 2",
+					"drag Shields/CellRemorse/Remorse ShieldSlot", "click Constructor/Canvas/StartCombat", "wait 3", "press Space", "wait 25", "screen",
+					"click Canvas/HorizontalModal/Buttons/ModalButton(Clone)", "wait 3", "screen"));
+				Assert.Contains("text     Canvas/HUD/Buffs/RemorseCounter/Count \"5\"", screens[0]);
+				Assert.Contains("text     Canvas/HorizontalModal/Caption \"Победа\"", screens[0]);
+				// One dialog: its button leads to the hangar at once, which counts one win.
+				Assert.StartsWith(" (Constructor)", screens[1]);
+				Assert.Contains("text     Constructor/Canvas/WinLose/Wins \"1\"", screens[1]);
+			}
+		}
+
+		[Fact]
 		public void AnEnemyReachingTheBottomBorderLosesOnceAndTheRestartReloadsTheBattle()
 		{
 			using (PlayerRun player = new PlayerRun())
