@@ -45,6 +45,7 @@ public class ShipSlot : ScriptableObject
         // From this point, every save event writes the whole slot through the handler overloads
         // below.
         GlobalSaveAction.save += Save;
+        SceneManager.sceneUnloaded += Save;
 
         saver = new Saver(_saver);
         saver.LoadData(this);
