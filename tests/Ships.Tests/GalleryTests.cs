@@ -14,7 +14,7 @@ namespace Ships.Tests
 		const string MainMenu = "button   Common/Menus/MainMenuScreen/Buttons/NewGame ";
 		const string Profile = "Common/Menus/CharactersScreen/Profile/";
 
-		static int Count(string screen, string line)
+		internal static int Count(string screen, string line)
 		{
 			return screen.Split('\n').Count(l => l == line);
 		}

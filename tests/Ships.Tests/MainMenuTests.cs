@@ -250,7 +250,6 @@ namespace Ships.Tests
 				Assert.DoesNotContain("ShowNewVersionGameCommand", player.Run("screen"));
 			}
 		}
-	
 
 		/// <summary>The main menu scene loaded again brings a second copy of the kept menus, which goes before its Start:
 		/// none of its screens may answer Escape.</summary>
@@ -264,7 +263,7 @@ namespace Ships.Tests
 					"wait 0.1", "screen", "click Help", "click Controls", "press Escape", "wait 0.1", "screen" }).ToArray()));
 				Assert.Contains("Common/Menus/MainMenuScreen/Buttons/NewGame", screens[0]);
 				// The gallery's Escape saves (the lines after a screen belong to its chunk) and brings the main menu back, once.
-				Assert.Equal(1, screens[1].Split('\n').Count(line => line == "Save"));
+				Assert.Equal(1, GalleryTests.Count(screens[1], "Save"));
 				Assert.Single(screens[2].Split('\n'), line => line.StartsWith("button   Common/Menus/MainMenuScreen/Buttons/NewGame "));
 				Assert.Contains("Common/Menus/ControlsScreen/Return", screens[3]);
 				Assert.DoesNotContain("EscMenuScreen", screens[3]);
