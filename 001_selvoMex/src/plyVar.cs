@@ -1586,8 +1586,7 @@ namespace selvoMex
 
 		/// <summary>
 		/// Always returns true. Value kinds are boxed raw: Bool gives the int 0 or 1, not a bool,
-		/// and Rect or Quaternion give the packed Vector4. UnityObject is not listed and gives
-		/// null.
+		/// and Rect or Quaternion give the packed Vector4.
 		/// </summary>
 		public bool TryGetSystemObject (out object v)
 		{
@@ -1604,6 +1603,7 @@ namespace selvoMex
 				case VarType.Rect: v = v4Store; break;
 				case VarType.Quaternion: v = v4Store; break;
 
+				case VarType.UnityObject: v = objStore; break;
 				case VarType.GameObject: v = objStore; break;
 				case VarType.Component: v = objStore; break;
 				case VarType.Prefab: v = objStore; break;
