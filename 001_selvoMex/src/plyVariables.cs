@@ -27,8 +27,10 @@ public class plyVariables
 	{
 		didInitRuntime = false;
 		canClearDefs = true;
-		// Resetting the flag forces the stored defaults to be copied again; if the lookup already
-		// holds those names, Dictionary.Add throws on the duplicate key.
+		// Resetting the flag forces the stored defaults to be copied again; the lookup is emptied
+		// first so those names are added fresh.
+		if(storedVars != null)
+			vars.Clear();
 		CheckCache();
 	}
 
