@@ -197,7 +197,7 @@ namespace selvoMex
 			// are tested first because an enum's type never equals typeof(int).
 			var t  = obj.GetType();
 			// Enum
-			if( t.IsEnum         ) return GetBytes( (int)obj       );
+			if( t.IsEnum         ) return GetBytes( Convert.ToInt32( obj ) );
 			// 辅助
 			if( t == typeof( string  ) ) return GetBytes( (string )obj     );
 			// 基本
