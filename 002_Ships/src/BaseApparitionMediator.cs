@@ -200,6 +200,10 @@ public class BaseApparitionMediator : BasePowerMediator {
 				Destroy(view.buffedProjectile.gameObject);
 			}
 			StartCoroutine(SetBuffedProj(projectile, col.gameObject));
+			if (removeDebuffCoroutine != null)
+			{
+				StopCoroutine(removeDebuffCoroutine);
+			}
 			removeDebuffCoroutine = StartCoroutine(RemoveDebuff());
 		} else if (view.buffedShip == col.gameObject)
 		{
