@@ -40,6 +40,12 @@ public class BaseAssassinationMediator : BaseActMediator
     private IEnumerator CheckEnemy(Ships.Enemy enemy)
     {
         BoxCollider2D col = enemy.GetComponent<BoxCollider2D>();
+        enemy.TakeDamageSignal.RemoveListener(AdditionalDamage);
+        if (assassination.currentEffects.ContainsKey(enemy))
+        {
+            assassination.currentEffects[enemy].StopEffect();
+            assassination.currentEffects.Remove(enemy);
+        }
         while (enemy.gameObject.activeSelf)
         {
             yield return new WaitForSeconds(1);
