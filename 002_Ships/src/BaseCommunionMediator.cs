@@ -29,8 +29,8 @@ public class BaseCommunionMediator:BasePowerMediator {
 				return GetDamage(view.energy.energy * view.settings.bonusPart + view.mainProjectile.baseDamage);
 			};
 		}
-		// Added, not assigned, so each call to this setup lengthens the debuff again.
-		view.alterDebuffTime += view.settings.debuffTime;
+		// Assigned, so repeated setup keeps the configured debuff duration.
+		view.alterDebuffTime = view.settings.debuffTime;
 		view.statChanger = new RoleSystem.SimpleStatMultilier(view.settings.debuffDecreasePart);
 		// Armor is a percentage stat: armor 25 yields a multiplier of 0.75.
 		view.armorStatChanger = new RoleSystem.SimpleStatMultilier(1 - view.ship.GetComponent<RoleSystem.RoleSystemInstance>().ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()]._value*0.01f);
