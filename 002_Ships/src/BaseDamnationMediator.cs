@@ -83,6 +83,9 @@ public class BaseDamnationMediator : BaseSoulMediator
         // then.
         yield return new WaitForSeconds(0.75f);
 
+        if (enemy == null)
+            yield break;
+
         // Bosses are not destroyed outright but take 15 percent of max health, for example 150 of
         // 1000.
         if (!enemy.GetComponent<BossView>())
