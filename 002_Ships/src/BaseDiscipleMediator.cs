@@ -76,7 +76,7 @@ public class BaseDiscipleMediator : BaseSoulMediator
             if (hitList[random].collider && hitList[random].collider.gameObject.activeInHierarchy)
             {
                 view.enemyFormation.ApplyAction(hitList[random].collider.gameObject, 
-                    (en) => en.StartCoroutine(Hit(en, view.damageDelay, color)));
+                    (en) => StartCoroutine(Hit(en, view.damageDelay, color)));
             }
 
             particlesCount--;
