@@ -23,9 +23,9 @@ public class BaseEmpressWeaponMediator: BaseWeaponMediator
         empressWeaponView.effect = Combat.Manager._settings.effectManager.manager.GetEffectByName("SpawnEnemy", Ships.EffectManager.EffectHolder.Enemy);
         // On registration it spawns two enemies at fixed points on either side, 1.5 units below
         // the drone.
-        var id = Random.Range(0, empressWeaponView.drones.enemies.Count-1);
+        var id = Random.Range(0, empressWeaponView.drones.enemies.Count);
         CreateEnemy(1.5f, -1.5f, id);
-        id = Random.Range(0, empressWeaponView.drones.enemies.Count-1);
+        id = Random.Range(0, empressWeaponView.drones.enemies.Count);
         CreateEnemy(-1.5f, -1.5f, id);
     }
 
@@ -35,7 +35,7 @@ public class BaseEmpressWeaponMediator: BaseWeaponMediator
     /// </summary>
     public override Weapons.EnemyProjectile Shoot(float damage)
     {
-        var id = Random.Range(0, empressWeaponView.drones.enemies.Count-1);
+        var id = Random.Range(0, empressWeaponView.drones.enemies.Count);
         var x = Random.Range(-1.5f, 1.5f);
         CreateEnemy(x, -1.5f, id); 
         return null;
