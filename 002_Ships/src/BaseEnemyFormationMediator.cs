@@ -36,8 +36,8 @@ public class BaseEnemyFormationMediator : MonoBehaviour
     }
 
     /// <summary>
-    /// A nonzero damage, or a null action, adds one damage delegate per enemy in the list. With n
-    /// enemies, each active enemy then takes damage n times.
+    /// A nonzero damage, or a null action, adds one damage delegate. Each active enemy then takes
+    /// the damage once.
     /// </summary>
     public void ApplyToAll(float damage, Action<Enemy> action = null)
     {
@@ -46,17 +46,14 @@ public class BaseEnemyFormationMediator : MonoBehaviour
             view.isDirty = true;
         }
 
-        // The delegates capture the enemy passed to the action, so the enemy currently being
-        // visited takes the damage each time.
+        // The delegate captures the enemy passed to the action, so the enemy currently being
+        // visited takes the damage.
         if (damage != 0 || action == null)
         {
-            foreach (var en in view.enemies)
+            action += delegate (Enemy obj)
             {
-                action += delegate (Enemy obj)
-                {
-                    view.TakeDamage(new TakeDamageVO(null, obj.gameObject, damage, false, ""));
-                };
-            }
+                view.TakeDamage(new TakeDamageVO(null, obj.gameObject, damage, false, ""));
+            };
         }
         // Skips destroyed or inactive enemies, and view.enemies may contain null entries.
         foreach (var en in view.enemies)
@@ -326,8 +323,8 @@ public class BaseEnemyFormationMediator : MonoBehaviour
         }
 
         // The blast-damage callback is invoked at the end of the effect, and is a null delegate in
-        // ConcentratedDarkMatter weather.
-        view.blastDamage(hitted.gameObject, dmg);
+        // ConcentratedDarkMatter weather, where it is skipped.
+        view.blastDamage?.Invoke(hitted.gameObject, dmg);
 
         view.currentUpcoming = DamageUpcoming.Player;
 
