@@ -85,7 +85,7 @@ public class BaseEnemyMediator : MonoBehaviour
     {
         vo.fire = takeDamage.Fire(vo.taker, vo.damage);
 
-        if (view.gameObject.activeSelf && (view.weapon.Anim) && view.healthPoint.enabled && vo.damage > 0)
+        if (view.gameObject.activeSelf && view.weapon && view.weapon.Anim && view.healthPoint && view.healthPoint.enabled && vo.damage > 0)
         {
             view.StartCoroutine(TakeDamageAnimation(.25f));
         }
