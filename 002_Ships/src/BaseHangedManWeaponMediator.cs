@@ -14,6 +14,7 @@ public class BaseHangedManWeaponMediator : BaseWeaponMediator
 {
     RoleSystem.IStatChanger changer;
     protected HangedManWeaponView hangedManWeaponView;
+    private Coroutine fireBuffRoutine;
 
     public virtual void registerWeapon()
     {
@@ -30,13 +31,14 @@ public class BaseHangedManWeaponMediator : BaseWeaponMediator
         hangedManWeaponView.enemyMask = LayerMask.GetMask("Enemy");
         hangedManWeaponView.addDamageEffect = Combat.Manager._settings.effectManager.manager.GetEffectByName("HangedManAura",EffectManager.EffectHolder.Enemy);
         
-        hangedManWeaponView.StartCoroutine(FireBuff());
+        fireBuffRoutine = hangedManWeaponView.StartCoroutine(FireBuff());
         hangedManWeaponView.baseShip.DestroySignal.AddListener(Destroy);
     }
     
     protected override void OnReuse()
     {
-        hangedManWeaponView.StartCoroutine(FireBuff());
+        StartCoroutine(ReduceStructureForTime());
+        fireBuffRoutine = hangedManWeaponView.StartCoroutine(FireBuff());
     }
 
     public override void AdditionalAction(GameObject ship)
@@ -73,13 +75,13 @@ public class BaseHangedManWeaponMediator : BaseWeaponMediator
                 {
                     foreach (RaycastHit2D raycast in hits)
                     {
-                        if (raycast.collider != null || 
-                            !raycast.collider.GetComponent<HermitView>() || 
-                            raycast.collider.GetComponent<HealthPoint>().enabled ||
+                        if (raycast.collider != null && 
+                            !raycast.collider.GetComponent<HermitView>() && 
+                            raycast.collider.GetComponent<HealthPoint>().enabled &&
                             raycast.transform.gameObject.activeSelf)
                         {
                             Weapon weapon = raycast.collider.GetComponent<Weapon>();
-                            if (gameObject.activeSelf)
+                            if (weapon != null && gameObject.activeSelf)
                             {
                                 // An enemy already holding a HangedMan buff from any source is
                                 // skipped, so buffs from two auras do not stack.
@@ -170,7 +172,11 @@ public class BaseHangedManWeaponMediator : BaseWeaponMediator
     /// </summary>
     private void Destroy()
     {
-        hangedManWeaponView.StopCoroutine(FireBuff());
+        if (fireBuffRoutine != null)
+        {
+            hangedManWeaponView.StopCoroutine(fireBuffRoutine);
+            fireBuffRoutine = null;
+        }
 
         foreach (Weapon hangedManBuff in hangedManWeaponView.buffEnemies)
         {
