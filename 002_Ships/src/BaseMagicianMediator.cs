@@ -72,7 +72,7 @@ public class BaseMagicianMediator : BaseEnemyMediator
             // not a number.
             int count = int.Parse(magicianView.hudCount.text.Remove(0, 1));
             magicianView.hudCount.text = "x" + ++count;
-            if (count > 0 && !magicianView.hudCount.gameObject.activeSelf)
+            if (count > 0 && !magicianView.hudCount.transform.parent.gameObject.activeSelf)
                 magicianView.hudCount.transform.parent.gameObject.SetActive(true);
         }
     }
