@@ -55,8 +55,10 @@ public class BasePenanceMediator : BaseSoulMediator
 		{
 			view.enemyFormation.ApplyAction(col.gameObject, (en) =>
 			{
-				en.StopCoroutine(view.debuffedShips[en]);
-				view.debuffedShips[en] = en.StartCoroutine(RemoveEffectFromShip(en));
+				StopCoroutine(view.debuffedShips[en]);
+				Combat.Manager.damageManager.playerTakenDamageSignal.RemoveListener(OnPlayerReflectDamage);
+				Combat.Manager.damageManager.playerTakeDamageByPowersSignal.RemoveListener(OnPlayerReflectDamage);
+				view.debuffedShips[en] = StartCoroutine(RemoveEffectFromShip(en));
 			});
 		}
 		else
@@ -65,7 +67,7 @@ public class BasePenanceMediator : BaseSoulMediator
 			{
 				// The entry is added before AddEffect, since the effect lives while the ship is
 				// still in the dictionary.
-				view.debuffedShips.Add(en, en.StartCoroutine(RemoveEffectFromShip(en)));
+				view.debuffedShips.Add(en, StartCoroutine(RemoveEffectFromShip(en)));
 				AddEffect(en);
 			});
 		}
