@@ -262,7 +262,8 @@ public class BasePiligrimMediator : BasePowerMediator
                 }
                 new Effect(view._alterHealEffect).StartEffect(this.transform.position, 0);
 
-                Destroy(bullet.gameObject);
+                bullet.GetComponent<Projectile>().Destroy();
+                yield break;
             }
 
             yield return new WaitForSeconds(0.5f);
