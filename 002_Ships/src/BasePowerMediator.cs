@@ -49,6 +49,21 @@ public abstract class BasePowerMediator : MonoBehaviour
         view.MainShootSignal.RemoveListener(MainShoot);
         view.AlternativeShootSignal.RemoveListener(AlterShoot);
         view.SetUpSignal.RemoveListener(SetUp);
+
+        if (view.IsRight == true)
+        {
+            Combat.MainFireRightPower.RemoveListener(FirstShoot);
+            Combat.MainFireRightPower.RemoveListener(MainCountdown);
+            Combat.AlterFireRightPower.RemoveListener(SecShoot);
+            Combat.AlterFireRightPower.RemoveListener(AlterCountdown);
+        }
+        else
+        {
+            Combat.MainFireLeftPower.RemoveListener(FirstShoot);
+            Combat.MainFireLeftPower.RemoveListener(MainCountdown);
+            Combat.AlterFireLeftPower.RemoveListener(SecShoot);
+            Combat.AlterFireLeftPower.RemoveListener(AlterCountdown);
+        }
     }
 
     protected virtual void StartRegister()
@@ -159,23 +174,33 @@ public abstract class BasePowerMediator : MonoBehaviour
             // The shot listener is added before the countdown listener, so the press fires first
             // and then starts the cooldown.
             Combat.MainFireRightPower.AddListener(FirstShoot);
-            Combat.MainFireRightPower.AddListener(() => StartCoroutine(Countdown(view.mainShootOffset, Combat.MainFireRightPower, true)));
+            Combat.MainFireRightPower.AddListener(MainCountdown);
 
 
             Combat.AlterFireRightPower.AddListener(SecShoot);
-            Combat.AlterFireRightPower.AddListener(() => StartCoroutine(Countdown(view.alterShootOffset, Combat.AlterFireRightPower, false)));
+            Combat.AlterFireRightPower.AddListener(AlterCountdown);
         }
         else
         {
             Combat.MainFireLeftPower.AddListener(FirstShoot);
-            Combat.MainFireLeftPower.AddListener(() => StartCoroutine(Countdown(view.mainShootOffset, Combat.MainFireLeftPower, true)));
+            Combat.MainFireLeftPower.AddListener(MainCountdown);
 
             
             Combat.AlterFireLeftPower.AddListener(SecShoot);
-            Combat.AlterFireLeftPower.AddListener(() => StartCoroutine(Countdown(view.alterShootOffset, Combat.AlterFireLeftPower, false)));
+            Combat.AlterFireLeftPower.AddListener(AlterCountdown);
         }
 
         
+    }
+
+    private void MainCountdown()
+    {
+        StartCoroutine(Countdown(view.mainShootOffset, view.IsRight ? Combat.MainFireRightPower : Combat.MainFireLeftPower, true));
+    }
+
+    private void AlterCountdown()
+    {
+        StartCoroutine(Countdown(view.alterShootOffset, view.IsRight ? Combat.AlterFireRightPower : Combat.AlterFireLeftPower, false));
     }
 
     private void PlaySound(AudioClip sound, Collider2D collider)
