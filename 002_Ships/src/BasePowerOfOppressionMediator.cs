@@ -83,10 +83,12 @@ public class BasePowerOfOppressionMediator: BaseActMediator
 				powerOfOppression.achievementBuffs["RedBuff"]--;
 				powerOfOppression.achievementBuffs["GreenBuff"]--;
 			}
-			else
+			else if ( currentBuff != null )
 				powerOfOppression.achievementBuffs[currentBuff.GetType().Name]--;
 
-			currentBuff.Remove( enemy );
+			if ( currentBuff != null )
+				currentBuff.Remove( enemy );
+			currentBuff = null;
 			currentColor = enemy.shipColor;
 
 			if ( currentColor != EnemyColor.hoar )
