@@ -24,7 +24,10 @@ public class BaseRosaryMediator : BaseDominionMediator
 
         foreach (var projectile in view.alterProjectiles)
         {
-            Destroy(projectile.gameObject);
+            if (projectile)
+            {
+                Destroy(projectile.gameObject);
+            }
         }
 
         view.alterProjectiles.Clear();
@@ -33,6 +36,8 @@ public class BaseRosaryMediator : BaseDominionMediator
         {
             view.alterParent = new GameObject("Rosary", typeof(Rigidbody2D)).transform;
             view.alterProjectiles = new List<SpellProjectile>();
+            view.alterParent.transform.parent = transform;
+            view.alterParent.transform.localPosition = Vector3.zero;
         }
 
         if(view.rigid == null)
