@@ -52,6 +52,12 @@ public class BaseSermonMediator : BaseDominionMediator
         Combat.CreateEnemySignal.AddListener(CreateEnemy);
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        Combat.CreateEnemySignal.RemoveListener(CreateEnemy);
+    }
+
     void CreateEnemy(PoolEnemyVO obj)
     {
         if (obj == null || obj.newGameObject == null)
