@@ -46,16 +46,7 @@ public class BaseSolitudeOfConfinementMediator : BaseActMediator
 
 	protected override void OnStart()
 	{
-		Manager.damageManager.playerTakenDamageSignal.AddListener(delegate(TakeDamageVO takeDamageVO)
-		{
-			// Zero-damage hits and hits from non-enemy sources are ignored; only positive enemy
-			// damage ends the run.
-			if (takeDamageVO.damage > 0f && takeDamageVO.effectHolder == EffectManager.EffectHolder.Enemy)
-			{
-				PlayerDeathSignal.Dispatch();
-                Achievements.AchievementManager.Instance.AddStacksToAchievement("WP_ACH", 1);
-            }
-		});
+		Manager.damageManager.playerTakenDamageSignal.AddListener(OnPlayerTakenDamage);
 
 		EffectManager.Manager manager = Manager._settings.effectManager.manager;
 		Effect effect = new Effect(manager.GetEffectByName("SolitudeOfConfinement", EffectManager.EffectHolder.Enemy));
@@ -63,6 +54,23 @@ public class BaseSolitudeOfConfinementMediator : BaseActMediator
 		effect.StartEffect(Vector3.zero, 0f, null);
 		// The enemy effect runs three seconds before its particles start fading out.
 		StartCoroutine(StopEffect(effect, 3f));
+	}
+
+	private void OnPlayerTakenDamage(TakeDamageVO takeDamageVO)
+	{
+		// Zero-damage hits and hits from non-enemy sources are ignored; only positive enemy
+		// damage ends the run.
+		if (takeDamageVO.damage > 0f && takeDamageVO.effectHolder == EffectManager.EffectHolder.Enemy)
+		{
+			PlayerDeathSignal.Dispatch();
+			Achievements.AchievementManager.Instance.AddStacksToAchievement("WP_ACH", 1);
+		}
+	}
+
+	public override void OnRemove()
+	{
+		base.OnRemove();
+		Manager.damageManager.playerTakenDamageSignal.RemoveListener(OnPlayerTakenDamage);
 	}
 
 	/// <summary>
