@@ -217,7 +217,7 @@ public class BaseStarWeaponMediator : BaseWeaponMediator
 
         if (starWeaponView.bullet != null)
         {
-            starWeaponView.bullet.damage -= starWeaponView.baseDamage * starWeaponView.roleSystem.GetStat(RoleSystemInstance.CalculatedStats.Damage);
+            starWeaponView.bullet.damage = starWeaponView.baseDamage * starWeaponView.roleSystem.GetStat(RoleSystemInstance.CalculatedStats.Damage);
         }
     }
 
