@@ -50,7 +50,7 @@ public class BaseStrengthWeaponMediator : BaseKnaveWeaponMediator
     private void _Destroy(Collider2D enemyBullet, Projectile playerBullet)
     {
         EnemyProjectile t = enemyBullet.GetComponent<EnemyProjectile>();
-        if (t && strengthWeaponView.enemies.Contains(t.shooter))
+        if (t && strengthWeaponView.enemies != null && strengthWeaponView.enemies.Contains(t.shooter))
         {
             playerBullet.Destroy();
         }
