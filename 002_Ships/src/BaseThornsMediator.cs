@@ -177,6 +177,8 @@ public class BaseThornsMediator : BasePowerMediator
     {
         AddBeamHitEffect(enemy);
         yield return new WaitForSeconds(0.2f);
+        if (enemy == null || !enemy.gameObject.activeSelf)
+            yield break;
         TeleportShip(enemy);
         Manager.enemyFormationView.TakeDamage(view.ship.gameObject, enemy.gameObject, view.mainEX(enemy,GetDamage(view.damage)));
     }
