@@ -58,10 +58,43 @@ public abstract class BaseThroneMediator : MonoBehaviour
     /// </summary>
     public virtual void OnRemove()
     {
-        // Only the speed listeners are removed here; the move, tick and hotkey listeners added in
-        // registration stay attached.
+        // The speed, move, tick and hotkey listeners added in registration are removed here.
         view.AddSpeedModifierSignal.RemoveListener(AddSpeedModifier);
         view.RemoveSpeedModifierSignal.RemoveListener(RemoveSpeedModifier);
+        view.LeftMoveSignal.RemoveListener(LeftMove);
+        view.RightMoveSignal.RemoveListener(RightMove);
+        Common.TickFixedUpdateSignal.RemoveListener(this.OnMoveAnimations);
+        RemoveMovement();
+    }
+
+    private void RemoveMovement()
+    {
+        foreach (KeyValuePair<string, Signal> item in CombatPlayerHotKeyView.Signals)
+        {
+            switch (item.Key)
+            {
+                case "RightMovingSignal":
+                    item.Value.RemoveListener(RightMove);
+                    break;
+                case "LeftMovingSignal":
+                    item.Value.RemoveListener(LeftMove);
+                    break;
+                case "SpecialMovingSignalOne":
+                    item.Value.RemoveListener(AdditionalMovingOne);
+                    break;
+                case "SpecialMovingSignalTwo":
+                    item.Value.RemoveListener(AdditionalMovingTwo);
+                    break;
+                default:
+                    break;
+            }
+            item.Value.RemoveListener(ClearMovementStarts);
+        }
+    }
+
+    private void ClearMovementStarts()
+    {
+        view.isMovementStarts = false;
     }
 
     protected virtual void StartRegister()
@@ -125,10 +158,7 @@ public abstract class BaseThroneMediator : MonoBehaviour
                     break;
             }
             // Added after the switch, so every hotkey also clears isMovementStarts.
-            item.Value.AddListener(() =>
-            {
-                view.isMovementStarts = false;
-            });
+            item.Value.AddListener(ClearMovementStarts);
         }
     }
 
