@@ -180,6 +180,11 @@ public class ChangeControlKey : MonoBehaviour
         var action = Enumerable.FirstOrDefault(actions.Actions, (PlayerAction ac) => ac.Bindings.Contains(source));
         if (action != null)
         {
+            if (currentSource == null)
+            {
+                action.RemoveBinding(source);
+                return true;
+            }
             Debug.LogError("Changing bindongs");
             // currentSource is removed first so act does not end with it twice after the swap.
             act.RemoveBinding(currentSource);
