@@ -12,9 +12,14 @@ public class CloudSoulVortex : MonoBehaviour
     [SerializeField]
     private CircleCollider2D col;
 
-    private void Start()
+    private void OnEnable()
     {
-        Combat.mono.StartCoroutine(Attack());
+        StartCoroutine(Attack());
+    }
+
+    private void OnDisable()
+    {
+        StopAllCoroutines();
     }
 
     private IEnumerator Attack()
