@@ -39,6 +39,10 @@ public class CreateShipMediator : MonoBehaviour
     public virtual void OnRemove()
     {
         Common.TickUpdateSignal.RemoveListener(TimingsUpdate);
+        if (ship != null)
+        {
+            PlayerDeathSignal.RemoveListener(ship.Destroy);
+        }
     }
 
     private void TimingsUpdate()
