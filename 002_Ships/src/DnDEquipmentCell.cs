@@ -257,7 +257,7 @@ public class DnDEquipmentCell : DragAndDropCell {
 		if (firstCell != null && secondCell != null && firstCell.GetComponent<UniversalSlot>() == null && secondCell.GetComponent<UniversalSlot>() == null) {
 			DragAndDropItem itOne = firstCell.GetItem();
 			DragAndDropItem itTwo = secondCell.GetItem();
-			if (firstCell.equipmentTypes.Contains(itTwo.equipmentType) && secondCell.equipmentTypes.Contains(itOne.equipmentType)) {
+			if ((itTwo == null || firstCell.equipmentTypes.Contains(itTwo.equipmentType)) && (itOne == null || secondCell.equipmentTypes.Contains(itOne.equipmentType))) {
 
 				if (itOne != null) {
 					itOne.transform.SetParent(secondCell.transform, false );
