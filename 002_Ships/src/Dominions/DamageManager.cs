@@ -104,13 +104,14 @@ namespace Dominions
             // The amount counted for the HUD label is the value after armour and the pre-pass.
             damageLastFrame += takeDamageVO.damage;
             float remainingDamage = 0;
-            // Spirit takers are skipped. Each taker gets the same takeDamageVO.damage, not the
-            // previous taker's remainder, and the loop stops at the first one that reports 0 or
-            // less.
+            float damageLeft = takeDamageVO.damage;
+            // Spirit takers are skipped. Each taker gets the previous taker's remainder, and the
+            // loop stops at the first one that reports 0 or less.
             foreach (var taker in takeDamage)
                 if (taker.GetType() != typeof(Spirit))
                 {
-                    remainingDamage = taker.Decrease(takeDamageVO.damage);
+                    remainingDamage = taker.Decrease(damageLeft);
+                    damageLeft = remainingDamage;
                     if (remainingDamage <= 0)
                         break;
                 }
