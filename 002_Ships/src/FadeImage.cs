@@ -24,6 +24,15 @@ public class FadeImage : MonoBehaviour
         // fading down to minAlpha.
         bool isFadeIn = image.color.a == 0.0f ? true : false;
 
+        if (isFadeIn)
+        {
+            // Keep the image hidden through the renderer alpha so the crossfade can raise it.
+            Color color = image.color;
+            color.a = 1.0f;
+            image.color = color;
+            image.CrossFadeAlpha(0.0f, 0.0f, true);
+        }
+
         StartCoroutine(FadeProcess(isFadeIn));
     }
 
