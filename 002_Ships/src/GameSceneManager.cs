@@ -80,16 +80,18 @@ public class GameSceneManager : ScriptableObject
     {
         Debug.Log($"Load {buildIndex} level was asked by index");
 
-        // GetSceneAt indexes the currently loaded scenes, not the build list, so the index must be
-        // below SceneManager.sceneCount.
-        LoadSceneAsync(SceneManager.GetSceneAt(buildIndex).name);
+        // The build index is resolved to a scene name through the build list, so the scene need
+        // not be loaded.
+        var path = SceneUtility.GetScenePathByBuildIndex(buildIndex);
+        LoadSceneAsync(System.IO.Path.GetFileNameWithoutExtension(path));
     }
 
     public void LoadSceneAdditive(string name)
     {
         Debug.Log($"Load {name} level was asked by name additive");
 
-        LoadSceneAsync(name, LoadSceneMode.Additive);
+        var op = LoadSceneAsync(name, LoadSceneMode.Additive);
+        if (op != null) op.completed += _ => LoadedScenes.Add(SceneManager.GetSceneByName(name));
     }
 
     public void CloseAdditiveScene()
@@ -161,11 +163,12 @@ public class GameSceneManager : ScriptableObject
         while (index > 0)
         {
             float lastProgress = 0;
-            // LoadedScenes is never updated in this loop, so each pass unloads LoadedScenes[0]
-            // again.
-            var op = SceneManager.UnloadSceneAsync(LoadedScenes[0]);
+            // Each pass removes the first scene from LoadedScenes before unloading it.
+            var scene = LoadedScenes[0];
+            LoadedScenes.RemoveAt(0);
+            var op = SceneManager.UnloadSceneAsync(scene);
             op.priority = 10;
-            Debug.Log("Unload " + LoadedScenes[0].name);
+            Debug.Log("Unload " + scene.name);
             while (!op.isDone)
             {
                 operation.progress += (op.progress - lastProgress) / scenesCount;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SceneManagement (SceneManager, Scene, LoadSceneMode). Scenes are not files:
+// Stand-in for UnityEngine.SceneManagement (SceneManager, SceneUtility, Scene, LoadSceneMode). Scenes are not files:
 // the host registers a builder per scene (SceneManager.RegisterScene, stand-in only; the order of
 // registration is the build index), and loading a scene runs its builder, which creates the scene's
 // root objects; their Awake and OnEnable follow once it returns. A Single load first unloads every
@@ -319,9 +319,26 @@ namespace UnityEngine.SceneManagement
 			return index;
 		}
 
+		/// <summary>The table's name at buildIndex, or null past its end.</summary>
+		internal static string NameAt(int buildIndex)
+		{
+			return buildIndex >= 0 && buildIndex < s_Table.Count ? s_Table[buildIndex].Key : null;
+		}
+
 		static string NotInBuild(string name)
 		{
 			return "Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.";
+		}
+	}
+
+	/// <summary>Stand-in for SceneUtility: a build index's scene path, "Assets/Scenes/<name>.unity"
+	/// (the table has no folders), or "" past the build list.</summary>
+	public static class SceneUtility
+	{
+		public static string GetScenePathByBuildIndex(int buildIndex)
+		{
+			string name = SceneManager.NameAt(buildIndex);
+			return name == null ? "" : "Assets/Scenes/" + name + ".unity";
 		}
 	}
 }
