@@ -59,6 +59,7 @@ public class GravitationalPull : WeatherCondition
         do
         {
             movement = enemy.GetComponent<EnemyMovement>();
+            if (movement == false) yield return null;
         } while (movement == false);
 
         // A speed multiplier of zero, so the enemy stands still.
