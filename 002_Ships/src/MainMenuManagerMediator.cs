@@ -109,11 +109,17 @@ public class MainMenuManagerMediator : BasePopupMediator
                 case MainMenuUIEnum.Exit:
                     elem.button.onClick.RemoveListener(ExitGame);
                     break;
+                case MainMenuUIEnum.Tutorial:
+                    elem.button.onClick.RemoveListener(LoadTutorial);
+                    break;
                 case MainMenuUIEnum.Characters:
                     elem.button.onClick.RemoveListener(LoadCharacters);
                     break;
             }
         }
+
+        MainMenu.Manager.discordBtn.onClick.RemoveListener(OnDiscrodClick);
+        MainMenu.Manager.youtubeBtn.onClick.RemoveListener(OnYoutubeClick);
     }
 
     private void LoadSettings()
