@@ -26,6 +26,7 @@ public class ModalPanelMediator : BasePopupMediator
     {
         view.ShowSignal.RemoveListener(OnShowSound);
         view.StartModalSignal.RemoveListener(OnStartModalPanel);
+        OnOnDestroy();
     }
 
     /// <summary>
@@ -177,13 +178,13 @@ public class ModalPanelMediator : BasePopupMediator
 
     private void OnOnDestroy()
     {
-        if (view.HorInstance == this)
+        if (view.HorInstance == view)
         {
             view.HorInstance = view.LastPanel;
         }
         else
         {
-            if (view.VertInstance == this)
+            if (view.VertInstance == view)
             {
                 view.VertInstance = view.LastPanel;
             }
