@@ -23,7 +23,7 @@ public class Roguelite21EquipmentMediator : Mediator
         // Every 700 energy spent turns one random enemy purple; the remainder carries over, e.g.
         // 750 leaves 50.
         view.energyCount += cost;
-        if (view.energyCount >= 700)
+        if (view.energyCount >= 700 && Combat.Manager.enemyFormationView.enemies.Count > 0)
         {
             view.energyCount -= 700;
             // Random.Range with integers excludes the upper bound, so the index stays inside the
