@@ -50,10 +50,11 @@ public class Roguelite25EquipmentMediator : Mediator
         equipment25Buff.Apply(enemy);
         while (true)
         {
-            // Waits for any colour change. The old buff is always removed first, and a new one is
+            // Waits for any colour change. The old buff, if any, is removed first, and a new one is
             // applied only if the new colour is again red or purple.
             yield return new WaitWhile(() => enemy.shipColor == currentShipColor);
-            equipment25Buff.Remove(enemy);
+            equipment25Buff?.Remove(enemy);
+            equipment25Buff = null;
             currentShipColor = enemy.shipColor;
             if (currentShipColor == EnemyColor.red || currentShipColor == EnemyColor.purple)
             {
