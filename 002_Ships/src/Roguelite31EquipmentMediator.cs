@@ -25,9 +25,9 @@ public class Roguelite31EquipmentMediator : Mediator
     private void OnActivate()
     {
 
+        if (Combat.Manager.enemyFormationView.enemies.Count == 0) return;
         var count = GetCount();
-        // Needs at least two enemies in the formation, because GetCount loops until the two
-        // indices differ.
+        // With a single enemy in the formation, both indices are the same and it is hit once.
         var ship = Combat.Manager.enemyFormationView.enemies[count.Item1];
         var ship2 = Combat.Manager.enemyFormationView.enemies[count.Item2];
         if (ship.GetComponent<BossView>())
@@ -41,6 +41,7 @@ public class Roguelite31EquipmentMediator : Mediator
             Combat.Manager.enemyFormationView.exploseEnemy.Invoke(ship);
         }
 
+        if (ship2 == ship) return;
         if (ship2.GetComponent<BossView>())
         {
             ship2.TakeDamage(new TakeDamageVO(null, ship2.gameObject, ship2.GetComponent<HealthPoint>().maxHeathPoints * 0.2f, true));
@@ -52,14 +53,14 @@ public class Roguelite31EquipmentMediator : Mediator
     }
 
     /// <summary>
-    /// Returns two distinct indices. Random.Range with int bounds excludes the upper bound, so both
+    /// Returns two distinct indices when there are at least two enemies. Random.Range with int bounds excludes the upper bound, so both
     /// indices are valid.
     /// </summary>
     private (int, int) GetCount()
     {
         var firstRandom = Random.Range(0, Combat.Manager.enemyFormationView.enemies.Count);
         var secondRandom = firstRandom;
-        while (firstRandom == secondRandom)
+        while (firstRandom == secondRandom && Combat.Manager.enemyFormationView.enemies.Count > 1)
         {
             secondRandom = Random.Range(0, Combat.Manager.enemyFormationView.enemies.Count);
         }
