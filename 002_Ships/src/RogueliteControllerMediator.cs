@@ -90,8 +90,12 @@ public class RogueliteControllerMediator : Mediator
                 if (node.Key.id == 0)
                 {
                     // Looks up the current point, not id 0; if that point is not found yet,
-                    // FindPoint returns null and this line throws.
-                    point = FindPoint(view.currentPoint).transform;
+                    // the loop keeps waiting.
+                    RoguelitePointView currentPointView = FindPoint(view.currentPoint);
+                    if (currentPointView != null)
+                    {
+                        point = currentPointView.transform;
+                    }
                 }
             }
 
