@@ -136,7 +136,7 @@ public class SaveManager : MonoBehaviour
                 break;
         }
 
-        return IsFullSlot(data);
+        return data != null && IsFullSlot(data);
     }
 
     /// <summary>
@@ -305,7 +305,7 @@ public class SaveManager : MonoBehaviour
         {
             // Only the write below is guarded; an exception while reading or parsing an existing
             // file reaches the caller.
-            sClass = JsonUtility.FromJson<SaveClass>(File.ReadAllText(filePath));
+            sClass = JsonUtility.FromJson<SaveClass>(File.ReadAllText(filePath)) ?? new SaveClass();
         }
         else
         {
