@@ -311,9 +311,8 @@ public class SettingsMediator : BasePopupMediator
 
     public void SwitchVerticalSyncronisation(bool isActive)
     {
-        // Flips the current engine value instead of using isActive, so the two can drift if they
-        // start out of step.
-        QualitySettings.vSyncCount = QualitySettings.vSyncCount == 0 ? 1 : 0;
+        // Sets the engine value from isActive so it matches the toggle and the saved flag.
+        QualitySettings.vSyncCount = isActive ? 1 : 0;
         Common.manager.SaveManager.LoadSettings().isVSync = isActive;
         var colorBlock = view.VSyncButton.colors;
         view.VSyncButton.colors = colorBlock;
