@@ -85,7 +85,7 @@ public class ShipData
         if (obj is ShipData)
         {
             ShipData shipData = obj as ShipData;
-            return this.fighter == shipData.fighter && this.shield == shipData.shield && this.firstGun == shipData.firstGun && this.tactic == shipData.tactic && this.spell == shipData.spell && (this.secondGun == shipData.secondGun || this.secondSpell == shipData.secondSpell || this.secondTactic == shipData.secondTactic || this.secondShield == shipData.secondShield);
+            return this.fighter == shipData.fighter && this.shield == shipData.shield && this.firstGun == shipData.firstGun && this.tactic == shipData.tactic && this.spell == shipData.spell && (this.secondGun == shipData.secondGun && this.secondSpell == shipData.secondSpell && this.secondTactic == shipData.secondTactic && this.secondShield == shipData.secondShield);
         }
 
         return false;
