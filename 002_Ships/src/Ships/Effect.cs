@@ -27,10 +27,12 @@ namespace Ships
         }
         public GameObject effect { get; protected set; }
         public float duration { get; private set; }
+        protected readonly GameObject prefab;
 
         public Effect(GameObject effect)
         {
             this.effect = effect;
+            this.prefab = effect;
         }
 
         /// <summary>
@@ -45,9 +47,8 @@ namespace Ships
             {
                 parent = effectHolder;
             }
-            // Replaces the prefab reference with the clone, so a later start on this object clones
-            // the clone.
-            effect = UnityEngine.Object.Instantiate(effect, place, effect.transform.rotation, parent);
+            // Keeps the clone in effect; every start clones the prefab.
+            effect = UnityEngine.Object.Instantiate(prefab, place, prefab.transform.rotation, parent);
 
             return effect;
         }
@@ -62,12 +63,12 @@ namespace Ships
         public virtual GameObject StartEffect(Vector3 place, float time = 0, Transform parent = null)
         {
             //Disabled effects does not processed (Disabled in editor)
-            if (effect != null && effect.name != "DefaultEmptyEffect")
+            if (prefab != null && prefab.name != "DefaultEmptyEffect")
             {
                 //If no choice (system must selected effect life)
                 if (time == 0)
                 {
-                    ParticleSystem[] particleEffects = effect.GetComponentsInChildren<ParticleSystem>();
+                    ParticleSystem[] particleEffects = prefab.GetComponentsInChildren<ParticleSystem>();
                     foreach (ParticleSystem particle in particleEffects)
                     {
                         ParticleSystem.MainModule main = particle.main;
@@ -82,11 +83,11 @@ namespace Ships
                 }
 
                 duration = time;
-                // Destruction is scheduled before instantiation and destroys whatever effect
-                // refers to when the timer ends.
-                GameManager.instance.StartCoroutine(DestroyDelay(time));
+                // Destruction is scheduled for the clone made by this call.
+                GameObject instance = StartEffect(place, parent);
+                GameManager.instance.StartCoroutine(DestroyDelay(time, instance));
 
-                return StartEffect(place, parent);
+                return instance;
             }
 
             return null;
@@ -122,7 +123,7 @@ namespace Ships
                     lineRenderer.enabled = false;
                 }
 
-                GameManager.instance.StartCoroutine(DestroyDelay(waitTime));
+                GameManager.instance.StartCoroutine(DestroyDelay(waitTime, effect));
             }
         }
 
@@ -131,6 +132,12 @@ namespace Ships
         {
             yield return new WaitForSeconds(time);
             UnityEngine.Object.Destroy(effect);
+        }
+
+        private IEnumerator DestroyDelay(float time, GameObject target)
+        {
+            yield return new WaitForSeconds(time);
+            UnityEngine.Object.Destroy(target);
         }
     }
     
@@ -154,7 +161,7 @@ namespace Ships
                 parent = effectHolder;
             }
 
-            effect = UnityEngine.Object.Instantiate(effect, place, Quaternion.identity, parent);
+            effect = UnityEngine.Object.Instantiate(prefab, place, Quaternion.identity, parent);
 
             return effect;
         }
