@@ -153,6 +153,7 @@ namespace Ships
             var currentSettings = settings.GetSettings((DroneSettings.Drones)Enum.Parse(typeof(DroneSettings.Drones), name.Split('(')[0]));
             // The colour is applied before the role system exists. The colour buff is attached
             // later, in CreateRoleSys.
+            shipColor = color;
             setNewCrystal(color);
 
             roleSystem = gameObject.GetComponent<RoleSystem.RoleSystemInstance>();
