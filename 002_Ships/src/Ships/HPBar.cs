@@ -64,6 +64,9 @@ namespace Ships {
 
 		public override void Destroy() {
 			base.Destroy();
+			updateHPBar -= SetNewValue;
+			if (enemy)
+				enemy.GetComponent<Enemy>().DestroySignal.RemoveListener(Destroy);
 			CombatPlayerHotKeyView.Signals["F"].RemoveListener(WatchAndUnwatch);
 		}
 		private void SetNewValue(float value, Color color) {
