@@ -170,9 +170,9 @@ namespace Ships
 			while (local.Count != 0)
 			{
 				var e = enemies[UnityEngine.Random.Range(0, enemies.Count)];
-				result.Add(e);
+				if (local[e] > 0f) result.Add(e);
 				local[e]--;
-				if (local[e] == 0f)
+				if (local[e] <= 0f)
 				{
 					local.Remove(e);
 					enemies.Remove(e);
