@@ -91,7 +91,7 @@ public class SlideGates : PoolObject
                 progress = Common.manager.gameSceneManager.CloseAdditiveScenesHigher("LoadScreen");
                 lastValue = 0;
                 // The second phase starts the bar at 0.75 and maps the closing progress onto the
-                // last quarter, dividing by 0.25.
+                // last quarter, scaling by 0.25.
                 progressBar.value = 3 / 4f;
             }
             catch
@@ -103,7 +103,7 @@ public class SlideGates : PoolObject
             {
                 try
                 {
-                    progressBar.value += ((progress.progress - lastValue) / 0.25f);
+                    progressBar.value += ((progress.progress - lastValue) * 0.25f);
                     lastValue = progress.progress;
                 }
                 catch
