@@ -59,7 +59,7 @@ public class SpawnEnemyCommand : ICommand
 
         WaveSettings.GlobalWaveSettings waveStats = null;
 
-        int enemiesCount = positions.Length;
+        int enemiesCount = Mathf.Min(Manager.enemyFormationView.enemiesCount, positions.Length);
 
         Enemy[] enemies = null;
         if (Common.manager.gameManager.CurrentType == CombatType.TutorialCombat)
