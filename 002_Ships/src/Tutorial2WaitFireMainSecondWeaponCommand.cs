@@ -26,7 +26,8 @@ public class Tutorial2WaitFireMainSecondWeaponCommand : TutorialCommand
             !Common.manager.controls.controlActions.rightMainPower.WasReleased &&
             !CombatPlayerHotKeyView.IsSwitchPower &&
             !Common.manager.controls.controlActions.leftPower.WasReleased ||
-            CombatPlayerHotKeyView.IsSwitchPower);
+            CombatPlayerHotKeyView.IsSwitchPower &&
+            !Common.manager.controls.controlActions.rightMainPower.WasReleased);
         ship.blockAttackController = true;
 
         EndUseCommandSignal.Dispatch(this);
