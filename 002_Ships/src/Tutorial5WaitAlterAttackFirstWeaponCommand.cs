@@ -24,13 +24,14 @@ public class Tutorial5WaitAlterAttackFirstWeaponCommand : TutorialCommand
 		Common.TutorialManager.tutorialPanelView.blockAlterSecondGun = true;
 		Common.TutorialManager.tutorialPanelView.blockMainFirstGun = true;
 		Common.TutorialManager.tutorialPanelView.blockMainSecondGun = true;
-		// && binds tighter than ||: while switching is off this waits forever; while on, it stops
-		// when either leftAlterPower or rightPower was pressed this frame.
+		// && binds tighter than ||: while switching is on, it stops when either leftAlterPower or
+		// rightPower was pressed this frame; while off, when rightAlterPower was.
 		yield return new WaitWhile(
 			() => Common.manager.controls.controlActions.leftAlterPower.WasPressed == false
 			&& CombatPlayerHotKeyView.IsSwitchPower == true
 			&& Common.manager.controls.controlActions.rightPower.WasPressed == false
-			||CombatPlayerHotKeyView.IsSwitchPower == false);
+			||CombatPlayerHotKeyView.IsSwitchPower == false
+			&& Common.manager.controls.controlActions.rightAlterPower.WasPressed == false);
 		yield return new WaitForSeconds(0.1f);
 		ship.blockAttackController = true;
 		Common.TutorialManager.tutorialPanelView.blockAlterFirstGun = true;
