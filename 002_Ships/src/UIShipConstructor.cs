@@ -468,7 +468,7 @@ public class UIShipConstructor : MonoBehaviour, IUIShipConstructor
             {
                 case TacticNames.EnemyNumberOne:
 
-                    AddStat(fighterName, RoleSystemInstance.CalculatedStats.Energy.ToString(), Common.manager.constantSetupScriptable.actsSettings.enemyNumberOneSettings.additionalArmor);
+                    AddStat(fighterName, RoleSystemInstance.CalculatedStats.Armor.ToString(), Common.manager.constantSetupScriptable.actsSettings.enemyNumberOneSettings.additionalArmor);
                     AddStat(fighterName, RoleSystemInstance.CalculatedStats.Spirit.ToString(), Common.manager.constantSetupScriptable.actsSettings.enemyNumberOneSettings.additionlSpirit);
 
                     break;
