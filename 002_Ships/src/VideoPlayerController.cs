@@ -31,6 +31,8 @@ public class VideoPlayerController : MonoBehaviour, IVideoPlayerController
 
     private UIGroups currentGroups;
 
+    private Coroutine playRoutine;
+
     public void PlayAnimation(string name, bool isLoop = true)
     {
         StopAnimation();
@@ -54,7 +56,13 @@ public class VideoPlayerController : MonoBehaviour, IVideoPlayerController
     /// </summary>
     public void StopAnimation()
     {
-        StopCoroutine(PlayVideo(videoClips));
+        if (playRoutine != null)
+        {
+            StopCoroutine(playRoutine);
+            playRoutine = null;
+        }
+        startAnimation = true;
+        isPlaying = false;
         videoPlayer.Stop();
         image.texture = defaultImage;
     }
@@ -85,7 +93,7 @@ public class VideoPlayerController : MonoBehaviour, IVideoPlayerController
             yield break;
         }
 
-        StartCoroutine(PlayVideo(videoClips, isLoop));
+        playRoutine = StartCoroutine(PlayVideo(videoClips, isLoop));
     }
 
     private bool SetVideos(string name)
