@@ -41,9 +41,8 @@ public class BaseEnemyNumberOneMediator : BaseActMediator
 		while (true)
 		{
 			yield return new WaitForSeconds(enemyNumberOne.settings.reloadTime);
-			// Random.Range on ints excludes its upper bound, so the last list entry is never
-			// picked directly.
-			int enemiesCount = Random.Range(0, Combat.Manager.dronesShips.enemies.Count - 1);
+			// Random.Range on ints excludes its upper bound, so the count itself is never picked.
+			int enemiesCount = Random.Range(0, Combat.Manager.dronesShips.enemies.Count);
 			CreateEnemy(RandomPosition(), enemiesCount);
 		}
 	}

@@ -397,15 +397,15 @@ public class BaseSchismMediator : BasePowerMediator
 		{
 			if (projectile.color == enemy.shipColor || enemy.shipColor == EnemyColor.purple)
 			{
-				// The int Random.Range excludes its upper bound, so the last drone in the list is
-				// never chosen.
-				var ind = Random.Range(0, view.settings.dronesShips.enemies.Count - 1);
+				// The int Random.Range excludes its upper bound, so any drone in the list may be
+				// chosen.
+				var ind = Random.Range(0, view.settings.dronesShips.enemies.Count);
 				if (Common.manager.gameManager.CurrentType == CombatType.TutorialCombat && ind == 15)
 					ind--;
 				CreateEnemy(view.settings.alterTeleportDistance, -view.settings.alterTeleportDistance,
 					ind, enemy, enemy.GetComponent<HealthPoint>()._healthPoints / 2);
 				
-				ind = Random.Range(0, view.settings.dronesShips.enemies.Count - 1);
+				ind = Random.Range(0, view.settings.dronesShips.enemies.Count);
 				if (Common.manager.gameManager.CurrentType == CombatType.TutorialCombat && ind == 15)
 					ind--;
 				CreateEnemy(-view.settings.alterTeleportDistance, -view.settings.alterTeleportDistance, 

@@ -42,8 +42,8 @@ public class BaseKnaveMediator : BaseEnemyMediator
                 visualEffect.StartEffect(knaveView.transform.position, 0f);
             }
             // The int overload of Random.Range excludes its maximum, so with 3 drones the index is
-            // 0 or 1.
-            int index = Random.Range(0, knaveView.drones.enemies.Count - 1);
+            // 0, 1 or 2.
+            int index = Random.Range(0, knaveView.drones.enemies.Count);
 
             PoolEnemyVO vo = new PoolEnemyVO(
             knaveView.drones.enemies[index], transform.position, transform.rotation, 0, en =>

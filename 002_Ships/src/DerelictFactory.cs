@@ -34,9 +34,8 @@ public class DerelictFactory : WeatherCondition
         while (true)
         {
             yield return new WaitForSeconds(5);
-            // The int Range upper bound is exclusive, so the last drone in the list is never
-            // picked.
-            var k = Random.Range(0, Combat.Manager.dronesShips.enemies.Count - 1);
+            // The int Range upper bound is exclusive, so any drone in the list may be picked.
+            var k = Random.Range(0, Combat.Manager.dronesShips.enemies.Count);
             CreateEnemy(RandomPosition(),k);
             
         }
