@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Ships.Tests
 {
-	/// <summary>The settings and controls screens of the main menu (issue 6): each job typed into the Player, its
+	/// <summary>The settings and controls screens of the main menu: each job typed into the Player, its
 	/// result read on the screen, in the log, or in the save the game wrote (through SaveManager.Load).</summary>
 	public class SettingsTests
 	{
