@@ -180,6 +180,29 @@ namespace Ships.Tests
 		}
 
 		[Fact]
+		public void TheEnemyNumberOneTacticAddsItsArmorToArmorNotToEnergy()
+		{
+			using (PlayerRun player = new PlayerRun())
+			{
+				Run(player, "screen");
+				Func<TacticNames, string> fitted = tactic =>
+				{
+					ShipData ship = Saved<ShipData>(player, SaveManager.SKIRMISH_SHIP_TAG);
+					ship.tactic = tactic;
+					ship.secondTactic = TacticNames.Null;
+					player.Saves().Save(ship, player.SavePath, SaveManager.SKIRMISH_SHIP_TAG);
+					return PlayerRun.LastScreen(player.Run(PlayerRun.ContinueSkirmish.Concat(new[] { "screen" }).ToArray()));
+				};
+				Func<string, string, int> stat = (screen, name) => int.Parse(Regex.Match(screen, "Stats/Calculated/" + name + " \"(\\d+)\"").Groups[1].Value);
+				string without = fitted(TacticNames.Null);
+				string with = fitted(TacticNames.EnemyNumberOne);
+				// The tactic's additionalArmor (ConstantSetup: 20).
+				Assert.Equal(stat(without, "Armor") + 20, stat(with, "Armor"));
+				Assert.Equal(stat(without, "Energy"), stat(with, "Energy"));
+			}
+		}
+
+		[Fact]
 		public void OneClickPreviewsAnItemWithoutFittingIt()
 		{
 			using (PlayerRun player = new PlayerRun())
