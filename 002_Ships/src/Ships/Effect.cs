@@ -128,12 +128,6 @@ namespace Ships
         }
 
         //Coroutine for delayed destroy if time has been choosed
-        private IEnumerator DestroyDelay(float time)
-        {
-            yield return new WaitForSeconds(time);
-            UnityEngine.Object.Destroy(effect);
-        }
-
         private IEnumerator DestroyDelay(float time, GameObject target)
         {
             yield return new WaitForSeconds(time);
