@@ -50,20 +50,10 @@ public abstract class BasePowerMediator : MonoBehaviour
         view.AlternativeShootSignal.RemoveListener(AlterShoot);
         view.SetUpSignal.RemoveListener(SetUp);
 
-        if (view.IsRight == true)
-        {
-            Combat.MainFireRightPower.RemoveListener(FirstShoot);
-            Combat.MainFireRightPower.RemoveListener(MainCountdown);
-            Combat.AlterFireRightPower.RemoveListener(SecShoot);
-            Combat.AlterFireRightPower.RemoveListener(AlterCountdown);
-        }
-        else
-        {
-            Combat.MainFireLeftPower.RemoveListener(FirstShoot);
-            Combat.MainFireLeftPower.RemoveListener(MainCountdown);
-            Combat.AlterFireLeftPower.RemoveListener(SecShoot);
-            Combat.AlterFireLeftPower.RemoveListener(AlterCountdown);
-        }
+        MainFireSignal.RemoveListener(FirstShoot);
+        MainFireSignal.RemoveListener(MainCountdown);
+        AlterFireSignal.RemoveListener(SecShoot);
+        AlterFireSignal.RemoveListener(AlterCountdown);
     }
 
     protected virtual void StartRegister()
@@ -193,14 +183,19 @@ public abstract class BasePowerMediator : MonoBehaviour
         
     }
 
+    /// <summary>The fire signals of this power's side, the ones AddListenerPower listens to.</summary>
+    private Signal MainFireSignal => view.IsRight ? (Signal)Combat.MainFireRightPower : Combat.MainFireLeftPower;
+
+    private Signal AlterFireSignal => view.IsRight ? (Signal)Combat.AlterFireRightPower : Combat.AlterFireLeftPower;
+
     private void MainCountdown()
     {
-        StartCoroutine(Countdown(view.mainShootOffset, view.IsRight ? Combat.MainFireRightPower : Combat.MainFireLeftPower, true));
+        StartCoroutine(Countdown(view.mainShootOffset, MainFireSignal, true));
     }
 
     private void AlterCountdown()
     {
-        StartCoroutine(Countdown(view.alterShootOffset, view.IsRight ? Combat.AlterFireRightPower : Combat.AlterFireLeftPower, false));
+        StartCoroutine(Countdown(view.alterShootOffset, AlterFireSignal, false));
     }
 
     private void PlaySound(AudioClip sound, Collider2D collider)
