@@ -69,27 +69,7 @@ public abstract class BaseThroneMediator : MonoBehaviour
 
     private void RemoveMovement()
     {
-        foreach (KeyValuePair<string, Signal> item in CombatPlayerHotKeyView.Signals)
-        {
-            switch (item.Key)
-            {
-                case "RightMovingSignal":
-                    item.Value.RemoveListener(RightMove);
-                    break;
-                case "LeftMovingSignal":
-                    item.Value.RemoveListener(LeftMove);
-                    break;
-                case "SpecialMovingSignalOne":
-                    item.Value.RemoveListener(AdditionalMovingOne);
-                    break;
-                case "SpecialMovingSignalTwo":
-                    item.Value.RemoveListener(AdditionalMovingTwo);
-                    break;
-                default:
-                    break;
-            }
-            item.Value.RemoveListener(ClearMovementStarts);
-        }
+        ConnectMovement((signal, listener) => signal.RemoveListener(listener));
     }
 
     private void ClearMovementStarts()
@@ -137,28 +117,36 @@ public abstract class BaseThroneMediator : MonoBehaviour
 
     private void SetMovement()
     {
+        ConnectMovement((signal, listener) => signal.AddListener(listener));
+    }
+
+    /// <summary>
+    /// Adds (SetMovement) or removes (RemoveMovement) the movement listeners of the hotkey signals.
+    /// </summary>
+    private void ConnectMovement(System.Action<Signal, System.Action> connect)
+    {
         // Each hotkey signal is mapped by key name; unknown keys get only the flag reset below.
         foreach (KeyValuePair<string, Signal> item in CombatPlayerHotKeyView.Signals)
         {
             switch (item.Key)
             {
                 case "RightMovingSignal":
-                    item.Value.AddListener(RightMove);
+                    connect(item.Value, RightMove);
                     break;
                 case "LeftMovingSignal":
-                    item.Value.AddListener(LeftMove);
+                    connect(item.Value, LeftMove);
                     break;
                 case "SpecialMovingSignalOne":
-                    item.Value.AddListener(AdditionalMovingOne);
+                    connect(item.Value, AdditionalMovingOne);
                     break;
                 case "SpecialMovingSignalTwo":
-                    item.Value.AddListener(AdditionalMovingTwo);
+                    connect(item.Value, AdditionalMovingTwo);
                     break;
                 default:
                     break;
             }
             // Added after the switch, so every hotkey also clears isMovementStarts.
-            item.Value.AddListener(ClearMovementStarts);
+            connect(item.Value, ClearMovementStarts);
         }
     }
 
