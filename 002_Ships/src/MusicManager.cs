@@ -30,7 +30,6 @@ public class MusicManager : MonoBehaviour
     public AudioClip loseSound;
 
     private SceneGroups currentName;
-    private bool hasCurrentName;
 
     /// <summary>
     /// Ignores a repeat of the current group. It waits until the end of the frame so the caller can
@@ -38,11 +37,10 @@ public class MusicManager : MonoBehaviour
     /// </summary>
     public IEnumerator ChangeSceneFunction(MusicData sceneMusic)
     {
-        if (sceneMusic != null && (!hasCurrentName || sceneMusic.groupName != currentName))
+        if (sceneMusic != null && (currentSceneMusic == null || sceneMusic.groupName != currentName))
         {
             currentSceneMusic = sceneMusic;
             currentName = sceneMusic.groupName;
-            hasCurrentName = true;
             sceneMusic.isNeedLoadMusic = true;
             yield return new WaitForEndOfFrame();
             ChangeCurrentMusicWithFade();
