@@ -53,8 +53,8 @@ public class Roguelite31EquipmentMediator : Mediator
     }
 
     /// <summary>
-    /// Returns two distinct indices when there are at least two enemies. Random.Range with int bounds excludes the upper bound, so both
-    /// indices are valid.
+    /// Returns two distinct indices when there are at least two enemies. Random.Range with int
+    /// bounds excludes the upper bound, so both indices are valid.
     /// </summary>
     private (int, int) GetCount()
     {
