@@ -191,13 +191,13 @@ public class BaseParableMediator : BasePowerMediator
         {
             damage = GetDamage(view.settings.alterBonusDamage);
             Achievements.AchievementManager.Instance.AddStacksToAchievement("PUZZLES_ACH", 0);
+            Common.manager.SFXManager.PlaySound(view.alterMatchHit);
         }
         
         else
         {
             damage = GetDamage(view.alterProjectile.baseDamage);
             Achievements.AchievementManager.Instance.AddStacksToAchievement("PUZZLES_ACH", 1, false);
-            Common.manager.SFXManager.PlaySound(view.alterMatchHit);
         }
 
         Combat.Manager.enemyFormationView.TakeDamage(view.ship.gameObject, col.gameObject, damage);
