@@ -8,9 +8,6 @@ public class Roguelite18EquipmentMediator : Mediator
     {
         SetComponent(ref view);
         view.ActivateSignal.AddListener(OnActivate);
-        // Subscribed in Start so enemies created later are covered, not only those present on
-        // activation.
-        Combat.CreateEnemySignal.AddListener(OnCreateEnemy);
         view.isSetUp = true;
     }
 
@@ -34,5 +31,8 @@ public class Roguelite18EquipmentMediator : Mediator
         {
             enemy.TakeDamageSignal.AddListener(Damage);
         }
+        // Subscribed on activation, after the loop, so enemies created later are covered and no
+        // enemy gets the handler twice.
+        Combat.CreateEnemySignal.AddListener(OnCreateEnemy);
     }
 }

@@ -13,9 +13,6 @@ public class Roguelite28EquipmentMediator : Mediator
             ref view
         );
         view.ActivateSignal.AddListener(OnActivate);
-        // Enemies created after this point get the damage listener through this signal. OnActivate
-        // covers those already present.
-        Combat.CreateEnemySignal.AddListener(OnCreateEnemy);
         view.isSetUp = true;
     }
 
@@ -41,5 +38,8 @@ public class Roguelite28EquipmentMediator : Mediator
         {
             enemy.TakeDamageSignal.AddListener(Damage);
         }
+        // Enemies created after activation get the damage listener through this signal; the loop
+        // covers those already present.
+        Combat.CreateEnemySignal.AddListener(OnCreateEnemy);
     }
 }

@@ -18,8 +18,6 @@ public class Roguelite3EquipmentMediator : Mediator
             ref view
         );
         view.ActivateSignal.AddListener(OnActivate);
-        // Subscribed in Start, so it also affects enemies spawned before activation.
-        Combat.CreateEnemySignal.AddListener(OnCreateEnemy);
         view.isSetUp = true;
     }
 
@@ -37,6 +35,8 @@ public class Roguelite3EquipmentMediator : Mediator
             AddDamage(enemy);
             RemoveSpeed(enemy);
         }
+        // Subscribed on activation, after the loop, so no enemy is debuffed twice.
+        Combat.CreateEnemySignal.AddListener(OnCreateEnemy);
     }
 
     private void AddDamage(Enemy enemy)

@@ -14,8 +14,6 @@ public class Roguelite4EquipmentMediator : Mediator
             ref view
         );
         view.ActivateSignal.AddListener(OnActivate);
-        // Subscribed in Start, so enemies spawned before activation also get the listener.
-        Combat.CreateEnemySignal.AddListener(OnCreateEnemy);
         view.isSetUp = true;
     }
 
@@ -36,5 +34,8 @@ public class Roguelite4EquipmentMediator : Mediator
         {
             enemy.SetNewCrystalSignal.AddListener(color => Damage(enemy));
         }
+        // Subscribed on activation, after the loop, so enemies spawned later get the listener
+        // and no enemy gets it twice.
+        Combat.CreateEnemySignal.AddListener(OnCreateEnemy);
     }
 }
