@@ -3,8 +3,8 @@ using Ships;
 using UnityEngine;
 
 /// <summary>
-/// Replaces the saved ship loadout with random equipment and raises each primary stat by one after
-/// combat-end start.
+/// Builds the ship from random equipment, puts the saved loadout back once the ship is built, and
+/// raises each primary stat by one after combat-end start.
 /// </summary>
 public class WarpedReality : WeatherCondition
 {
@@ -23,6 +23,7 @@ public class WarpedReality : WeatherCondition
         Combat.EndCombatStartSignal.AddListener(() =>
         {
             StartCoroutine(AddStat());
+            StartCoroutine(SetOldShipData());
         });
     }
     
@@ -96,7 +97,9 @@ public class WarpedReality : WeatherCondition
             newShipData.secondSpell = secondSpell;
         }
         
-        // Overwrites the slot for the current game type.
+        // Overwrites the slot for the current game type; the loadout it held is kept for
+        // SetOldShipData to put back once the ship is built.
+        oldShipData = Common.manager.SaveManager.LoadCurrentShipsData();
         Common.manager.SaveManager.SaveShipSlot(newShipData, Common.manager.gameManager.CurrentType);
     }
 
@@ -125,7 +128,7 @@ public class WarpedReality : WeatherCondition
                                          || ship.spell == null 
                                          || ship.tactic == null 
                                          || ship.shield == null 
-                                         || (ship.secondGun == null && ship.secondSpell == null && ship.secondShield == null && ship.secondTactic));
+                                         || (ship.secondGun == null && ship.secondSpell == null && ship.secondShield == null && ship.secondTactic == null));
         
         Common.manager.SaveManager.SaveShipSlot(oldShipData, Common.manager.gameManager.CurrentType);
     }

@@ -325,7 +325,7 @@ namespace Ships.Tests
 		}
 
 		/// <summary>Each weather works on the battle (with item 29's wall) until the win keys end it; the win is sent once: the
-		/// point's exp is granted once and the dialog's button takes the ship back to the map.</summary>
+		/// point's exp is granted once and the dialog's button takes the ship back to the map, its saved gear unchanged.</summary>
 		[Theory]
 		[InlineData(WeatherConditions.SolarWind)]
 		[InlineData(WeatherConditions.NaniteSwarms)]
@@ -352,6 +352,9 @@ namespace Ships.Tests
 				Assert.DoesNotContain("Error", output);
 				Assert.Single(Regex.Matches(output, "RogueliteData: Add exp - 4").Cast<Match>());
 				Assert.StartsWith(" (Roguelite)", screens[1]);
+				// The saved ship is the one the battle began with, though Warped Reality fought it with random gear.
+				ShipData ship = Saved<ShipData>(player, SaveManager.ROGUELITE_SHIP_TAG);
+				Assert.Equal(new object[] { GunNames.Condemnation, ShieldNames.Null }, new object[] { ship.firstGun, ship.shield });
 			}
 		}
 
