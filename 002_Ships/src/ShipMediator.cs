@@ -110,7 +110,7 @@ public class ShipMediator : MonoBehaviour
 
     void AddDebuff(AddDebuffVO vo)
     {
-        vo.time = _AddDebuff(vo.debuff, vo.isOverwhelming, vo.time);
+        vo.time = view.AddDebuff.Fire(vo.debuff, vo.isOverwhelming, vo.time);
     }
 
     float _AddDebuff(Debuff debuff, bool isOverwhelming, float time)
