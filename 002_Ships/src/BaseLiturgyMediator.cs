@@ -20,6 +20,12 @@ public class BaseLiturgyMediator : BaseDominionMediator
         liturgy.roleSystem.ShipStats[RoleSystem.RoleSystemInstance.CalculatedStats.Armor.ToString()].AddChangerOnTop(new RoleSystem.StatChanger(liturgy.settings.liturgy.resistanceToDamage, count: 1));
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        Combat.Manager.damageManager.RemoveListener(SpecialHalfDamage);
+    }
+
     private IEnumerator WaitInitLiturgyShield()
     {
         yield return new WaitForSecondsRealtime(0.5f);

@@ -86,6 +86,13 @@ public class BaseRosaryMediator : BaseDominionMediator
         .AddChangerOnTop(new RoleSystem.StatChanger((float)(view.settings.rosary.resistanceToDamage), false));
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        Combat.Manager.damageManager.playerTakenDamageSignal.RemoveListener(StartProjectile);
+        Combat.Manager.damageManager.playerTakeDamageByPowersSignal.RemoveListener(StartProjectile);
+    }
+
     /// <summary>
     /// Waits until no orb of the previous ring is active, then replaces the whole ring with four
     /// new orbs.
