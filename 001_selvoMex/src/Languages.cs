@@ -66,6 +66,11 @@ namespace selvoMex
 			languageChangeListeners += callback;
 		}
 		
+		public void UnregisterLanguageChangeListener(Action<Languages> callback)
+		{
+			languageChangeListeners -= callback;
+		}
+		
 		public bool SetActiveLanguage(string language)
 		{
 			bool success = true;

@@ -17,6 +17,12 @@ namespace selvoMex
 			UpdateStrings(Languages.Instance); // update at start to the current language
 		}
 
+		protected void OnDestroy()
+		{
+			// A destroyed component no longer follows language changes.
+			Languages.Instance.UnregisterLanguageChangeListener(UpdateStrings);
+		}
+
 		/// <summary>
 		/// Return a list of each language string used as the name suggests.
 		/// </summary>

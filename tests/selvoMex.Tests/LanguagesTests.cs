@@ -55,5 +55,19 @@ namespace selvoMex.Tests
 			Assert.Equal("fallback", languages.GetString(1, "fallback"));
 			Assert.Equal("unassigned", languages.GetString(0, "unassigned"));
 		}
+
+		[Fact]
+		public void ADestroyedLocaliserNoLongerRelabelsItsText()
+		{
+			Languages languages = Languages.Instance;
+			Assert.True(languages.SetActiveLanguage("DEFAULT"));
+			Text label = LocalisedLabel("placeholder", 1);
+			Object.DestroyImmediate(label.GetComponent<Languages_UIText>());
+			label.text = "kept";
+
+			Assert.True(languages.SetActiveLanguage("French"));
+
+			Assert.Equal("kept", label.text);
+		}
 	}
 }
