@@ -20,6 +20,7 @@ public class BaseJudgmentWeaponMediator : BaseWeaponMediator
         base.Register();
         judgmentWeaponView.baseShip.DestroySignal.AddListener(StopCheckPlayerPosition);
         judgmentWeaponView._settings = view._settings as DroneSettings.JudgmentSettings;
+        judgmentWeaponView.projectileSpeed = judgmentWeaponView._settings.projectileSpeed;
         judgmentWeaponView.playerShip = UnityEngine.Object.FindObjectOfType<Ship>();
         StartCoroutine(CheckPlayerPosition());
     }
@@ -59,11 +60,11 @@ public class BaseJudgmentWeaponMediator : BaseWeaponMediator
                     lastPos.x - judgmentWeaponView.playerShip.transform.position.x);
                 // Example: pos 5, percent 0.1, distanceStep 2.5 gives 0.2, a 20% bonus.
                 judgmentWeaponView.percentDamageForDistancePlayer = pos * judgmentWeaponView._settings.percentDamageForDistancePlayer / judgmentWeaponView._settings.distanceStep;
-                // For every 2.5 units moved, projectile speed rises by 0.5%. This writes to the
-                // settings object itself, so anything else holding it sees the new speed.
+                // For every 2.5 units moved, this drone's projectile speed rises by 0.5%. The shared
+                // settings keep their speed, which each drone starts from.
                 if (sPos - 2.5f >= 0)
                 {
-                    judgmentWeaponView._settings.projectileSpeed += judgmentWeaponView._settings.projectileSpeed * 0.005f;
+                    judgmentWeaponView.projectileSpeed += judgmentWeaponView.projectileSpeed * 0.005f;
                     sPos -= 2.5f;
                 }
             }
@@ -81,7 +82,7 @@ public class BaseJudgmentWeaponMediator : BaseWeaponMediator
         var projectile = projectileVo.newGameObject.GetComponent<EnemyProjectile>();
         projectile.transform.SetParent(judgmentWeaponView.projectileParent);
         projectile.GetComponent<Rigidbody2D>().velocity = FindVectorToPlayerShip(projectile.transform)
-                                                          * judgmentWeaponView._settings.projectileSpeed;
+                                                          * judgmentWeaponView.projectileSpeed;
         projectile.damage = judgmentWeaponView.baseDamage * damageModifier;
         // The bonuses compound. Base 10 with 0.2 additional gives 12, then 0.1 for distance gives
         // 13.2.

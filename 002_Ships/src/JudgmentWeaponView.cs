@@ -13,5 +13,6 @@ public class JudgmentWeaponView : Weapon
     public override bool isAdditionalAction { get { return false; } }
     public float currentPosShot;
     public float percentDamageForDistancePlayer;
+    public float projectileSpeed;
     public Ship playerShip;
 }
