@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -50,7 +51,7 @@ public class ModalPanel : PoolObject
 
     /// <summary>
     /// Fills the panel from the given properties; a null question shows empty text, and a missing
-    /// icon, caption or image hides that element.
+    /// icon, caption or image hides that element. The buttons come from the button map.
     /// </summary>
     public void StartModalPanel(ModalDialogProperties props)
     {
@@ -102,6 +103,18 @@ public class ModalPanel : PoolObject
         {
             image.gameObject.SetActive(false);
         }
+
+        // The map's first two entries go to button1 and button2 in order; a button left without an
+        // entry is hidden.
+        Button[] buttons = { button1, button2 };
+        int index = 0;
+        foreach (KeyValuePair<string, UnityAction> elem in props.buttonsHeaderAndAction)
+        {
+            if (index < buttons.Length)
+                AddButton(buttons[index++], elem.Value, elem.Key);
+        }
+        for (; index < buttons.Length; index++)
+            AddButton(buttons[index], null, null);
     }
 
     /// <summary>
