@@ -48,8 +48,8 @@ public class Tutorial6TakeDamageCommand : TutorialCommand
         projectileColor.Add(EnemyColor.yellow, 0);
         projectileColor.Add(EnemyColor.blue, 0);
 
-        // A shoot-rate multiplier of 0.00003 keeps shots slow enough that the player can read
-        // which colour hit them.
+        // ShootRate is the wait between shots, in seconds, so a multiplier of 0.00003 leaves almost
+        // no wait: the enemies fire often and the hits the step waits for soon come.
         IStatChanger changer = new SimpleStatMultilier(0.00003f);
 
         foreach (Enemy enemy in enemyFormation.enemies)
